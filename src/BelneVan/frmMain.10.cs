@@ -1,0 +1,1010 @@
+using App.Common;
+using BelneVan.Properties;
+using GlowButton;
+using MediaSlider;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace BelneVan {
+	public partial class frmMain : CustomForm {
+		/// <summary>
+		/// Layout and grid initialization stay suspended until every control is configured, then
+		/// resume together.
+		/// </summary>
+		private void InitializeComponent() {
+			this.components = new global::System.ComponentModel.Container();
+			global::System.ComponentModel.ComponentResourceManager componentResourceManager = new global::System.ComponentModel.ComponentResourceManager(typeof(global::BelneVan.frmMain));
+			global::System.Windows.Forms.DataGridViewCellStyle alternatingRowStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
+			global::System.Windows.Forms.DataGridViewCellStyle headerStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
+			global::System.Windows.Forms.DataGridViewCellStyle defaultCellStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
+			global::System.Windows.Forms.DataGridViewCellStyle checkCellStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
+			global::System.Windows.Forms.DataGridViewCellStyle imageCellStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
+			this.openFileDialog = new global::System.Windows.Forms.OpenFileDialog();
+			this.progressTimer = new global::System.Windows.Forms.Timer(this.components);
+			this.folderBrowserDialog = new global::System.Windows.Forms.FolderBrowserDialog();
+			this.notifyIcon = new global::System.Windows.Forms.NotifyIcon(this.components);
+			this.gridContextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
+			this.statusTimer = new global::System.Windows.Forms.Timer(this.components);
+			this.cpuCounter = new global::System.Diagnostics.PerformanceCounter();
+			this.hintToolTip = new global::System.Windows.Forms.ToolTip(this.components);
+			this.moveUpButton = new global::System.Windows.Forms.Button();
+			this.moveDownButton = new global::System.Windows.Forms.Button();
+			this.cancelButton = new global::System.Windows.Forms.Button();
+			this.filesContextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
+			this.showInFolderMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.openFileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.sourceMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.playOutputMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.bwConvert = new global::System.ComponentModel.BackgroundWorker();
+			this.elapsedTimer = new global::System.Windows.Forms.Timer(this.components);
+			this.statusStrip = new global::System.Windows.Forms.StatusStrip();
+			this.progressBar = new global::System.Windows.Forms.ToolStripProgressBar();
+			this.statusLabel = new global::System.Windows.Forms.ToolStripStatusLabel();
+			this.lblElapsedTime = new global::System.Windows.Forms.ToolStripStatusLabel();
+			this.listPanel = new global::System.Windows.Forms.Panel();
+			this.progressSlider = new global::MediaSlider.MediaSlider();
+			this.playButton = new global::GlowButton.GlowButton();
+			this.btnStop = new global::GlowButton.GlowButton();
+			this.btnPlay = new global::GlowButton.GlowButton();
+			this.btnRewind = new global::GlowButton.GlowButton();
+			this.btnFastForward = new global::GlowButton.GlowButton();
+			this.positionSlider = new global::MediaSlider.MediaSlider();
+			this.elapsedTimeLabel = new global::System.Windows.Forms.Label();
+			this.optionsPanel = new global::App.Common.OptionsPanel();
+			this.formatPropertyGrid = new global::System.Windows.Forms.PropertyGrid();
+			this.startButton = new global::System.Windows.Forms.Button();
+			this.cmbProfiles = new global::System.Windows.Forms.ComboBox();
+			this.outputDirLabel = new global::System.Windows.Forms.Label();
+			this.bitrateComboBox = new global::App.Common.BitrateComboBox();
+			this.sourceLabel = new global::System.Windows.Forms.Label();
+			this.fileCountLabel = new global::System.Windows.Forms.Label();
+			this.clearListButton = new global::System.Windows.Forms.Button();
+			this.profileComboBox = new global::System.Windows.Forms.ComboBox();
+			this.cmbOutputDir = new global::System.Windows.Forms.ComboBox();
+			this.browseButton = new global::System.Windows.Forms.Button();
+			this.statusHeaderLabel = new global::System.Windows.Forms.Label();
+			this.normalizeCheckBox = new global::System.Windows.Forms.CheckBox();
+			this.dgFiles = new global::System.Windows.Forms.DataGridView();
+			this.MainToolStrip = new global::System.Windows.Forms.ToolStrip();
+			this.tsdbAddFile = new global::System.Windows.Forms.ToolStripSplitButton();
+			this.addFileButton = new global::System.Windows.Forms.ToolStripButton();
+			this.addFolderButton = new global::System.Windows.Forms.ToolStripButton();
+			this.toolStripSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
+			this.tsdbAddFolder = new global::System.Windows.Forms.ToolStripSplitButton();
+			this.tsdbImportList = new global::System.Windows.Forms.ToolStripSplitButton();
+			this.toolbarSeparator = new global::System.Windows.Forms.ToolStripSeparator();
+			this.shareDropDownButton = new global::System.Windows.Forms.ToolStripDropDownButton();
+			this.facebookMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.twitterMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.googlePlusMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.linkedInMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.mailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
+			this.joinButton = new global::System.Windows.Forms.ToolStripButton();
+			this.cancelJoinButton = new global::System.Windows.Forms.ToolStripButton();
+			this.toolStripSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
+			this.removeFileButton = new global::System.Windows.Forms.ToolStripButton();
+			this.cancelButton2 = new global::System.Windows.Forms.ToolStripButton();
+			this.mainMenuStrip = new global::System.Windows.Forms.MenuStrip();
+			this.fileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.fileSubMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.priorityMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.realTimePriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.highPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.aboveNormalPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.normalPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.belowNormalPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.idlePriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.editMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.exitMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.normalizeConvertedAudioFilesToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.fadeInFadeOutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
+			this.overwriteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.optionsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.languageMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.optionsMenuItem2 = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.helpMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.websiteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.followMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.checkUpdatesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.aboutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.selectColumn = new global::System.Windows.Forms.DataGridViewCheckBoxColumn();
+			this.fileNameColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.filePathColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.titleColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.artistColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.albumColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.trackColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.durationColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.bitrateColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.sampleRateColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.channelsColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.outputPathColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.statusColumn = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.progressColumn = new DataGridViewProgressColumn();
+			this.bwConvertJoin = new global::System.ComponentModel.BackgroundWorker();
+			this.helpLinkLabel = new global::System.Windows.Forms.LinkLabel();
+			this.checkColumn = new global::System.Windows.Forms.DataGridViewCheckBoxColumn();
+			this.imageColumn = new global::System.Windows.Forms.DataGridViewImageColumn();
+			this.fileNameColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.titleColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.joinProgressColumn = new DataGridViewProgressColumn();
+			this.filePathColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn1 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn3 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.durationColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.artistColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn4 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn5 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn6 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.albumColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.trackColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.extraColumn7 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.bitrateColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.sampleRateColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			this.channelsColumn2 = new global::System.Windows.Forms.DataGridViewTextBoxColumn();
+			((global::System.ComponentModel.ISupportInitialize)this.cpuCounter).BeginInit();
+			this.filesContextMenu.SuspendLayout();
+			this.statusStrip.SuspendLayout();
+			this.listPanel.SuspendLayout();
+			this.optionsPanel.SuspendLayout();
+			((global::System.ComponentModel.ISupportInitialize)this.dgFiles).BeginInit();
+			this.MainToolStrip.SuspendLayout();
+			this.mainMenuStrip.SuspendLayout();
+			this.SuspendLayout();
+			this.openFileDialog.FileName = global::App.Common.StringTable.Get(7765);
+			this.progressTimer.Enabled = true;
+			this.progressTimer.Interval = 1000;
+			this.progressTimer.Tick += new global::System.EventHandler(this.OnPlayTimerTick);
+			componentResourceManager.ApplyResources(this.notifyIcon, global::App.Common.StringTable.Get(18302));
+			this.notifyIcon.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnNotifyIconMouseClick);
+			this.gridContextMenu.Name = global::App.Common.StringTable.Get(18325);
+			componentResourceManager.ApplyResources(this.gridContextMenu, global::App.Common.StringTable.Get(18325));
+			this.gridContextMenu.ItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnTrayMenuItemClicked);
+			this.statusTimer.Enabled = true;
+			this.statusTimer.Interval = 1000;
+			this.statusTimer.Tick += new global::System.EventHandler(this.OnStatusTimerTick);
+			this.cpuCounter.CategoryName = global::App.Common.StringTable.Get(18340);
+			this.cpuCounter.CounterName = global::App.Common.StringTable.Get(18359);
+			this.cpuCounter.InstanceName = global::App.Common.StringTable.Get(18392);
+			componentResourceManager.ApplyResources(this.moveUpButton, global::App.Common.StringTable.Get(18405));
+			this.moveUpButton.Image = global::App.Common.ImageResources.document_plain_new;
+			this.moveUpButton.Name = global::App.Common.StringTable.Get(18405);
+			this.hintToolTip.SetToolTip(this.moveUpButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18432)));
+			this.moveUpButton.UseVisualStyleBackColor = true;
+			this.moveUpButton.Click += new global::System.EventHandler(this.DuplicateProfile);
+			componentResourceManager.ApplyResources(this.moveDownButton, global::App.Common.StringTable.Get(18475));
+			this.moveDownButton.Image = global::App.Common.ImageResources.disk_blue;
+			this.moveDownButton.Name = global::App.Common.StringTable.Get(18475);
+			this.hintToolTip.SetToolTip(this.moveDownButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18506)));
+			this.moveDownButton.UseVisualStyleBackColor = true;
+			this.moveDownButton.Click += new global::System.EventHandler(this.SaveProfile);
+			componentResourceManager.ApplyResources(this.cancelButton, global::App.Common.StringTable.Get(18553));
+			this.cancelButton.Image = global::App.Common.ImageResources.preferences;
+			this.cancelButton.Name = global::App.Common.StringTable.Get(18553);
+			this.hintToolTip.SetToolTip(this.cancelButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18588)));
+			this.cancelButton.UseVisualStyleBackColor = true;
+			this.cancelButton.Click += new global::System.EventHandler(this.OnCancelButtonClick);
+			global::System.Windows.Forms.ToolStripItemCollection contextMenuItems = this.filesContextMenu.Items;
+			global::System.Windows.Forms.ToolStripItem[] array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.showInFolderMenuItem,
+				this.openFileMenuItem,
+				this.sourceMenuItem,
+				this.playOutputMenuItem
+			};
+			contextMenuItems.AddRange(array);
+			this.filesContextMenu.Name = global::App.Common.StringTable.Get(18639);
+			componentResourceManager.ApplyResources(this.filesContextMenu, global::App.Common.StringTable.Get(18639));
+			this.filesContextMenu.Opening += new global::System.ComponentModel.CancelEventHandler(this.OnGridContextMenuOpening);
+			this.showInFolderMenuItem.Image = global::App.Common.ImageResources.folder;
+			this.showInFolderMenuItem.Name = global::App.Common.StringTable.Get(18656);
+			componentResourceManager.ApplyResources(this.showInFolderMenuItem, global::App.Common.StringTable.Get(18656));
+			this.showInFolderMenuItem.Click += new global::System.EventHandler(this.OnShowInFolderClick);
+			this.openFileMenuItem.Image = global::App.Common.ImageResources.folder;
+			this.openFileMenuItem.Name = global::App.Common.StringTable.Get(18713);
+			componentResourceManager.ApplyResources(this.openFileMenuItem, global::App.Common.StringTable.Get(18713));
+			this.openFileMenuItem.Click += new global::System.EventHandler(this.OnOpenFileClick);
+			this.sourceMenuItem.Image = global::App.Common.ImageResources.media_play;
+			this.sourceMenuItem.Name = global::App.Common.StringTable.Get(18788);
+			componentResourceManager.ApplyResources(this.sourceMenuItem, global::App.Common.StringTable.Get(18788));
+			this.sourceMenuItem.Click += new global::System.EventHandler(this.OnStopClick);
+			this.playOutputMenuItem.Image = global::App.Common.ImageResources.media_play_green;
+			this.playOutputMenuItem.Name = global::App.Common.StringTable.Get(18849);
+			componentResourceManager.ApplyResources(this.playOutputMenuItem, global::App.Common.StringTable.Get(18849));
+			this.playOutputMenuItem.Click += new global::System.EventHandler(this.OnFileSelected);
+			this.bwConvert.WorkerReportsProgress = true;
+			this.bwConvert.WorkerSupportsCancellation = true;
+			this.bwConvert.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.OnConvertDoWork);
+			this.bwConvert.ProgressChanged += new global::System.ComponentModel.ProgressChangedEventHandler(this.OnConvertProgressChanged);
+			this.bwConvert.RunWorkerCompleted += new global::System.ComponentModel.RunWorkerCompletedEventHandler(this.OnConvertCompleted);
+			this.elapsedTimer.Interval = 1000;
+			this.elapsedTimer.Tick += new global::System.EventHandler(this.OnElapsedTick);
+			global::System.Windows.Forms.ToolStripItemCollection statusItems = this.statusStrip.Items;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.progressBar,
+				this.statusLabel,
+				this.lblElapsedTime
+			};
+			statusItems.AddRange(array);
+			componentResourceManager.ApplyResources(this.statusStrip, global::App.Common.StringTable.Get(7875));
+			this.statusStrip.Name = global::App.Common.StringTable.Get(7875);
+			componentResourceManager.ApplyResources(this.progressBar, global::App.Common.StringTable.Get(18918));
+			this.progressBar.Name = global::App.Common.StringTable.Get(18918);
+			this.progressBar.Overflow = global::System.Windows.Forms.ToolStripItemOverflow.Always;
+			this.progressBar.Step = 1;
+			this.statusLabel.ForeColor = global::System.Drawing.Color.DimGray;
+			this.statusLabel.Name = global::App.Common.StringTable.Get(18941);
+			this.statusLabel.Padding = new global::System.Windows.Forms.Padding(12, 0, 0, 0);
+			componentResourceManager.ApplyResources(this.statusLabel, global::App.Common.StringTable.Get(18941));
+			componentResourceManager.ApplyResources(this.lblElapsedTime, global::App.Common.StringTable.Get(7917));
+			this.lblElapsedTime.Margin = new global::System.Windows.Forms.Padding(0, 3, 5, 2);
+			this.lblElapsedTime.Name = global::App.Common.StringTable.Get(7917);
+			this.lblElapsedTime.Overflow = global::System.Windows.Forms.ToolStripItemOverflow.Always;
+			this.lblElapsedTime.Padding = new global::System.Windows.Forms.Padding(0, 0, 5, 0);
+			componentResourceManager.ApplyResources(this.listPanel, global::App.Common.StringTable.Get(18972));
+			this.listPanel.BackColor = global::System.Drawing.Color.Black;
+			this.listPanel.Controls.Add(this.progressSlider);
+			this.listPanel.Controls.Add(this.playButton);
+			this.listPanel.Controls.Add(this.btnStop);
+			this.listPanel.Controls.Add(this.btnPlay);
+			this.listPanel.Controls.Add(this.btnRewind);
+			this.listPanel.Controls.Add(this.btnFastForward);
+			this.listPanel.Controls.Add(this.positionSlider);
+			this.listPanel.Controls.Add(this.elapsedTimeLabel);
+			this.listPanel.Name = global::App.Common.StringTable.Get(18972);
+			this.progressSlider.Animated = false;
+			this.progressSlider.AnimationSize = 0.2f;
+			this.progressSlider.AnimationSpeed = global::MediaSlider.MediaSlider.AnimateSpeed.NORMAL;
+			componentResourceManager.ApplyResources(this.progressSlider, global::App.Common.StringTable.Get(6387));
+			this.progressSlider.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.progressSlider.BackGroundImage = null;
+			this.progressSlider.ButtonAccentColor = global::System.Drawing.Color.FromArgb(128, 32, 32, 32);
+			this.progressSlider.ButtonBorderColor = global::System.Drawing.Color.FromArgb(64, 64, 64);
+			this.progressSlider.ButtonColor = global::System.Drawing.Color.Black;
+			this.progressSlider.ButtonCornerRadius = 4U;
+			this.progressSlider.ButtonSize = new global::System.Drawing.Size(12, 12);
+			this.progressSlider.ButtonStyle = global::MediaSlider.MediaSlider.ButtonType.RECTANGLE;
+			this.progressSlider.ContextMenuStrip = null;
+			this.progressSlider.IsForRangeSelect = false;
+			this.progressSlider.IsForShowMeter = false;
+			this.progressSlider.IsForShowSegment = false;
+			this.progressSlider.LargeChange = 2;
+			this.progressSlider.Maximum = 255;
+			this.progressSlider.Minimum = 0;
+			this.progressSlider.Name = global::App.Common.StringTable.Get(6387);
+			this.progressSlider.Orientation = global::System.Windows.Forms.Orientation.Horizontal;
+			this.progressSlider.RangeEndPixels = 1;
+			this.progressSlider.RangeStartPixels = 0;
+			this.progressSlider.ShowButtonOnHover = false;
+			this.progressSlider.SliderFlyOut = global::MediaSlider.MediaSlider.FlyOutStyle.NONE;
+			this.progressSlider.SmallChange = 1;
+			this.progressSlider.SmoothScrolling = true;
+			this.progressSlider.TickColor = global::System.Drawing.Color.DarkGray;
+			this.progressSlider.TickStyle = global::System.Windows.Forms.TickStyle.None;
+			this.progressSlider.TickType = global::MediaSlider.MediaSlider.TickMode.NONE;
+			this.progressSlider.TrackBorderColor = global::System.Drawing.Color.FromArgb(160, 255, 255, 255);
+			this.progressSlider.TrackDepth = 4;
+			this.progressSlider.TrackFillColor = global::System.Drawing.Color.Transparent;
+			this.progressSlider.TrackProgressColor = global::System.Drawing.Color.LightSkyBlue;
+			this.progressSlider.TrackShadow = true;
+			this.progressSlider.TrackShadowColor = global::System.Drawing.Color.DarkGray;
+			this.progressSlider.TrackStyle = global::MediaSlider.MediaSlider.TrackType.NORMAL;
+			this.progressSlider.Value = 127;
+			this.progressSlider.ValueChanged += new global::MediaSlider.MediaSlider.ValueChangedDelegate(this.OnProgressSliderValueChanged);
+			componentResourceManager.ApplyResources(this.playButton, global::App.Common.StringTable.Get(6451));
+			this.playButton.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.playButton.Checked = false;
+			this.playButton.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.playButton.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.MUTE;
+			this.playButton.ContextMenuStrip = null;
+			this.playButton.FocusedMask = false;
+			this.playButton.FocusOnHover = false;
+			this.playButton.Image = global::App.Common.ImageResources.mute;
+			this.playButton.ImageCheckedColor = global::System.Drawing.Color.Firebrick;
+			this.playButton.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.playButton.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.playButton.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.playButton.ImageGlowFactor = 2;
+			this.playButton.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.playButton.ImageMirror = true;
+			this.playButton.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.playButton.Name = global::App.Common.StringTable.Get(6451);
+			this.playButton.Tag = global::App.Common.StringTable.Get(6466);
+			this.playButton.Click += new global::System.EventHandler(this.OnPlaceholderClick2);
+			this.playButton.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnPlayClick);
+			componentResourceManager.ApplyResources(this.btnStop, global::App.Common.StringTable.Get(6522));
+			this.btnStop.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.btnStop.Checked = false;
+			this.btnStop.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.btnStop.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
+			this.btnStop.ContextMenuStrip = null;
+			this.btnStop.FocusedMask = false;
+			this.btnStop.FocusOnHover = false;
+			this.btnStop.Image = global::App.Common.ImageResources.stop;
+			this.btnStop.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnStop.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.btnStop.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.btnStop.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.btnStop.ImageGlowFactor = 2;
+			this.btnStop.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.btnStop.ImageMirror = true;
+			this.btnStop.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnStop.Name = global::App.Common.StringTable.Get(6522);
+			this.btnStop.Tag = global::App.Common.StringTable.Get(6537);
+			this.btnStop.Click += new global::System.EventHandler(this.StopPlayback);
+			this.btnStop.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.DataGridMouseDown);
+			componentResourceManager.ApplyResources(this.btnPlay, global::App.Common.StringTable.Get(6593));
+			this.btnPlay.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.btnPlay.Checked = false;
+			this.btnPlay.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.btnPlay.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
+			this.btnPlay.ContextMenuStrip = null;
+			this.btnPlay.FocusedMask = false;
+			this.btnPlay.FocusOnHover = false;
+			this.btnPlay.Image = global::App.Common.ImageResources.play;
+			this.btnPlay.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnPlay.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.btnPlay.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.btnPlay.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.btnPlay.ImageGlowFactor = 2;
+			this.btnPlay.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.btnPlay.ImageMirror = true;
+			this.btnPlay.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnPlay.Name = global::App.Common.StringTable.Get(6593);
+			this.btnPlay.Tag = global::App.Common.StringTable.Get(6608);
+			this.btnPlay.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnBtnPlayMouseClick);
+			componentResourceManager.ApplyResources(this.btnRewind, global::App.Common.StringTable.Get(6690));
+			this.btnRewind.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.btnRewind.Checked = false;
+			this.btnRewind.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.btnRewind.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
+			this.btnRewind.ContextMenuStrip = null;
+			this.btnRewind.FocusedMask = false;
+			this.btnRewind.FocusOnHover = false;
+			this.btnRewind.Image = global::App.Common.ImageResources.ff;
+			this.btnRewind.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.btnRewind.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.btnRewind.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.ImageGlowFactor = 2;
+			this.btnRewind.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.btnRewind.ImageMirror = true;
+			this.btnRewind.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.Name = global::App.Common.StringTable.Get(6690);
+			this.btnRewind.Tag = global::App.Common.StringTable.Get(6719);
+			this.btnRewind.Click += new global::System.EventHandler(this.OnFastForwardClick);
+			componentResourceManager.ApplyResources(this.btnFastForward, global::App.Common.StringTable.Get(6744));
+			this.btnFastForward.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.btnFastForward.Checked = false;
+			this.btnFastForward.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.btnFastForward.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
+			this.btnFastForward.ContextMenuStrip = null;
+			this.btnFastForward.FocusedMask = false;
+			this.btnFastForward.FocusOnHover = false;
+			this.btnFastForward.Image = global::App.Common.ImageResources.fr;
+			this.btnFastForward.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnFastForward.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.btnFastForward.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.btnFastForward.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.btnFastForward.ImageGlowFactor = 2;
+			this.btnFastForward.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.btnFastForward.ImageMirror = true;
+			this.btnFastForward.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnFastForward.Name = global::App.Common.StringTable.Get(6744);
+			this.btnFastForward.Tag = global::App.Common.StringTable.Get(6763);
+			this.btnFastForward.Click += new global::System.EventHandler(this.OnRewindClick);
+			this.positionSlider.Animated = false;
+			this.positionSlider.AnimationSize = 0.2f;
+			this.positionSlider.AnimationSpeed = global::MediaSlider.MediaSlider.AnimateSpeed.NORMAL;
+			componentResourceManager.ApplyResources(this.positionSlider, global::App.Common.StringTable.Get(6778));
+			this.positionSlider.BackColor = global::System.Drawing.Color.Transparent;
+			this.positionSlider.BackGroundImage = null;
+			this.positionSlider.ButtonAccentColor = global::System.Drawing.Color.LightSkyBlue;
+			this.positionSlider.ButtonBorderColor = global::System.Drawing.Color.SteelBlue;
+			this.positionSlider.ButtonColor = global::System.Drawing.Color.FromArgb(61, 131, 235);
+			this.positionSlider.ButtonCornerRadius = 6U;
+			this.positionSlider.ButtonSize = new global::System.Drawing.Size(14, 8);
+			this.positionSlider.ButtonStyle = global::MediaSlider.MediaSlider.ButtonType.VERICAL_DROP;
+			this.positionSlider.ContextMenuStrip = null;
+			this.positionSlider.IsForRangeSelect = false;
+			this.positionSlider.IsForShowMeter = false;
+			this.positionSlider.IsForShowSegment = false;
+			this.positionSlider.LargeChange = 2;
+			this.positionSlider.Maximum = 10;
+			this.positionSlider.Minimum = 0;
+			this.positionSlider.Name = global::App.Common.StringTable.Get(6778);
+			this.positionSlider.Orientation = global::System.Windows.Forms.Orientation.Horizontal;
+			this.positionSlider.RangeEndPixels = 1;
+			this.positionSlider.RangeStartPixels = 0;
+			this.positionSlider.ShowButtonOnHover = false;
+			this.positionSlider.SliderFlyOut = global::MediaSlider.MediaSlider.FlyOutStyle.NONE;
+			this.positionSlider.SmallChange = 1;
+			this.positionSlider.SmoothScrolling = true;
+			this.positionSlider.TickColor = global::System.Drawing.Color.DarkGray;
+			this.positionSlider.TickStyle = global::System.Windows.Forms.TickStyle.None;
+			this.positionSlider.TickType = global::MediaSlider.MediaSlider.TickMode.NONE;
+			this.positionSlider.TrackBorderColor = global::System.Drawing.Color.FromArgb(160, 255, 255, 255);
+			this.positionSlider.TrackDepth = 4;
+			this.positionSlider.TrackFillColor = global::System.Drawing.Color.Transparent;
+			this.positionSlider.TrackProgressColor = global::System.Drawing.Color.LightSkyBlue;
+			this.positionSlider.TrackShadow = true;
+			this.positionSlider.TrackShadowColor = global::System.Drawing.Color.DarkGray;
+			this.positionSlider.TrackStyle = global::MediaSlider.MediaSlider.TrackType.NORMAL;
+			this.positionSlider.Value = 0;
+			this.positionSlider.ValueChanged += new global::MediaSlider.MediaSlider.ValueChangedDelegate(this.OnPlaybackCheck);
+			this.positionSlider.Scroll += new global::System.Windows.Forms.ScrollEventHandler(this.OnSliderScroll);
+			this.positionSlider.MouseDown += new global::System.Windows.Forms.MouseEventHandler(this.OnSliderMouseDown);
+			this.positionSlider.MouseUp += new global::System.Windows.Forms.MouseEventHandler(this.OnSliderMouseUp);
+			this.elapsedTimeLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.elapsedTimeLabel.BorderStyle = global::System.Windows.Forms.BorderStyle.FixedSingle;
+			componentResourceManager.ApplyResources(this.elapsedTimeLabel, global::App.Common.StringTable.Get(6810));
+			this.elapsedTimeLabel.ForeColor = global::System.Drawing.Color.FromArgb(240, 240, 240);
+			this.elapsedTimeLabel.Name = global::App.Common.StringTable.Get(6810);
+			componentResourceManager.ApplyResources(this.optionsPanel, global::App.Common.StringTable.Get(18985));
+			this.optionsPanel.BackColor = global::System.Drawing.Color.FromArgb(224, 224, 224);
+			this.optionsPanel.Controls.Add(this.moveUpButton);
+			this.optionsPanel.Controls.Add(this.moveDownButton);
+			this.optionsPanel.Controls.Add(this.formatPropertyGrid);
+			this.optionsPanel.Controls.Add(this.startButton);
+			this.optionsPanel.Controls.Add(this.cmbProfiles);
+			this.optionsPanel.Controls.Add(this.outputDirLabel);
+			this.optionsPanel.Controls.Add(this.bitrateComboBox);
+			this.optionsPanel.Controls.Add(this.sourceLabel);
+			this.optionsPanel.Name = global::App.Common.StringTable.Get(18985);
+			this.optionsPanel.TabStop = false;
+			componentResourceManager.ApplyResources(this.formatPropertyGrid, global::App.Common.StringTable.Get(19004));
+			this.formatPropertyGrid.BackColor = global::System.Drawing.Color.FromArgb(224, 224, 224);
+			this.formatPropertyGrid.LineColor = global::System.Drawing.Color.WhiteSmoke;
+			this.formatPropertyGrid.Name = global::App.Common.StringTable.Get(19004);
+			this.formatPropertyGrid.PropertySort = global::System.Windows.Forms.PropertySort.Categorized;
+			this.formatPropertyGrid.ToolbarVisible = false;
+			this.formatPropertyGrid.PropertyValueChanged += new global::System.Windows.Forms.PropertyValueChangedEventHandler(this.OnFormatPropertyChanged);
+			componentResourceManager.ApplyResources(this.startButton, global::App.Common.StringTable.Get(19023));
+			this.startButton.Image = global::App.Common.ImageResources.preferences;
+			this.startButton.Name = global::App.Common.StringTable.Get(19023);
+			this.startButton.UseVisualStyleBackColor = true;
+			this.startButton.Click += new global::System.EventHandler(this.OnEditProfileClick);
+			componentResourceManager.ApplyResources(this.cmbProfiles, global::App.Common.StringTable.Get(19052));
+			this.cmbProfiles.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.cmbProfiles.FormattingEnabled = true;
+			this.cmbProfiles.Name = global::App.Common.StringTable.Get(19052);
+			this.cmbProfiles.SelectedIndexChanged += new global::System.EventHandler(this.OnProfileSelectionChanged);
+			componentResourceManager.ApplyResources(this.outputDirLabel, global::App.Common.StringTable.Get(5180));
+			this.outputDirLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.outputDirLabel.Name = global::App.Common.StringTable.Get(5180);
+			this.outputDirLabel.Click += new global::System.EventHandler(this.OnOutputDirLabelClick);
+			componentResourceManager.ApplyResources(this.bitrateComboBox, global::App.Common.StringTable.Get(19073));
+			this.bitrateComboBox.DrawMode = global::System.Windows.Forms.DrawMode.OwnerDrawFixed;
+			this.bitrateComboBox.DropDownBackColor = global::System.Drawing.Color.White;
+			this.bitrateComboBox.DropDownBorderColor = global::System.Drawing.Color.Black;
+			this.bitrateComboBox.FormattingEnabled = true;
+			this.bitrateComboBox.Name = global::App.Common.StringTable.Get(19073);
+			this.bitrateComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnFormatSelectionChanged);
+			this.bitrateComboBox.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.SuppressKeyPressSound);
+			componentResourceManager.ApplyResources(this.sourceLabel, global::App.Common.StringTable.Get(5127));
+			this.sourceLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.sourceLabel.Name = global::App.Common.StringTable.Get(5127);
+			this.sourceLabel.Click += new global::System.EventHandler(this.OnSourceLabelClick);
+			componentResourceManager.ApplyResources(this.fileCountLabel, global::App.Common.StringTable.Get(19092));
+			this.fileCountLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.fileCountLabel.Name = global::App.Common.StringTable.Get(19092);
+			componentResourceManager.ApplyResources(this.clearListButton, global::App.Common.StringTable.Get(19105));
+			this.clearListButton.Name = global::App.Common.StringTable.Get(19105);
+			this.clearListButton.UseVisualStyleBackColor = true;
+			this.clearListButton.Click += new global::System.EventHandler(this.OnClearListClick);
+			componentResourceManager.ApplyResources(this.profileComboBox, global::App.Common.StringTable.Get(19144));
+			this.profileComboBox.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.profileComboBox.FormattingEnabled = true;
+			this.profileComboBox.Name = global::App.Common.StringTable.Get(19144);
+			this.profileComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnProfileComboSelectionChanged);
+			componentResourceManager.ApplyResources(this.cmbOutputDir, global::App.Common.StringTable.Get(19167));
+			this.cmbOutputDir.FormattingEnabled = true;
+			this.cmbOutputDir.Name = global::App.Common.StringTable.Get(19167);
+			this.cmbOutputDir.SelectedIndexChanged += new global::System.EventHandler(this.OnOutputDirSelectionChanged);
+			componentResourceManager.ApplyResources(this.browseButton, global::App.Common.StringTable.Get(19192));
+			this.browseButton.Image = global::App.Common.ImageResources.folder;
+			this.browseButton.Name = global::App.Common.StringTable.Get(19192);
+			this.browseButton.UseVisualStyleBackColor = true;
+			this.browseButton.Click += new global::System.EventHandler(this.OnBrowseOutputClick);
+			componentResourceManager.ApplyResources(this.statusHeaderLabel, global::App.Common.StringTable.Get(5095));
+			this.statusHeaderLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.statusHeaderLabel.Name = global::App.Common.StringTable.Get(5095);
+			componentResourceManager.ApplyResources(this.normalizeCheckBox, global::App.Common.StringTable.Get(19235));
+			this.normalizeCheckBox.BackColor = global::System.Drawing.Color.Transparent;
+			this.normalizeCheckBox.Name = global::App.Common.StringTable.Get(19235);
+			this.normalizeCheckBox.UseVisualStyleBackColor = false;
+			this.dgFiles.AllowDrop = true;
+			this.dgFiles.AllowUserToAddRows = false;
+			this.dgFiles.AllowUserToDeleteRows = false;
+			this.dgFiles.AllowUserToResizeRows = false;
+			alternatingRowStyle.BackColor = global::System.Drawing.Color.FromArgb(233, 233, 233);
+			alternatingRowStyle.SelectionBackColor = global::System.Drawing.Color.FromArgb(220, 223, 250);
+			alternatingRowStyle.SelectionForeColor = global::System.Drawing.Color.Black;
+			this.dgFiles.AlternatingRowsDefaultCellStyle = alternatingRowStyle;
+			componentResourceManager.ApplyResources(this.dgFiles, global::App.Common.StringTable.Get(19258));
+			this.dgFiles.AutoSizeColumnsMode = global::System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
+			this.dgFiles.BackgroundColor = global::System.Drawing.Color.FromArgb(230, 230, 230);
+			headerStyle.Alignment = global::System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+			headerStyle.BackColor = global::System.Drawing.Color.FromArgb(243, 243, 243);
+			headerStyle.Font = new global::System.Drawing.Font(global::App.Common.StringTable.Get(19273), 8.25f, global::System.Drawing.FontStyle.Bold, global::System.Drawing.GraphicsUnit.Point, 0);
+			headerStyle.ForeColor = global::System.Drawing.Color.FromArgb(52, 89, 152);
+			headerStyle.SelectionBackColor = global::System.Drawing.SystemColors.Highlight;
+			headerStyle.SelectionForeColor = global::System.Drawing.SystemColors.HighlightText;
+			headerStyle.WrapMode = global::System.Windows.Forms.DataGridViewTriState.True;
+			this.dgFiles.ColumnHeadersDefaultCellStyle = headerStyle;
+			this.dgFiles.ColumnHeadersHeightSizeMode = global::System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+			global::System.Windows.Forms.DataGridViewColumnCollection gridColumns = this.dgFiles.Columns;
+			global::System.Windows.Forms.DataGridViewColumn[] columns = new global::System.Windows.Forms.DataGridViewColumn[]
+			{
+				this.checkColumn,
+				this.imageColumn,
+				this.fileNameColumn2,
+				this.titleColumn2,
+				this.joinProgressColumn,
+				this.filePathColumn2,
+				this.extraColumn1,
+				this.extraColumn2,
+				this.extraColumn3,
+				this.durationColumn2,
+				this.artistColumn2,
+				this.extraColumn4,
+				this.extraColumn5,
+				this.extraColumn6,
+				this.albumColumn2,
+				this.trackColumn2,
+				this.extraColumn7,
+				this.bitrateColumn2,
+				this.sampleRateColumn2,
+				this.channelsColumn2
+			};
+			gridColumns.AddRange(columns);
+			this.dgFiles.ContextMenuStrip = this.filesContextMenu;
+			defaultCellStyle.Alignment = global::System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+			defaultCellStyle.BackColor = global::System.Drawing.Color.FromArgb(233, 233, 233);
+			defaultCellStyle.Font = new global::System.Drawing.Font(global::App.Common.StringTable.Get(19273), 8.25f, global::System.Drawing.FontStyle.Regular, global::System.Drawing.GraphicsUnit.Point, 0);
+			defaultCellStyle.ForeColor = global::System.Drawing.SystemColors.ControlText;
+			defaultCellStyle.SelectionBackColor = global::System.Drawing.Color.FromArgb(220, 223, 250);
+			defaultCellStyle.SelectionForeColor = global::System.Drawing.Color.Black;
+			defaultCellStyle.WrapMode = global::System.Windows.Forms.DataGridViewTriState.False;
+			this.dgFiles.DefaultCellStyle = defaultCellStyle;
+			this.dgFiles.EnableHeadersVisualStyles = false;
+			this.dgFiles.Name = global::App.Common.StringTable.Get(19258);
+			this.dgFiles.ReadOnly = true;
+			this.dgFiles.RowHeadersVisible = false;
+			this.dgFiles.SelectionMode = global::System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+			this.dgFiles.CellContentClick += new global::System.Windows.Forms.DataGridViewCellEventHandler(this.OnGridCellContentClick);
+			this.dgFiles.CellContentDoubleClick += new global::System.Windows.Forms.DataGridViewCellEventHandler(this.OnGridCellContentDoubleClick);
+			this.dgFiles.CellFormatting += new global::System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.FormatStatusCell);
+			this.dgFiles.CurrentCellChanged += new global::System.EventHandler(this.OnCurrentRowChanged);
+			this.dgFiles.DragDrop += new global::System.Windows.Forms.DragEventHandler(this.OnGridDragDrop);
+			this.dgFiles.DragEnter += new global::System.Windows.Forms.DragEventHandler(this.OnGridDragEnter);
+			this.dgFiles.MouseDown += new global::System.Windows.Forms.MouseEventHandler(this.OnGridMouseDown);
+			componentResourceManager.ApplyResources(this.MainToolStrip, global::App.Common.StringTable.Get(19314));
+			global::System.Windows.Forms.ToolStripItemCollection toolbarItems = this.MainToolStrip.Items;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.tsdbAddFile,
+				this.addFileButton,
+				this.addFolderButton,
+				this.toolStripSeparator1,
+				this.tsdbAddFolder,
+				this.tsdbImportList,
+				this.toolbarSeparator,
+				this.shareDropDownButton,
+				this.toolStripSeparator2,
+				this.joinButton,
+				this.cancelJoinButton,
+				this.toolStripSeparator3,
+				this.removeFileButton,
+				this.cancelButton2
+			};
+			toolbarItems.AddRange(array);
+			this.MainToolStrip.Name = global::App.Common.StringTable.Get(19314);
+			componentResourceManager.ApplyResources(this.tsdbAddFile, global::App.Common.StringTable.Get(19327));
+			this.tsdbAddFile.Image = global::App.Common.ImageResources.add1;
+			this.tsdbAddFile.Name = global::App.Common.StringTable.Get(19327);
+			this.tsdbAddFile.ButtonClick += new global::System.EventHandler(this.OnAddFilesClick);
+			this.tsdbAddFile.DropDownItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnRecentFileClicked);
+			componentResourceManager.ApplyResources(this.addFileButton, global::App.Common.StringTable.Get(19350));
+			this.addFileButton.Image = global::App.Common.ImageResources.delete1;
+			this.addFileButton.Name = global::App.Common.StringTable.Get(19350);
+			this.addFileButton.Click += new global::System.EventHandler(this.OnRemoveSelectedClick);
+			componentResourceManager.ApplyResources(this.addFolderButton, global::App.Common.StringTable.Get(19369));
+			this.addFolderButton.Image = global::App.Common.ImageResources.brush21;
+			this.addFolderButton.Name = global::App.Common.StringTable.Get(19369);
+			this.addFolderButton.Click += new global::System.EventHandler(this.OnClearClick);
+			this.toolStripSeparator1.Name = global::App.Common.StringTable.Get(19386);
+			componentResourceManager.ApplyResources(this.toolStripSeparator1, global::App.Common.StringTable.Get(19386));
+			componentResourceManager.ApplyResources(this.tsdbAddFolder, global::App.Common.StringTable.Get(19425));
+			this.tsdbAddFolder.Image = global::App.Common.ImageResources.folder_add1;
+			this.tsdbAddFolder.Name = global::App.Common.StringTable.Get(19425);
+			this.tsdbAddFolder.ButtonClick += new global::System.EventHandler(this.OnAddFolderClick);
+			this.tsdbAddFolder.DropDownItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnRecentFolderClicked);
+			componentResourceManager.ApplyResources(this.tsdbImportList, global::App.Common.StringTable.Get(19452));
+			this.tsdbImportList.Image = global::App.Common.ImageResources.import1;
+			this.tsdbImportList.Name = global::App.Common.StringTable.Get(19452);
+			this.tsdbImportList.ButtonClick += new global::System.EventHandler(this.OnAddFilesClicked);
+			this.tsdbImportList.DropDownItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnRecentEntryClicked);
+			this.toolbarSeparator.Name = global::App.Common.StringTable.Get(8068);
+			componentResourceManager.ApplyResources(this.toolbarSeparator, global::App.Common.StringTable.Get(8068));
+			componentResourceManager.ApplyResources(this.shareDropDownButton, global::App.Common.StringTable.Get(19481));
+			global::System.Windows.Forms.ToolStripItemCollection shareItems = this.shareDropDownButton.DropDownItems;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.facebookMenuItem,
+				this.twitterMenuItem,
+				this.googlePlusMenuItem,
+				this.linkedInMenuItem,
+				this.mailMenuItem
+			};
+			shareItems.AddRange(array);
+			this.shareDropDownButton.Image = global::App.Common.ImageResources.facebook_24;
+			this.shareDropDownButton.Name = global::App.Common.StringTable.Get(19481);
+			this.facebookMenuItem.Image = global::App.Common.ImageResources.facebook_24;
+			this.facebookMenuItem.Name = global::App.Common.StringTable.Get(19498);
+			componentResourceManager.ApplyResources(this.facebookMenuItem, global::App.Common.StringTable.Get(19498));
+			this.facebookMenuItem.Click += new global::System.EventHandler(this.OnShowAboutClicked);
+			this.twitterMenuItem.Image = global::App.Common.ImageResources.twitter_24;
+			this.twitterMenuItem.Name = global::App.Common.StringTable.Get(19521);
+			componentResourceManager.ApplyResources(this.twitterMenuItem, global::App.Common.StringTable.Get(19521));
+			this.twitterMenuItem.Click += new global::System.EventHandler(this.OnShowHelpClicked);
+			this.googlePlusMenuItem.Image = global::App.Common.ImageResources.googleplus_24;
+			this.googlePlusMenuItem.Name = global::App.Common.StringTable.Get(19542);
+			componentResourceManager.ApplyResources(this.googlePlusMenuItem, global::App.Common.StringTable.Get(19542));
+			this.googlePlusMenuItem.Click += new global::System.EventHandler(this.OnShowChangelogClicked);
+			this.linkedInMenuItem.Image = global::App.Common.ImageResources.linkedin_24;
+			this.linkedInMenuItem.Name = global::App.Common.StringTable.Get(19569);
+			componentResourceManager.ApplyResources(this.linkedInMenuItem, global::App.Common.StringTable.Get(19569));
+			this.linkedInMenuItem.Click += new global::System.EventHandler(this.OnShowLicenseClicked);
+			this.mailMenuItem.Image = global::App.Common.ImageResources.mail;
+			this.mailMenuItem.Name = global::App.Common.StringTable.Get(19592);
+			componentResourceManager.ApplyResources(this.mailMenuItem, global::App.Common.StringTable.Get(19592));
+			this.mailMenuItem.Click += new global::System.EventHandler(this.OnShowCreditsClicked);
+			this.toolStripSeparator2.Name = global::App.Common.StringTable.Get(19609);
+			componentResourceManager.ApplyResources(this.toolStripSeparator2, global::App.Common.StringTable.Get(19609));
+			componentResourceManager.ApplyResources(this.joinButton, global::App.Common.StringTable.Get(8165));
+			this.joinButton.Image = global::App.Common.ImageResources.cut1;
+			this.joinButton.Name = global::App.Common.StringTable.Get(8165);
+			this.joinButton.Click += new global::System.EventHandler(this.OpenCutDialog);
+			componentResourceManager.ApplyResources(this.cancelJoinButton, global::App.Common.StringTable.Get(19648));
+			this.cancelJoinButton.Image = global::App.Common.ImageResources.merge_24;
+			this.cancelJoinButton.Name = global::App.Common.StringTable.Get(19648);
+			this.cancelJoinButton.Click += new global::System.EventHandler(this.ColorSelectedRows);
+			this.toolStripSeparator3.Name = global::App.Common.StringTable.Get(19663);
+			componentResourceManager.ApplyResources(this.toolStripSeparator3, global::App.Common.StringTable.Get(19663));
+			componentResourceManager.ApplyResources(this.removeFileButton, global::App.Common.StringTable.Get(19702));
+			this.removeFileButton.Image = global::App.Common.ImageResources.flash1;
+			this.removeFileButton.Name = global::App.Common.StringTable.Get(19702);
+			this.removeFileButton.Click += new global::System.EventHandler(this.StartOrPauseConversion);
+			componentResourceManager.ApplyResources(this.cancelButton2, global::App.Common.StringTable.Get(19723));
+			this.cancelButton2.Image = global::App.Common.ImageResources.media_stop;
+			this.cancelButton2.Name = global::App.Common.StringTable.Get(19723);
+			this.cancelButton2.Click += new global::System.EventHandler(this.OnStopConvertClick);
+			global::System.Windows.Forms.ToolStripItemCollection menuItems = this.mainMenuStrip.Items;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.fileMenuItem,
+				this.exitMenuItem,
+				this.optionsMenuItem,
+				this.languageMenuItem,
+				this.optionsMenuItem2
+			};
+			menuItems.AddRange(array);
+			componentResourceManager.ApplyResources(this.mainMenuStrip, global::App.Common.StringTable.Get(19758));
+			this.mainMenuStrip.Name = global::App.Common.StringTable.Get(19758);
+			global::System.Windows.Forms.ToolStripItemCollection fileItems = this.fileMenuItem.DropDownItems;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.fileSubMenuItem,
+				this.priorityMenuItem,
+				this.editMenuItem
+			};
+			fileItems.AddRange(array);
+			this.fileMenuItem.Name = global::App.Common.StringTable.Get(19771);
+			componentResourceManager.ApplyResources(this.fileMenuItem, global::App.Common.StringTable.Get(19771));
+			this.fileSubMenuItem.Name = global::App.Common.StringTable.Get(19814);
+			componentResourceManager.ApplyResources(this.fileSubMenuItem, global::App.Common.StringTable.Get(19814));
+			this.fileSubMenuItem.Click += new global::System.EventHandler(this.OnFileSubMenuClick);
+			global::System.Windows.Forms.ToolStripItemCollection priorityItems = this.priorityMenuItem.DropDownItems;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.realTimePriorityItem,
+				this.highPriorityItem,
+				this.aboveNormalPriorityItem,
+				this.normalPriorityItem,
+				this.belowNormalPriorityItem,
+				this.idlePriorityItem
+			};
+			priorityItems.AddRange(array);
+			this.priorityMenuItem.Name = global::App.Common.StringTable.Get(19877);
+			componentResourceManager.ApplyResources(this.priorityMenuItem, global::App.Common.StringTable.Get(19877));
+			this.realTimePriorityItem.Name = global::App.Common.StringTable.Get(19912);
+			componentResourceManager.ApplyResources(this.realTimePriorityItem, global::App.Common.StringTable.Get(19912));
+			this.realTimePriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.highPriorityItem.Name = global::App.Common.StringTable.Get(19963);
+			componentResourceManager.ApplyResources(this.highPriorityItem, global::App.Common.StringTable.Get(19963));
+			this.highPriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.aboveNormalPriorityItem.Name = global::App.Common.StringTable.Get(20006);
+			componentResourceManager.ApplyResources(this.aboveNormalPriorityItem, global::App.Common.StringTable.Get(20006));
+			this.aboveNormalPriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.normalPriorityItem.Name = global::App.Common.StringTable.Get(20063);
+			componentResourceManager.ApplyResources(this.normalPriorityItem, global::App.Common.StringTable.Get(20063));
+			this.normalPriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.belowNormalPriorityItem.Name = global::App.Common.StringTable.Get(20110);
+			componentResourceManager.ApplyResources(this.belowNormalPriorityItem, global::App.Common.StringTable.Get(20110));
+			this.belowNormalPriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.idlePriorityItem.Name = global::App.Common.StringTable.Get(20167);
+			componentResourceManager.ApplyResources(this.idlePriorityItem, global::App.Common.StringTable.Get(20167));
+			this.idlePriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
+			this.editMenuItem.Image = global::App.Common.ImageResources.exit;
+			this.editMenuItem.Name = global::App.Common.StringTable.Get(20210);
+			componentResourceManager.ApplyResources(this.editMenuItem, global::App.Common.StringTable.Get(20210));
+			this.editMenuItem.Click += new global::System.EventHandler(this.OnExitClick);
+			global::System.Windows.Forms.ToolStripItemCollection optionsItems = this.exitMenuItem.DropDownItems;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.normalizeConvertedAudioFilesToolStripMenuItem,
+				this.fadeInFadeOutMenuItem,
+				this.toolStripSeparator4,
+				this.overwriteMenuItem
+			};
+			optionsItems.AddRange(array);
+			this.exitMenuItem.Name = global::App.Common.StringTable.Get(20253);
+			componentResourceManager.ApplyResources(this.exitMenuItem, global::App.Common.StringTable.Get(20253));
+			this.normalizeConvertedAudioFilesToolStripMenuItem.Name = global::App.Common.StringTable.Get(20290);
+			componentResourceManager.ApplyResources(this.normalizeConvertedAudioFilesToolStripMenuItem, global::App.Common.StringTable.Get(20290));
+			this.normalizeConvertedAudioFilesToolStripMenuItem.Click += new global::System.EventHandler(this.OnNormalizeToggled);
+			this.fadeInFadeOutMenuItem.Name = global::App.Common.StringTable.Get(20381);
+			componentResourceManager.ApplyResources(this.fadeInFadeOutMenuItem, global::App.Common.StringTable.Get(20381));
+			this.fadeInFadeOutMenuItem.Click += new global::System.EventHandler(this.ToggleFadeInFadeOut);
+			this.toolStripSeparator4.Name = global::App.Common.StringTable.Get(20462);
+			componentResourceManager.ApplyResources(this.toolStripSeparator4, global::App.Common.StringTable.Get(20462));
+			this.overwriteMenuItem.Name = global::App.Common.StringTable.Get(20499);
+			componentResourceManager.ApplyResources(this.overwriteMenuItem, global::App.Common.StringTable.Get(20499));
+			this.overwriteMenuItem.Click += new global::System.EventHandler(this.ToggleOverwrite);
+			this.optionsMenuItem.Name = global::App.Common.StringTable.Get(20590);
+			componentResourceManager.ApplyResources(this.optionsMenuItem, global::App.Common.StringTable.Get(20590));
+			this.languageMenuItem.Name = global::App.Common.StringTable.Get(20613);
+			componentResourceManager.ApplyResources(this.languageMenuItem, global::App.Common.StringTable.Get(20613));
+			global::System.Windows.Forms.ToolStripItemCollection helpItems = this.optionsMenuItem2.DropDownItems;
+			array = new global::System.Windows.Forms.ToolStripItem[]
+			{
+				this.helpMenuItem,
+				this.websiteMenuItem,
+				this.followMenuItem,
+				this.checkUpdatesMenuItem,
+				this.aboutMenuItem
+			};
+			helpItems.AddRange(array);
+			this.optionsMenuItem2.Name = global::App.Common.StringTable.Get(20664);
+			componentResourceManager.ApplyResources(this.optionsMenuItem2, global::App.Common.StringTable.Get(20664));
+			this.helpMenuItem.Image = global::App.Common.ImageResources.help2;
+			this.helpMenuItem.Name = global::App.Common.StringTable.Get(20707);
+			componentResourceManager.ApplyResources(this.helpMenuItem, global::App.Common.StringTable.Get(20707));
+			this.helpMenuItem.Click += new global::System.EventHandler(this.OpenHomepage);
+			this.websiteMenuItem.Image = global::App.Common.ImageResources.earth;
+			this.websiteMenuItem.Name = global::App.Common.StringTable.Get(20772);
+			componentResourceManager.ApplyResources(this.websiteMenuItem, global::App.Common.StringTable.Get(20772));
+			this.websiteMenuItem.Click += new global::System.EventHandler(this.OnVisitWebsiteClick);
+			this.followMenuItem.Image = global::App.Common.ImageResources.social_twitter_box_white_icon_24;
+			this.followMenuItem.Name = global::App.Common.StringTable.Get(20857);
+			componentResourceManager.ApplyResources(this.followMenuItem, global::App.Common.StringTable.Get(20857));
+			this.followMenuItem.Click += new global::System.EventHandler(this.OnOpenWebsiteClick);
+			this.checkUpdatesMenuItem.Name = global::App.Common.StringTable.Get(20926);
+			componentResourceManager.ApplyResources(this.checkUpdatesMenuItem, global::App.Common.StringTable.Get(20926));
+			this.checkUpdatesMenuItem.Click += new global::System.EventHandler(this.CheckForUpdates);
+			this.aboutMenuItem.Name = global::App.Common.StringTable.Get(20997);
+			componentResourceManager.ApplyResources(this.aboutMenuItem, global::App.Common.StringTable.Get(20997));
+			this.aboutMenuItem.Click += new global::System.EventHandler(this.OnAboutClick);
+			this.selectColumn.DataPropertyName = global::App.Common.StringTable.Get(14351);
+			this.selectColumn.Frozen = true;
+			componentResourceManager.ApplyResources(this.selectColumn, global::App.Common.StringTable.Get(21042));
+			this.selectColumn.Name = global::App.Common.StringTable.Get(21042);
+			this.selectColumn.ReadOnly = true;
+			this.fileNameColumn.DataPropertyName = global::App.Common.StringTable.Get(10048);
+			componentResourceManager.ApplyResources(this.fileNameColumn, global::App.Common.StringTable.Get(21097));
+			this.fileNameColumn.Name = global::App.Common.StringTable.Get(21097);
+			this.fileNameColumn.ReadOnly = true;
+			this.filePathColumn.DataPropertyName = global::App.Common.StringTable.Get(10082);
+			componentResourceManager.ApplyResources(this.filePathColumn, global::App.Common.StringTable.Get(21150));
+			this.filePathColumn.Name = global::App.Common.StringTable.Get(21150);
+			this.filePathColumn.ReadOnly = true;
+			this.titleColumn.DataPropertyName = global::App.Common.StringTable.Get(14616);
+			componentResourceManager.ApplyResources(this.titleColumn, global::App.Common.StringTable.Get(21203));
+			this.titleColumn.Name = global::App.Common.StringTable.Get(21203);
+			this.titleColumn.ReadOnly = true;
+			this.artistColumn.DataPropertyName = global::App.Common.StringTable.Get(14154);
+			componentResourceManager.ApplyResources(this.artistColumn, global::App.Common.StringTable.Get(21256));
+			this.artistColumn.Name = global::App.Common.StringTable.Get(21256);
+			this.artistColumn.ReadOnly = true;
+			this.albumColumn.DataPropertyName = global::App.Common.StringTable.Get(14848);
+			componentResourceManager.ApplyResources(this.albumColumn, global::App.Common.StringTable.Get(21309));
+			this.albumColumn.Name = global::App.Common.StringTable.Get(21309);
+			this.albumColumn.ReadOnly = true;
+			this.trackColumn.DataPropertyName = global::App.Common.StringTable.Get(10059);
+			componentResourceManager.ApplyResources(this.trackColumn, global::App.Common.StringTable.Get(21362));
+			this.trackColumn.Name = global::App.Common.StringTable.Get(21362);
+			this.trackColumn.ReadOnly = true;
+			this.durationColumn.DataPropertyName = global::App.Common.StringTable.Get(21415);
+			componentResourceManager.ApplyResources(this.durationColumn, global::App.Common.StringTable.Get(21426));
+			this.durationColumn.Name = global::App.Common.StringTable.Get(21426);
+			this.durationColumn.ReadOnly = true;
+			this.bitrateColumn.DataPropertyName = global::App.Common.StringTable.Get(14228);
+			componentResourceManager.ApplyResources(this.bitrateColumn, global::App.Common.StringTable.Get(21479));
+			this.bitrateColumn.Name = global::App.Common.StringTable.Get(21479);
+			this.bitrateColumn.ReadOnly = true;
+			this.sampleRateColumn.DataPropertyName = global::App.Common.StringTable.Get(14182);
+			componentResourceManager.ApplyResources(this.sampleRateColumn, global::App.Common.StringTable.Get(21532));
+			this.sampleRateColumn.Name = global::App.Common.StringTable.Get(21532);
+			this.sampleRateColumn.ReadOnly = true;
+			this.channelsColumn.DataPropertyName = global::App.Common.StringTable.Get(4156);
+			componentResourceManager.ApplyResources(this.channelsColumn, global::App.Common.StringTable.Get(21585));
+			this.channelsColumn.Name = global::App.Common.StringTable.Get(21585);
+			this.channelsColumn.ReadOnly = true;
+			this.outputPathColumn.DataPropertyName = global::App.Common.StringTable.Get(7689);
+			componentResourceManager.ApplyResources(this.outputPathColumn, global::App.Common.StringTable.Get(21640));
+			this.outputPathColumn.Name = global::App.Common.StringTable.Get(21640);
+			this.outputPathColumn.ReadOnly = true;
+			this.statusColumn.DataPropertyName = global::App.Common.StringTable.Get(7702);
+			componentResourceManager.ApplyResources(this.statusColumn, global::App.Common.StringTable.Get(21695));
+			this.statusColumn.Name = global::App.Common.StringTable.Get(21695);
+			this.statusColumn.ReadOnly = true;
+			this.progressColumn.DataPropertyName = global::App.Common.StringTable.Get(21750);
+			componentResourceManager.ApplyResources(this.progressColumn, global::App.Common.StringTable.Get(21771));
+			this.progressColumn.Name = global::App.Common.StringTable.Get(21771);
+			this.progressColumn.ReadOnly = true;
+			this.progressColumn.Resizable = global::System.Windows.Forms.DataGridViewTriState.True;
+			this.progressColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
+			this.bwConvertJoin.WorkerReportsProgress = true;
+			this.bwConvertJoin.WorkerSupportsCancellation = true;
+			this.bwConvertJoin.DoWork += new global::System.ComponentModel.DoWorkEventHandler(this.RunConversion);
+			this.bwConvertJoin.ProgressChanged += new global::System.ComponentModel.ProgressChangedEventHandler(this.UpdateProgress);
+			componentResourceManager.ApplyResources(this.helpLinkLabel, global::App.Common.StringTable.Get(21826));
+			this.helpLinkLabel.BackColor = global::System.Drawing.Color.Transparent;
+			this.helpLinkLabel.Name = global::App.Common.StringTable.Get(21826);
+			this.helpLinkLabel.TabStop = true;
+			this.helpLinkLabel.LinkClicked += new global::System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.OpenLink);
+			this.checkColumn.DataPropertyName = global::App.Common.StringTable.Get(14351);
+			checkCellStyle.Alignment = global::System.Windows.Forms.DataGridViewContentAlignment.MiddleRight;
+			checkCellStyle.NullValue = false;
+			this.checkColumn.DefaultCellStyle = checkCellStyle;
+			this.checkColumn.Frozen = true;
+			componentResourceManager.ApplyResources(this.checkColumn, global::App.Common.StringTable.Get(21845));
+			this.checkColumn.Name = global::App.Common.StringTable.Get(21845);
+			this.checkColumn.ReadOnly = true;
+			imageCellStyle.Alignment = global::System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+			imageCellStyle.NullValue = global::App.Common.StringTable.Get(21864);
+			this.imageColumn.DefaultCellStyle = imageCellStyle;
+			this.imageColumn.Frozen = true;
+			componentResourceManager.ApplyResources(this.imageColumn, global::App.Common.StringTable.Get(21873));
+			this.imageColumn.Name = global::App.Common.StringTable.Get(21873);
+			this.imageColumn.ReadOnly = true;
+			this.imageColumn.Resizable = global::System.Windows.Forms.DataGridViewTriState.False;
+			this.fileNameColumn2.DataPropertyName = global::App.Common.StringTable.Get(10048);
+			componentResourceManager.ApplyResources(this.fileNameColumn2, global::App.Common.StringTable.Get(21892));
+			this.fileNameColumn2.Name = global::App.Common.StringTable.Get(21892);
+			this.fileNameColumn2.ReadOnly = true;
+			this.titleColumn2.DataPropertyName = global::App.Common.StringTable.Get(14616);
+			componentResourceManager.ApplyResources(this.titleColumn2, global::App.Common.StringTable.Get(14702));
+			this.titleColumn2.Name = global::App.Common.StringTable.Get(14702);
+			this.titleColumn2.ReadOnly = true;
+			this.joinProgressColumn.DataPropertyName = global::App.Common.StringTable.Get(15395);
+			componentResourceManager.ApplyResources(this.joinProgressColumn, global::App.Common.StringTable.Get(14654));
+			this.joinProgressColumn.Name = global::App.Common.StringTable.Get(14654);
+			this.joinProgressColumn.ReadOnly = true;
+			this.joinProgressColumn.Resizable = global::System.Windows.Forms.DataGridViewTriState.True;
+			this.joinProgressColumn.SortMode = global::System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
+			this.filePathColumn2.DataPropertyName = global::App.Common.StringTable.Get(10082);
+			componentResourceManager.ApplyResources(this.filePathColumn2, global::App.Common.StringTable.Get(21907));
+			this.filePathColumn2.Name = global::App.Common.StringTable.Get(21907);
+			this.filePathColumn2.ReadOnly = true;
+			this.extraColumn1.DataPropertyName = global::App.Common.StringTable.Get(14589);
+			componentResourceManager.ApplyResources(this.extraColumn1, global::App.Common.StringTable.Get(21926));
+			this.extraColumn1.Name = global::App.Common.StringTable.Get(21926);
+			this.extraColumn1.ReadOnly = true;
+			this.extraColumn2.DataPropertyName = global::App.Common.StringTable.Get(14572);
+			componentResourceManager.ApplyResources(this.extraColumn2, global::App.Common.StringTable.Get(21957));
+			this.extraColumn2.Name = global::App.Common.StringTable.Get(21957);
+			this.extraColumn2.ReadOnly = true;
+			this.extraColumn3.DataPropertyName = global::App.Common.StringTable.Get(14553);
+			componentResourceManager.ApplyResources(this.extraColumn3, global::App.Common.StringTable.Get(21978));
+			this.extraColumn3.Name = global::App.Common.StringTable.Get(21978);
+			this.extraColumn3.ReadOnly = true;
+			this.durationColumn2.DataPropertyName = global::App.Common.StringTable.Get(21415);
+			componentResourceManager.ApplyResources(this.durationColumn2, global::App.Common.StringTable.Get(22001));
+			this.durationColumn2.Name = global::App.Common.StringTable.Get(22001);
+			this.durationColumn2.ReadOnly = true;
+			this.artistColumn2.DataPropertyName = global::App.Common.StringTable.Get(14154);
+			componentResourceManager.ApplyResources(this.artistColumn2, global::App.Common.StringTable.Get(22016));
+			this.artistColumn2.Name = global::App.Common.StringTable.Get(22016);
+			this.artistColumn2.ReadOnly = true;
+			this.extraColumn4.DataPropertyName = global::App.Common.StringTable.Get(8372);
+			componentResourceManager.ApplyResources(this.extraColumn4, global::App.Common.StringTable.Get(22037));
+			this.extraColumn4.Name = global::App.Common.StringTable.Get(22037);
+			this.extraColumn4.ReadOnly = true;
+			this.extraColumn5.DataPropertyName = global::App.Common.StringTable.Get(8385);
+			componentResourceManager.ApplyResources(this.extraColumn5, global::App.Common.StringTable.Get(22062));
+			this.extraColumn5.Name = global::App.Common.StringTable.Get(22062);
+			this.extraColumn5.ReadOnly = true;
+			this.extraColumn6.DataPropertyName = global::App.Common.StringTable.Get(7711);
+			componentResourceManager.ApplyResources(this.extraColumn6, global::App.Common.StringTable.Get(22083));
+			this.extraColumn6.Name = global::App.Common.StringTable.Get(22083);
+			this.extraColumn6.ReadOnly = true;
+			this.albumColumn2.DataPropertyName = global::App.Common.StringTable.Get(14848);
+			componentResourceManager.ApplyResources(this.albumColumn2, global::App.Common.StringTable.Get(14677));
+			this.albumColumn2.Name = global::App.Common.StringTable.Get(14677);
+			this.albumColumn2.ReadOnly = true;
+			this.trackColumn2.DataPropertyName = global::App.Common.StringTable.Get(10059);
+			componentResourceManager.ApplyResources(this.trackColumn2, global::App.Common.StringTable.Get(22112));
+			this.trackColumn2.Name = global::App.Common.StringTable.Get(22112);
+			this.trackColumn2.ReadOnly = true;
+			this.extraColumn7.DataPropertyName = global::App.Common.StringTable.Get(14324);
+			componentResourceManager.ApplyResources(this.extraColumn7, global::App.Common.StringTable.Get(22139));
+			this.extraColumn7.Name = global::App.Common.StringTable.Get(22139);
+			this.extraColumn7.ReadOnly = true;
+			this.bitrateColumn2.DataPropertyName = global::App.Common.StringTable.Get(14228);
+			componentResourceManager.ApplyResources(this.bitrateColumn2, global::App.Common.StringTable.Get(22170));
+			this.bitrateColumn2.Name = global::App.Common.StringTable.Get(22170);
+			this.bitrateColumn2.ReadOnly = true;
+			this.sampleRateColumn2.DataPropertyName = global::App.Common.StringTable.Get(14182);
+			componentResourceManager.ApplyResources(this.sampleRateColumn2, global::App.Common.StringTable.Get(22201));
+			this.sampleRateColumn2.Name = global::App.Common.StringTable.Get(22201);
+			this.sampleRateColumn2.ReadOnly = true;
+			this.channelsColumn2.DataPropertyName = global::App.Common.StringTable.Get(4156);
+			componentResourceManager.ApplyResources(this.channelsColumn2, global::App.Common.StringTable.Get(17113));
+			this.channelsColumn2.Name = global::App.Common.StringTable.Get(17113);
+			this.channelsColumn2.ReadOnly = true;
+			componentResourceManager.ApplyResources(this, global::App.Common.StringTable.Get(8248));
+			this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+			this.Controls.Add(this.helpLinkLabel);
+			this.Controls.Add(this.dgFiles);
+			this.Controls.Add(this.statusStrip);
+			this.Controls.Add(this.listPanel);
+			this.Controls.Add(this.optionsPanel);
+			this.Controls.Add(this.cancelButton);
+			this.Controls.Add(this.fileCountLabel);
+			this.Controls.Add(this.clearListButton);
+			this.Controls.Add(this.profileComboBox);
+			this.Controls.Add(this.cmbOutputDir);
+			this.Controls.Add(this.browseButton);
+			this.Controls.Add(this.statusHeaderLabel);
+			this.Controls.Add(this.normalizeCheckBox);
+			this.Controls.Add(this.MainToolStrip);
+			this.Controls.Add(this.mainMenuStrip);
+			base.KeyPreview = true;
+			this.MainMenuStrip = this.mainMenuStrip;
+			this.Name = global::App.Common.StringTable.Get(22224);
+			base.ShowInTaskbar = true;
+			base.FormClosing += new global::System.Windows.Forms.FormClosingEventHandler(this.OnFormClosing);
+			base.FormClosed += new global::System.Windows.Forms.FormClosedEventHandler(this.OnFormClosedKillProcesses);
+			base.Load += new global::System.EventHandler(this.HandleFormLoad);
+			this.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.OnEscapeKeyDown);
+			((global::System.ComponentModel.ISupportInitialize)this.cpuCounter).EndInit();
+			this.filesContextMenu.ResumeLayout(false);
+			this.statusStrip.ResumeLayout(false);
+			this.statusStrip.PerformLayout();
+			this.listPanel.ResumeLayout(false);
+			this.listPanel.PerformLayout();
+			this.optionsPanel.ResumeLayout(false);
+			this.optionsPanel.PerformLayout();
+			((global::System.ComponentModel.ISupportInitialize)this.dgFiles).EndInit();
+			this.MainToolStrip.ResumeLayout(false);
+			this.MainToolStrip.PerformLayout();
+			this.mainMenuStrip.ResumeLayout(false);
+			this.mainMenuStrip.PerformLayout();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+	}
+}
