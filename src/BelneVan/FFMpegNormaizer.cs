@@ -123,13 +123,13 @@ namespace BelneVan
                                 int CurrentSecs = System.Convert.ToInt32(dur.TotalMilliseconds / 10);
                                 int SelectedRowLength = 0;
 
-                                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["FLV Duration"] == true)
+                                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SASE"] == true)
                                 {
-                                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Length"]);
+                                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SelectedDurationInSecs"]);
                                 }
                                 else
                                 {
-                                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Original Length"]);
+                                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["DurationInSecs"]);
                                 }
                                 // The row length is doubled and the full length added back below,
                                 // so this pass fills the upper half. With length 9100 and current
@@ -137,13 +137,13 @@ namespace BelneVan
                                 SelectedRowLength *= 2;
 
                                 int SelectedRowCompleteSecs = 0;
-                                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["FLV Duration"] == true)
+                                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SASE"] == true)
                                 {
-                                    SelectedRowCompleteSecs = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Length"]);
+                                    SelectedRowCompleteSecs = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SelectedDurationInSecs"]);
                                 }
                                 else
                                 {
-                                    SelectedRowCompleteSecs = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Original Length"]);
+                                    SelectedRowCompleteSecs = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["DurationInSecs"]);
                                 }
 
 
@@ -200,13 +200,13 @@ namespace BelneVan
                 // jumps to 100.
                 int SelectedRowLength = 0;
 
-                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["FLV Duration"] == true)
+                if ((bool)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SASE"] == true)
                 {
-                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Length"]);
+                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["SelectedDurationInSecs"]);
                 }
                 else
                 {
-                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["Original Length"]);
+                    SelectedRowLength = ((int)frmMain.Instance.sourceTable.Rows[frmMain.Instance.SelectedDTRowIndex]["DurationInSecs"]);
                 }
 
                 frmMain.Instance.CompletedSecs = frmMain.Instance.CompletedSecs + SelectedRowLength;

@@ -182,8 +182,7 @@ namespace BelneVan
 
 				DataRow newRow = sourceTable.NewRow();
 				#region PopulateDataGridObject
-				newRow [ "col_file" ] = file;
-				newRow [ "col_output" ] = UpdateOutputNames ( file );
+				newRow [ "Source" ] = file;
 
 				fi = new FileInfo ( file );
 				fileSize = fi.Length;
@@ -192,18 +191,19 @@ namespace BelneVan
 				fileProgress = ( decimal ) fileSize / 1024;
 				fileProgress2 = fileProgress / 1024;
 		
-				newRow [ "col_name" ] = fi.Name;
+				newRow [ "FileName" ] = fi.Name;
 				newRow [ "col_profile" ] = cmbProfiles.Text;
 				newRow [ "col_size" ] = fileProgress2.ToString ( "N" );
 				newRow [ "col_modified" ] = fi.LastWriteTime.ToString ();
 				newRow [ "col_status" ] = 0;
 				newRow [ "col_created" ] = fi.CreationTime.ToString ();
-				newRow [ "col_check1" ] = false;
-				newRow [ "col_check2" ] = false;
-				newRow [ "col_progress" ] = -1;
-				newRow [ "col_check3" ] = false;
+				newRow [ "Merged" ] = false;
+				newRow [ "SASE" ] = false;
+				newRow [ "ProgressValue" ] = "";
+				newRow [ "MergeGroup" ] = -1;
+				newRow [ "IsCueSplitPoint" ] = false;
 				newRow [ "col_playtime" ] = "";
-				newRow [ "col_acquired" ] = true;
+				newRow [ "Checked" ] = true;
 				#endregion
 				#region RetrieveMediaInfo
 				proc = new Process ();
@@ -260,12 +260,13 @@ namespace BelneVan
 
 				//Retrieving playtime
 				FFMPEGInfo objFFMEG = new FFMPEGInfo ( file );
-				newRow [ "col_duration_msecs" ] = objFFMEG.DurationMsecs;
-				newRow [ "col_duration" ] = objFFMEG.DurationStr;
-				newRow [ "col_start_dt" ] = "00:00:00";
+				newRow [ "DurationInSecs" ] = objFFMEG.DurationMsecs;
+				newRow [ "SelectedDurationInSecs" ] = objFFMEG.DurationMsecs;
+				newRow [ "Duration" ] = objFFMEG.DurationStr;
+				newRow [ "SASTimecode" ] = "00:00:00";
 				// The end time defaults to the full duration, so the range initially covers the
 				// whole file.
-				newRow [ "col_end_dt" ] = newRow [ "col_duration" ];
+				newRow [ "SAETimecode" ] = newRow [ "Duration" ];
 
 				// The process has already been waited on, so it is killed only if it is somehow
 				// still running.
@@ -275,6 +276,7 @@ namespace BelneVan
 				// The row joins the table only after every field is filled, so any earlier return
 				// or exception leaves sourceTable unchanged.
 				sourceTable.Rows.Add ( newRow );
+				UpdateOutputNames ( sourceTable.Rows.Count - 1 );
 				GC.Collect ();
 				this.btnPlay.Enabled = true;
 				RecentFiles.Add ( file );

@@ -61,9 +61,9 @@ namespace BelneVan
 
                 // Runs only when a different file is selected, so selecting the same row again
                 // leaves playback running.
-                if (dgFiles.CurrentRow.Cells["strFilePath"].Value.ToString() != currentFile)
+                if (((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Source"].ToString() != currentFile)
                 {
-                    currentFile = dgFiles.CurrentRow.Cells["strFilePath"].Value.ToString();
+                    currentFile = ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Source"].ToString();
 
                     DataRowView drv = (DataRowView)dgFiles.CurrentRow.DataBoundItem;
 
@@ -75,7 +75,7 @@ namespace BelneVan
                     TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
                     // The slider counts seconds. A value of 3725 shows "01h:02m:05s:" followed by
                     // the row's TotalTime text.
-                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + dgFiles.CurrentRow.Cells["TotalTime"].Value.ToString()).ToString();
+                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
 
                   }
             }
@@ -91,7 +91,7 @@ namespace BelneVan
                 {
                     positionSlider.Value++;
                     TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
-                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + dgFiles.CurrentRow.Cells["TotalTime"].Value.ToString()).ToString();
+                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
 
                 }
             }
@@ -209,7 +209,7 @@ namespace BelneVan
             if (dgFiles.CurrentRow != null)
             {
                 TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
-                elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + dgFiles.CurrentRow.Cells["TotalTime"].Value.ToString()).ToString();
+                elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
             }
 
         }
@@ -407,7 +407,7 @@ namespace BelneVan
             // Output names are recomputed for every row, even when the dialog is cancelled.
             for (int i = 0; i < sourceTable.Rows.Count; i++)
             {
-                sourceTable.Rows[i]["strOutputFile"] = UpdateOutputNames(sourceTable.Rows[i]["strFileName"].ToString());
+                UpdateOutputNames(i);
             }
         }
 

@@ -19,7 +19,7 @@ namespace BelneVan
                 return;
 
             string sourcepath = this.sourceTable.Rows[rowindex]["Source"].ToString();
-            bool KeepTheSameMetadata = (bool)this.sourceTable.Rows[rowindex]["KeepTheSameMetadata"];
+            bool KeepTheSameMetadata = (bool)this.sourceTable.Rows[rowindex]["Merged"];
 
             string finalExpectedDestinationpath = "";
             string finalExpectedDestinationAlbumArtpath = "";
@@ -36,15 +36,15 @@ namespace BelneVan
 
             if (KeepTheSameMetadata)
             {
-                int sourceformat = (int)this.sourceTable.Rows[rowindex]["AudioFormat"];
+                int sourceformat = (int)this.sourceTable.Rows[rowindex]["MergeGroup"];
                 int srcidx = 0;
 
                 // Scans rows up to and including this one for the first row with the same
-                // AudioFormat that is already a cue split point. That row's OutputFormat is
+                // MergeGroup that is already a cue split point. That row's OutputFormat is
                 // reused, so the rows share its output.
                 for (srcidx = 0; srcidx <= rowindex; srcidx++)
                 {
-                    if (this.sourceTable.Rows[srcidx]["AudioFormat"].ToString()
+                    if (this.sourceTable.Rows[srcidx]["MergeGroup"].ToString()
                         == sourceformat.ToString() &&
                         this.sourceTable.Rows[srcidx]["IsCueSplitPoint"].ToString()
                         == bool.TrueString)
@@ -57,16 +57,16 @@ namespace BelneVan
                 }
 
                 // No matching split point was found, so this row becomes one. Its temp output is
-                // named from TempSource with "_Temp", in TempSource's folder. Later calls find
+                // named from Source with "_Temp", in Source's folder. Later calls find
                 // this row in the scan above.
                 if (!IsCueSplitPoint)
                 {
                     this.sourceTable.Rows[rowindex]["IsCueSplitPoint"] = true;
-                    filename = Path.GetFileNameWithoutExtension(this.sourceTable.Rows[rowindex]["TempSource"].ToString());
+                    filename = Path.GetFileNameWithoutExtension(this.sourceTable.Rows[rowindex]["Source"].ToString());
 
                     filename += "_Temp";
 
-                    destdir = Path.GetDirectoryName(this.sourceTable.Rows[rowindex]["TempSource"].ToString());
+                    destdir = Path.GetDirectoryName(this.sourceTable.Rows[rowindex]["Source"].ToString());
                 }
             }
 
@@ -88,7 +88,7 @@ namespace BelneVan
             //if user didn't specify the output directory
             if (this.cmbOutputDir.Text.Trim() == Localizer.GetEnDevTextString("The same as input file"))
             {
-                // destdir is TempSource's folder for a new split point, while album art always
+                // destdir is Source's folder for a new split point, while album art always
                 // goes next to the source.
                 finalExpectedDestinationpath = Path.Combine(destdir, filename);
 
@@ -122,6 +122,9 @@ namespace BelneVan
             {
                 this.sourceTable.Rows[rowindex]["Album_Art_Destpath_FileName"] = OutputFilenameHelper.GetFinalFilename
                                                             (rowindex, finalExpectedDestinationAlbumArtpath);
+                // A split point's own encode goes to a temporary file that the join reads.
+                if ((bool)this.sourceTable.Rows[rowindex]["IsCueSplitPoint"])
+                    this.sourceTable.Rows[rowindex]["TempDestination"] = AppHelper.AppDataPath + @"Temp\" + Path.GetFileNameWithoutExtension(sourcepath) + "_Temp." + fileext;
             }
         }
 
@@ -313,7 +316,7 @@ namespace BelneVan
                             TimeSpan ts = new TimeSpan(0, int.Parse(durationstr.Substring(0, 2)), int.Parse(durationstr.Substring(3, 2)), int.Parse(durationstr.Substring(6, 2)), int.Parse(durationstr.Substring(9, 2)) * 10);
                             int totsecs = (int)(ts.TotalMilliseconds / 10.0);
                             int totalvalue = 0;
-                            totalvalue = ((bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["IsCueSplitPoint"]) ? ((int)this.sourceTable.Rows[this.SelectedDTRowIndex]["SelectedDurationInSecs"]) : ((int)this.sourceTable.Rows[this.SelectedDTRowIndex]["DurationInSecs"]);
+                            totalvalue = ((bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["Merged"]) ? ((int)this.sourceTable.Rows[this.SelectedDTRowIndex]["SelectedDurationInSecs"]) : ((int)this.sourceTable.Rows[this.SelectedDTRowIndex]["DurationInSecs"]);
                             // With normalization, the total is doubled so that this encoding pass
                             // reaches only 50% of the row's progress.
                             if (this.NormalizeAudioFiles)
@@ -352,7 +355,7 @@ namespace BelneVan
             }
             while (!this.psFFMpeg.HasExited);
 
-            bool IsCuePoint = (bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["IsCueSplitPoint"];
+            bool IsCuePoint = (bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["Merged"];
             string path = "";
             // Split-point rows write to TempDestination, which is queued for deletion.
             if (IsCuePoint)
@@ -384,7 +387,7 @@ namespace BelneVan
                 DataRow row = ((DataRowView)this.dgFiles.Rows[i].DataBoundItem).Row;
                 if (row == this.sourceTable.Rows[this.SelectedDTRowIndex])
                 {
-                    this.dgFiles.Rows[i].Cells["ProgressValue"].Value = e.ProgressPercentage;
+                    row["ProgressValue"] = e.ProgressPercentage;
                 }
             }
 
@@ -401,6 +404,9 @@ namespace BelneVan
 
         private void OnConvertCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A file whose encode ran to its end can be played and opened.
+            if (e.Error == null && !this.isConverting)
+                this.sourceTable.Rows[this.SelectedDTRowIndex]["ProgressValue"] = "Completed";
         }
 
         private void OnElapsedTick(object sender, EventArgs e)
@@ -444,14 +450,14 @@ namespace BelneVan
                 return;
 
             // Only rows whose ProgressValue is "Completed" have an output file to play.
-            if (dgFiles.CurrentRow.Cells["ProgressValue"].Value.ToString() != "Completed")
+            if (((DataRowView)dgFiles.CurrentRow.DataBoundItem)["ProgressValue"].ToString() != "Completed")
             {
                 AppHelper.ShowMessage("Please convert the file before playing");
                 return;
             }
 
             StopPlayback(null, null);
-            string src = dgFiles.CurrentRow.Cells["OutputFormat"].Value.ToString();
+            string src = ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["OutputFormat"].ToString();
             // The path is quoted so spaces survive on the command line.
             pendingInputFile = "\"" + src + "\"";
             StartEncoderProcess();
@@ -460,7 +466,7 @@ namespace BelneVan
 
             // DurationInSecs is in hundredths, so dividing by 100 gives whole seconds; 20543
             // becomes 205.
-            positionSlider.Maximum = (int)dgFiles.CurrentRow.Cells["DurationInSecs"].Value / 100;
+            positionSlider.Maximum = (int)((DataRowView)dgFiles.CurrentRow.DataBoundItem)["DurationInSecs"] / 100;
             convertState = ConversionState.Ready;
 
             btnStop.Enabled = true;
@@ -485,7 +491,7 @@ namespace BelneVan
                 return;
             // "/select," opens the folder with the file highlighted. This menu item selects the
             // source file, while Open File selects the output.
-            string arguments = string.Format("/select, \"{0}\"", dgFiles.CurrentRow.Cells["Source"].Value.ToString());
+            string arguments = string.Format("/select, \"{0}\"", ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Source"].ToString());
 
             ProcessStartInfo ps = new ProcessStartInfo();
             ps.FileName = "explorer.exe";
@@ -500,13 +506,13 @@ namespace BelneVan
             if (dgFiles.CurrentRow == null)
                 return;
 
-            if (dgFiles.CurrentRow.Cells["ProgressValue"].Value.ToString() != "Completed")
+            if (((DataRowView)dgFiles.CurrentRow.DataBoundItem)["ProgressValue"].ToString() != "Completed")
             {
                 AppHelper.ShowMessage("Please convert the file before playing");
                 return;
             }
 
-            string arguments = string.Format("/select, \"{0}\"", dgFiles.CurrentRow.Cells["OutputFormat"].Value.ToString());
+            string arguments = string.Format("/select, \"{0}\"", ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["OutputFormat"].ToString());
 
             ProcessStartInfo ps = new ProcessStartInfo();
             ps.FileName = "explorer.exe";

@@ -44,7 +44,7 @@ namespace BelneVan
             if (dgFiles.CurrentRow == null) return;
 
             var rw = (DataRowView)dgFiles.CurrentRow.DataBoundItem;
-            var dlg = new frmCut(dgFiles.CurrentRow.Cells["Input"].Value.ToString(), rw.Row);
+            var dlg = new frmCut(rw["Source"].ToString(), rw.Row);
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 // Repaints so the cut icon appears.
@@ -63,7 +63,7 @@ namespace BelneVan
                     var row = rw.Row;
 
                     // Cut outranks Merged; both columns must hold a bool or the cast throws.
-                    var cut = (bool)row["Cut"];
+                    var cut = (bool)row["SASE"];
                     if (cut == true)
                     {
                         e.Value = ImageResources.cut;

@@ -44,9 +44,9 @@ namespace BelneVan
         private System.Windows.Forms.Panel listPanel;
         private System.Windows.Forms.Timer progressTimer;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
-        private System.Windows.Forms.ToolStripMenuItem menuItem1;
+        private System.Windows.Forms.ToolStripMenuItem showInFolderMenuItem;
         private System.Windows.Forms.NotifyIcon notifyIcon;
-        private System.Windows.Forms.ToolStripMenuItem menuItem2;
+        private System.Windows.Forms.ToolStripMenuItem openFileMenuItem;
         private System.Windows.Forms.ComboBox profileComboBox;
         private System.Windows.Forms.ContextMenuStrip gridContextMenu;
         private System.Windows.Forms.Button clearListButton;
@@ -77,13 +77,13 @@ namespace BelneVan
         private OptionsPanel optionsPanel;
         private System.Windows.Forms.Button startButton;
         private System.Windows.Forms.Timer elapsedTimer;
-        private System.Windows.Forms.ToolStripMenuItem menuItem3;
-        private System.Windows.Forms.ToolStripMenuItem menuItem4;
-        private System.Windows.Forms.ContextMenuStrip contextMenu2;
-        private System.Windows.Forms.ToolStripMenuItem menuItem5;
+        private System.Windows.Forms.ToolStripMenuItem playOutputMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem facebookMenuItem;
+        private System.Windows.Forms.ContextMenuStrip filesContextMenu;
+        private System.Windows.Forms.ToolStripMenuItem twitterMenuItem;
         private System.Windows.Forms.ToolStripMenuItem sourceMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem menuItem6;
-        private System.Windows.Forms.ToolStripMenuItem menuItem7;
+        private System.Windows.Forms.ToolStripMenuItem googlePlusMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem linkedInMenuItem;
         private System.Windows.Forms.ToolStripMenuItem priorityMenuItem;
         private System.Windows.Forms.ToolStripMenuItem realTimePriorityItem;
         private System.Windows.Forms.ToolStripMenuItem highPriorityItem;
@@ -104,44 +104,44 @@ namespace BelneVan
         public System.Windows.Forms.ToolStripSplitButton tsdbAddFile;
         public System.Windows.Forms.ToolStripSplitButton tsdbAddFolder;
         public System.Windows.Forms.ToolStripSplitButton tsdbImportList;
-        private System.Windows.Forms.ToolStripDropDownButton dropDownButton;
-        private System.Windows.Forms.ToolStripMenuItem menuItem8;
-        private System.Windows.Forms.ToolStripMenuItem menuItem9;
-        private System.Windows.Forms.ToolStripMenuItem menuItem10;
-        private System.Windows.Forms.ToolStripMenuItem menuItem11;
-        private System.Windows.Forms.ToolStripMenuItem menuItem12;
-        private System.Windows.Forms.ToolStripSeparator separator1;
-        private System.Windows.Forms.ToolStripSeparator separator2;
+        private System.Windows.Forms.ToolStripDropDownButton shareDropDownButton;
+        private System.Windows.Forms.ToolStripMenuItem mailMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fileSubMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem websiteMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem followMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem checkUpdatesMenuItem;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         public System.Windows.Forms.ToolStripMenuItem normalizeConvertedAudioFilesToolStripMenuItem;
         public System.ComponentModel.BackgroundWorker bwConvert;
         private System.Windows.Forms.ToolStripMenuItem fadeInFadeOutMenuItem;
         private System.Windows.Forms.ToolStripButton joinButton;
-        private System.Windows.Forms.ToolStripSeparator separator3;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripButton cancelJoinButton;
         public System.ComponentModel.BackgroundWorker bwConvertJoin;
-        private System.Windows.Forms.ToolStripSeparator separator4;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
         private System.Windows.Forms.ToolStripMenuItem overwriteMenuItem;
         private System.Windows.Forms.LinkLabel helpLinkLabel;
         private System.Windows.Forms.DataGridViewCheckBoxColumn checkColumn;
         private System.Windows.Forms.DataGridViewImageColumn imageColumn;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn fileNameColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn titleColumn2;
         private DataGridViewProgressColumn joinProgressColumn;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn3;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn4;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn5;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn6;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn7;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn8;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn9;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn10;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn11;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn12;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn13;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn14;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn15;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn16;
-        private System.Windows.Forms.DataGridViewTextBoxColumn gridColumn17;
+        private System.Windows.Forms.DataGridViewTextBoxColumn filePathColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn3;
+        private System.Windows.Forms.DataGridViewTextBoxColumn durationColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn artistColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn4;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn5;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn6;
+        private System.Windows.Forms.DataGridViewTextBoxColumn albumColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn trackColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn extraColumn7;
+        private System.Windows.Forms.DataGridViewTextBoxColumn bitrateColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn sampleRateColumn2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn channelsColumn2;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -217,6 +217,16 @@ namespace BelneVan
             DataColumn colgain = sourceTable.Columns.Add("gain", typeof(decimal));
             DataColumn colpeak = sourceTable.Columns.Add("peak", typeof(decimal));
             DataColumn colcues = sourceTable.Columns.Add("cues");
+
+            // The columns that adding, naming, merging, cutting and converting files read and
+            // write, each under one name.
+            foreach (string name in new string[] { "Source", "FileName", "OutputFormat", "TempDestination", "SASTimecode", "SAETimecode", "SADurationTimecode", "Duration", "ProgressValue", "Album_Art_Destpath_FileName",
+                "col_size", "col_modified", "col_status", "col_created", "col_profile", "col_format", "col_channels", "col_bitrate", "col_samplingrate", "col_playtime", "col_playtime_msecs" })
+                sourceTable.Columns.Add(name);
+            foreach (string name in new string[] { "Checked", "Merged", "IsCueSplitPoint", "SASE" })
+                sourceTable.Columns.Add(name, typeof(bool));
+            foreach (string name in new string[] { "MergeGroup", "DurationInSecs", "SelectedDurationInSecs", "ԢӢؙ֚ѢѥѾעӥ", "col_index" })
+                sourceTable.Columns.Add(name, typeof(int));
 
             // This is set last, so code reaching the form through Instance sees the finished
             // table. Creating a second frmMain overwrites it.

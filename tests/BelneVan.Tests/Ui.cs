@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using BelneVan;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BelneVan.Tests
+{
+    /// <summary>
+    /// Drives the program as a user would: starts the main form through its own load, answers the
+    /// modal dialogs that come up (recording their text) and calls the form's private handlers.
+    /// </summary>
+    public sealed class Ui : IDisposable
+    {
+        public readonly frmMain Form;
+        public readonly List<string> Dialogs = new List<string>();
+        public DialogResult Answer = DialogResult.Yes;
+        readonly Timer closer = new Timer { Interval = 50 };
+
+        public Ui()
+        {
+            closer.Tick += CloseModalDialogs;
+            closer.Start();
+            Form = new frmMain();
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        void CloseModalDialogs(object sender, EventArgs e)
+        {
+            foreach (Form f in new List<Form>(OpenForms()))
+            {
+                if (!f.Modal)
+                    continue;
+                Dialogs.Add(TextOf(f));
+                f.DialogResult = f is frmMessage ? DialogResult.OK : Answer;
+            }
+        }
+
+        static IEnumerable<Form> OpenForms()
+        {
+            foreach (Form f in Application.OpenForms)
+                yield return f;
+        }
+
+        static string TextOf(Form f)
+        {
+            string text = f.Text;
+            foreach (FieldInfo field in f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+            {
+                object value = field.GetValue(f);
+                if (value is string)
+                    text += "\n" + value;
+                else if (value is TextBox)
+                    text += "\n" + ((TextBox)value).Text;
+            }
+            return text;
+        }
+
+        public object Call(string method, params object[] args)
+        {
+            MethodInfo m = typeof(frmMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return m.Invoke(Form, args);
+        }
+
+        public T Field<T>(string name)
+        {
+            return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+        }
+
+        public void Dispose()
+        {
+            closer.Stop();
+            foreach (Form f in new List<Form>(OpenForms()))
+                if (f != Form)
+                    f.Dispose();
+            Form.Dispose();
+        }
+
+        /// <summary>
+        /// A new empty folder under the system's temporary folder.
+        /// </summary>
+        public static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "bv-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>
+        /// A short sine tone made by ffmpeg (through the stand-in on PATH).
+        /// </summary>
+        public static string Tone(string dir, string name, double seconds = 1, double volume = 0.25)
+        {
+            string path = Path.Combine(dir, name);
+            var psi = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i \"sine=frequency=440:duration=" + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+                "\" -af volume=" + volume.ToString(System.Globalization.CultureInfo.InvariantCulture) + " \"" + path + "\"");
+            psi.UseShellExecute = false;
+            using (var p = System.Diagnostics.Process.Start(psi))
+                p.WaitForExit();
+            return path;
+        }
+    }
+}
