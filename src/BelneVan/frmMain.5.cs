@@ -299,7 +299,8 @@ namespace BelneVan
                     DataRowView drv = (DataRowView)dgRowCol[i].DataBoundItem;
                     int iIndex = sourceTable.Rows.IndexOf(drv.Row);
 
-                    dgFiles.Rows.Remove(dgRowCol[i]);
+                    // The row leaves the table, and the bound grid row with it.
+                    sourceTable.Rows.RemoveAt(iIndex);
 
 
                 }
