@@ -19,6 +19,10 @@ namespace BelneVan.Tests
         public readonly frmMain Form;
         public readonly List<string> Dialogs = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
+        /// <summary>
+        /// Called with each modal dialog before it is answered; it may answer it itself.
+        /// </summary>
+        public Action<Form> OnDialog;
         readonly Timer closer = new Timer { Interval = 50 };
 
         public Ui()
@@ -37,7 +41,10 @@ namespace BelneVan.Tests
                 if (!f.Modal)
                     continue;
                 Dialogs.Add(TextOf(f));
-                f.DialogResult = f is frmMessage ? DialogResult.OK : Answer;
+                if (OnDialog != null)
+                    OnDialog(f);
+                if (f.Visible && f.DialogResult == DialogResult.None)
+                    f.DialogResult = f is frmMessage ? DialogResult.OK : Answer;
             }
         }
 
@@ -69,7 +76,12 @@ namespace BelneVan.Tests
 
         public T Field<T>(string name)
         {
-            return (T)typeof(frmMain).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+            return Field<T>(Form, name);
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         public void Dispose()
