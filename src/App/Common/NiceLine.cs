@@ -8,6 +8,11 @@ namespace App.Common
     /// </summary>
     public class NiceLine : Control
     {
+        public NiceLine()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -20,6 +20,7 @@ namespace App.Common
 
         public TimeUpDownControl()
         {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             nUpDown.Dock = DockStyle.Right;
             nUpDown.Width = 18;
             nUpDown.Maximum = int.MaxValue;
