@@ -50,7 +50,7 @@ namespace BelneVan
         {
             Text = Localizer.Translate("About");
             ClientSize = new Size(360, 160);
-            txtMsg.Text = AppHelper.MessageTitle + Environment.NewLine + Localizer.Translate("Version") + " " + Application.ProductVersion;
+            txtMsg.Text = AppHelper.ExpectedVersion;
         }
     }
 

@@ -70,8 +70,10 @@ namespace BelneVan.Tests
 
         public object Call(string method, params object[] args)
         {
-            MethodInfo m = typeof(frmMain).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            return m.Invoke(Form, args);
+            foreach (MethodInfo m in typeof(frmMain).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                if (m.Name == method && m.GetParameters().Length == args.Length)
+                    return m.Invoke(Form, args);
+            throw new MissingMethodException(method);
         }
 
         public T Field<T>(string name)
@@ -91,6 +93,7 @@ namespace BelneVan.Tests
                 if (f != Form)
                     f.Dispose();
             Form.Dispose();
+            BelneVan.Properties.Settings.Default.Reload();
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace App.Common
         /// <summary>
         /// The tray icon's text.
         /// </summary>
-        public static string ExpectedVersion = MessageTitle + " " + Application.ProductVersion;
+        public static string ExpectedVersion = MessageTitle + " " + typeof(AppHelper).Assembly.GetName().Version;
 
         /// <summary>
         /// The homepage that the help menu opens. The product's own address is not known here, so

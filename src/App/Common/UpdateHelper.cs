@@ -43,7 +43,7 @@ namespace App.Common
                 string latest;
                 using (WebClient client = new WebClient())
                     latest = client.DownloadString(Settings.Default.UpdateCheckUrl).Trim();
-                if (new Version(latest) > new Version(Application.ProductVersion))
+                if (new Version(latest) > typeof(UpdateHelper).Assembly.GetName().Version)
                     return Localizer.Translate("A new version is available: ") + latest;
                 return silent ? null : Localizer.Translate("You have the latest version.");
             }
