@@ -308,7 +308,9 @@ namespace BelneVan
                         {
                             int frmdurindex = line.LastIndexOf("Duration:") + "Duration:".Length;
                             int todurindex = line.IndexOf(", start:", frmdurindex);
-                            string durationstr = line.Substring(frmdurindex, (todurindex - frmdurindex) + 1);
+                            // ffmpeg writes a space after "Duration:", which is trimmed so the fields
+                            // below start at the hours.
+                            string durationstr = line.Substring(frmdurindex, (todurindex - frmdurindex) + 1).Trim();
                             // The TimeSpan takes hours, minutes, seconds and hundredths (times 10
                             // as milliseconds), so totsecs counts hundredths of a second, not
                             // seconds. For example, 00:03:25.43 gives 205430 ms and a totsecs of

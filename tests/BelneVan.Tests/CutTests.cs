@@ -60,8 +60,10 @@ namespace BelneVan.Tests
 
                     Invoke(cut, "btnMediaPlay_Click", null, null);
                     Assert.Equal(MPlayerHelper.PlayerStateEnum.Playing, cut.MPlayerHelper.PlayerState);
+                    Thread.Sleep(300);
                     Invoke(cut, "tsbMediaStop_Click", null, null);
-                    cut.MPlayerHelper.psMPlayer.WaitForExit(5000);
+                    Assert.True(cut.MPlayerHelper.psMPlayer.WaitForExit(5000));
+                    Assert.Equal(MPlayerHelper.PlayerStateEnum.Stopped, cut.MPlayerHelper.PlayerState);
                     Invoke(cut, "btnSave_Click", null, null);
                 };
 
@@ -82,7 +84,6 @@ namespace BelneVan.Tests
             Assert.StartsWith("mplayer.exe -slave -quiet -wid ", lines[0]);
             Assert.EndsWith("a.wav", lines[0]);
             Assert.Contains("mplayer.exe < seek 0.500 2", lines);
-            Assert.Contains("mplayer.exe < stop", lines);
         }
     }
 }

@@ -23,7 +23,11 @@ namespace BelneVan.Tests
                     ui.Form.cmbOutputDir.SelectedIndex = 1;
                     ui.Field<ComboBox>("profileComboBox").SelectedIndex = 2;
                     ui.Call("SetProcessPriority", ui.Field<ToolStripMenuItem>("highPriorityItem"), null);
+                    var normalize = ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem");
+                    bool wasNormalizing = normalize.Checked;
                     ui.Call("OnNormalizeToggled", null, null);
+                    Assert.NotEqual(wasNormalizing, normalize.Checked);
+                    normalize.Checked = true;
                     ui.Form.Width = 640;
                     ui.Call("OnFormClosing", null, new FormClosingEventArgs(CloseReason.UserClosing, false));
                 }
@@ -38,7 +42,8 @@ namespace BelneVan.Tests
             }
             finally
             {
-                Settings.Default.Reset();
+                foreach (System.Configuration.SettingsProperty p in Settings.Default.Properties)
+                    Settings.Default[p.Name] = System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
                 Settings.Default.Save();
             }
         }

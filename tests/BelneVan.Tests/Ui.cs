@@ -111,9 +111,14 @@ namespace BelneVan.Tests
         /// </summary>
         public static string Tone(string dir, string name, double seconds = 1, double volume = 0.25)
         {
+            return Generate(dir, name, "sine=frequency=440:duration=" + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture) +
+                "\" -af \"volume=" + volume.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        public static string Generate(string dir, string name, string source)
+        {
             string path = Path.Combine(dir, name);
-            var psi = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i \"sine=frequency=440:duration=" + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture) +
-                "\" -af volume=" + volume.ToString(System.Globalization.CultureInfo.InvariantCulture) + " \"" + path + "\"");
+            var psi = new System.Diagnostics.ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i \"" + source + "\" \"" + path + "\"");
             psi.UseShellExecute = false;
             using (var p = System.Diagnostics.Process.Start(psi))
                 p.WaitForExit();
