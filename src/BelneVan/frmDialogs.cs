@@ -26,6 +26,7 @@ namespace BelneVan
             txtMsg.ScrollBars = ScrollBars.Both;
             txtMsg.Dock = DockStyle.Fill;
             Button ok = new Button { Text = Localizer.Translate("OK"), Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+            ok.Click += delegate { Close(); };
             Controls.Add(txtMsg);
             Controls.Add(ok);
             AcceptButton = ok;
