@@ -119,6 +119,7 @@ namespace BelneVan.Tests
             {
                 ui.Form.AddFile(Ui.Tone(Ui.NewFolder(), "a.wav"));
                 ui.Dialogs.Clear();
+                ui.Field<CheckBox>("normalizeCheckBox").Checked = false;
 
                 ui.Call("StartOrPauseConversion", null, null);
 
