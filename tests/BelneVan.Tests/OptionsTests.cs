@@ -16,11 +16,13 @@ namespace BelneVan.Tests
         [Fact]
         public void ClosingKeepsTheChoicesForTheNextStart()
         {
+            string folder = Ui.NewFolder();
             try
             {
                 using (var ui = new Ui())
                 {
-                    ui.Form.cmbOutputDir.SelectedIndex = 1;
+                    ui.Form.cmbOutputDir.Items.Add(folder);
+                    ui.Form.cmbOutputDir.SelectedIndex = ui.Form.cmbOutputDir.Items.Count - 1;
                     ui.Field<ComboBox>("profileComboBox").SelectedIndex = 2;
                     ui.Call("SetProcessPriority", ui.Field<ToolStripMenuItem>("highPriorityItem"), null);
                     var normalize = ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem");
@@ -33,7 +35,7 @@ namespace BelneVan.Tests
                 }
                 using (var ui = new Ui())
                 {
-                    Assert.Equal(1, ui.Form.cmbOutputDir.SelectedIndex);
+                    Assert.Equal(folder, ui.Form.cmbOutputDir.Text);
                     Assert.Equal(2, ui.Field<ComboBox>("profileComboBox").SelectedIndex);
                     Assert.True(ui.Field<ToolStripMenuItem>("highPriorityItem").Checked);
                     Assert.True(ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem").Checked);
@@ -45,6 +47,7 @@ namespace BelneVan.Tests
                 foreach (System.Configuration.SettingsProperty p in Settings.Default.Properties)
                     Settings.Default[p.Name] = System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString((string)p.DefaultValue);
                 Settings.Default.Save();
+                File.Delete(AppHelper.AppDataPath + "OutputFolders.txt");
             }
         }
 
