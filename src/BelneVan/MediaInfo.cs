@@ -12,16 +12,4 @@ namespace BelneVan
         public string Channels = "";
         public string Text = "";
     }
-
-    public enum ConversionState { None, Ready, Started, Stopped }
-
-    public enum PriorityLevel { RealTime2, High2, AboveNormal2, Normal2, BelowNormal2, Idle2 }
-
-    /// <summary>
-    /// The ffmpeg program that the cut dialog runs.
-    /// </summary>
-    public static class Common
-    {
-        public const string ffmpeg = "ffmpeg.exe";
-    }
 }

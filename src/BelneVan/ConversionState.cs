@@ -1,0 +1,4 @@
+namespace BelneVan
+{
+    public enum ConversionState { None, Ready, Started, Stopped }
+}
