@@ -1,11 +1,23 @@
 // The program's images are not part of the source: each one is a blank placeholder of its size.
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace App.Common
 {
     internal static class ImageResources
     {
-        static Bitmap Blank(int size) { return new Bitmap(size, size); }
+        static readonly Dictionary<int, Bitmap> blanks = new Dictionary<int, Bitmap>();
+
+        /// <summary>
+        /// One shared blank image a size, since the grid asks for its icons on every paint.
+        /// </summary>
+        static Bitmap Blank(int size)
+        {
+            Bitmap blank;
+            if (!blanks.TryGetValue(size, out blank))
+                blanks[size] = blank = new Bitmap(size, size);
+            return blank;
+        }
 
         public static Bitmap add1 { get { return Blank(24); } }
         public static Bitmap brush21 { get { return Blank(24); } }
