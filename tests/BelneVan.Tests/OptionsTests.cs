@@ -17,6 +17,8 @@ namespace BelneVan.Tests
         public void ClosingKeepsTheChoicesForTheNextStart()
         {
             string folder = Ui.NewFolder();
+            File.Delete(System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
+            Settings.Default.Reload();
             try
             {
                 using (var ui = new Ui())
@@ -40,6 +42,8 @@ namespace BelneVan.Tests
                     Assert.True(ui.Field<ToolStripMenuItem>("highPriorityItem").Checked);
                     Assert.True(ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem").Checked);
                     Assert.Equal(640, ui.Form.Width);
+                    // Settings left as they were are kept too: the language menu still shows English.
+                    Assert.True(((ToolStripMenuItem)ui.Field<ToolStripMenuItem>("languageMenuItem").DropDownItems[0]).Checked);
                 }
             }
             finally
