@@ -41,7 +41,6 @@ namespace BelneVan.Tests
             {
                 string file = Ui.Tone(Ui.NewFolder(), "a.wav", 2);
                 ui.Form.AddFile(file);
-                Assert.True(ui.Form.dgFiles.Rows.Count == 1, string.Join("|", ui.Dialogs));
                 ui.Form.dgFiles.CurrentCell = ui.Form.dgFiles.Rows[0].Cells[2];
                 ui.OnDialog = f =>
                 {

@@ -25,6 +25,17 @@ namespace BelneVan.Tests
         public Action<Form> OnDialog;
         readonly Timer closer = new Timer { Interval = 50 };
 
+        /// <summary>
+        /// ApplyLanguage leaves the replaced controls wired to the form; once a test has disposed
+        /// that form, such a control may still be painted and throw. Without a handler Mono then
+        /// exits the application, disposing the forms of the test that is running, so the
+        /// exception is only written out.
+        /// </summary>
+        static Ui()
+        {
+            Application.ThreadException += (s, e) => Console.WriteLine(e.Exception);
+        }
+
         public Ui()
         {
             closer.Tick += CloseModalDialogs;
