@@ -78,7 +78,7 @@ namespace App.Common
         /// <summary>
         /// A file opened in the cut dialog counts as a recent file.
         /// </summary>
-        public static void RecentlyViewed(string path) { AddTo(files, path); }
+        public static void RecentlyViewed(string path) { AddRecentFile(path); }
 
         static void AddTo(List<string> list, string path)
         {
