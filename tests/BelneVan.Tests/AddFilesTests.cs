@@ -92,8 +92,9 @@ namespace BelneVan.Tests
                 Ui.Tone(dir, "a.mp3");
                 Ui.Tone(dir, "b.wav");
                 Ui.Tone(dir, "c.flac");
+                string d = Ui.Tone(Ui.NewFolder(), "d.ogg");
                 string xspf = Path.Combine(dir, "list.xspf");
-                File.WriteAllText(xspf, "<playlist><trackList>\n<track><location>a.mp3</location></track>\n<track><location>http://host/x.mp3</location></track>\n</trackList></playlist>");
+                File.WriteAllText(xspf, "<playlist><trackList>\n<track><location>a.mp3</location></track>\n<track><location>file://" + d + "</location></track>\n<track><location>http://host/x.mp3</location></track>\n</trackList></playlist>");
                 string conf = Path.Combine(dir, "list.conf");
                 File.WriteAllText(conf, "<playlist><track title=\"b.wav\"/><track/><track title=\"nothere.wav\"/></playlist>");
                 string m3u = Path.Combine(dir, "list.m3u");
@@ -104,7 +105,7 @@ namespace BelneVan.Tests
                 PlaylistImporter.ImportPlaylist(conf);
                 PlaylistImporter.ImportPlaylist(m3u);
 
-                Assert.Equal(new[] { "a.mp3", "b.wav", "c.flac" }, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
+                Assert.Equal(new[] { "a.mp3", "d.ogg", "b.wav", "c.flac" }, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
                 Assert.Equal("Can't locate file/folder: \r\n" + Path.Combine(dir, "nothere.wav") + "\r\n", ui.Form.SilentAddErr);
             }
         }

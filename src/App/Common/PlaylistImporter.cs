@@ -182,6 +182,8 @@ namespace App.Common {
                         location = matches[i].Groups["Pasto"].Value;
                         if (location.IndexOf("://") >= 0 && !location.ToLower().StartsWith("file://"))
                             continue;
+                        if (location.ToLower().StartsWith("file://"))
+                            location = location.Substring("file://".Length);
                         location = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), location);
                         location = System.IO.Path.GetFullPath(location);
                         if (File.Exists(location)) {
