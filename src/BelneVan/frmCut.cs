@@ -527,7 +527,17 @@ namespace BelneVan
         }
         private void btnExport_Click(object sender, EventArgs e)
         {
-            
+            OutFilepath = Drow["OutputFormat"].ToString();
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(OutFilepath));
+
+            // The track bars count milliseconds, the unit that bwCut_DoWork reads progress against.
+            TotalSecs = tbEndTime.Value - tbStartTime.Value;
+            CompletedSecs = 0;
+            errstr = "";
+            CreateFFMpegProcess();
+            psFFMpeg.StartInfo.Arguments = string.Format("-y -ss {0} -t {1} -i \"{2}\" \"{3}\"",
+                TimeUpDownControl.MsecsToString(tbStartTime.Value), TimeUpDownControl.MsecsToString(TotalSecs), Filepath, OutFilepath);
+            bwCut.RunWorkerAsync();
         }
 
         private void ShowOutputFile()
@@ -639,6 +649,14 @@ namespace BelneVan
 
         private void bwCut_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // ffmpeg may not have exited yet when its stderr ends; the pass that follows then adds
+            // only a line break to errstr.
+            if (e.Error != null)
+                AppHelper.ReportError(errstr + e.Error.Message, e.Error);
+            else if (errstr.Trim() != String.Empty)
+                AppHelper.ShowMessage(errstr);
+            else
+                ShowOutputFile();
         }
         #endregion //Conversion Worker
 

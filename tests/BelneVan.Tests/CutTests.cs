@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -84,6 +86,47 @@ namespace BelneVan.Tests
             Assert.StartsWith("mplayer.exe -slave -quiet -wid ", lines[0]);
             Assert.EndsWith("a.wav", lines[0]);
             Assert.Contains("mplayer.exe < seek 0.500 2", lines);
+        }
+
+        [Fact]
+        public void ExportEncodesTheSelectionAndShowsItOrTheError()
+        {
+            string log = Path.Combine(Ui.NewFolder(), "stubs.log");
+            Environment.SetEnvironmentVariable("STUBS_LOG", log);
+            using (var ui = new Ui())
+            {
+                string file = Ui.Tone(Ui.NewFolder(), "a.wav", 3);
+                ui.Form.AddFile(file);
+                ui.Form.dgFiles.CurrentCell = ui.Form.dgFiles.Rows[0].Cells[2];
+                string output = ui.Form.sourceTable.Rows[0]["OutputFormat"].ToString();
+                ui.OnDialog = f =>
+                {
+                    frmCut cut = f as frmCut;
+                    if (cut == null)
+                        return;
+                    // The duration probe is hidden, so the file's length is given here.
+                    cut.tbStartTime.Maximum = cut.tbEndTime.Maximum = 3000;
+                    cut.tbStartTime.Value = 500;
+                    cut.tbEndTime.Value = 2000;
+                    Invoke(cut, "btnExport_Click", null, null);
+                    while (cut.bwCut.IsBusy)
+                        Application.DoEvents();
+                    Assert.True(File.Exists(output));
+                    var psi = new ProcessStartInfo("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + output + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                    using (Process p = Process.Start(psi))
+                        Assert.InRange(double.Parse(p.StandardOutput.ReadToEnd(), System.Globalization.CultureInfo.InvariantCulture), 1.4, 1.6);
+
+                    File.Delete(file);
+                    Invoke(cut, "btnExport_Click", null, null);
+                    while (cut.bwCut.IsBusy)
+                        Application.DoEvents();
+                };
+
+                ui.Call("OpenCutDialog", null, null);
+
+                Assert.Contains(ui.Dialogs, d => d.Contains("No such file or directory"));
+                Assert.Equal(new[] { "explorer.exe " + output }, File.ReadAllLines(log).Where(l => l.StartsWith("explorer.exe")));
+            }
         }
     }
 }

@@ -24,6 +24,10 @@ namespace BelneVan.Tests
         /// </summary>
         public Action<Form> OnDialog;
         readonly Timer closer = new Timer { Interval = 50 };
+        /// <summary>
+        /// Dialogs whose OnDialog call is still running: it may pump messages while it waits.
+        /// </summary>
+        readonly List<Form> answering = new List<Form>();
 
         /// <summary>
         /// ApplyLanguage leaves the replaced controls wired to the form; once a test has disposed
@@ -49,11 +53,20 @@ namespace BelneVan.Tests
         {
             foreach (Form f in new List<Form>(OpenForms()))
             {
-                if (!f.Modal)
+                if (!f.Modal || answering.Contains(f))
                     continue;
                 Dialogs.Add(TextOf(f));
-                if (OnDialog != null)
-                    OnDialog(f);
+                // A timer does not tick again while its tick runs, so the dialogs that come up
+                // while OnDialog runs are answered by a second one.
+                answering.Add(f);
+                using (var nested = new Timer { Interval = 50 })
+                {
+                    nested.Tick += CloseModalDialogs;
+                    nested.Start();
+                    if (OnDialog != null)
+                        OnDialog(f);
+                }
+                answering.Remove(f);
                 if (f.Visible && f.DialogResult == DialogResult.None)
                     f.DialogResult = f is frmMessage ? DialogResult.OK : Answer;
             }
