@@ -108,18 +108,20 @@ namespace BelneVan.Tests
                     cut.tbStartTime.Maximum = cut.tbEndTime.Maximum = 3000;
                     cut.tbStartTime.Value = 500;
                     cut.tbEndTime.Value = 2000;
-                    Invoke(cut, "btnExport_Click", null, null);
-                    while (cut.bwCut.IsBusy)
-                        Application.DoEvents();
+                    Action export = () =>
+                    {
+                        Invoke(cut, "btnExport_Click", null, null);
+                        while (cut.bwCut.IsBusy)
+                            Application.DoEvents();
+                    };
+                    export();
                     Assert.True(File.Exists(output));
                     var psi = new ProcessStartInfo("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + output + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
                     using (Process p = Process.Start(psi))
                         Assert.InRange(double.Parse(p.StandardOutput.ReadToEnd(), System.Globalization.CultureInfo.InvariantCulture), 1.4, 1.6);
 
                     File.Delete(file);
-                    Invoke(cut, "btnExport_Click", null, null);
-                    while (cut.bwCut.IsBusy)
-                        Application.DoEvents();
+                    export();
                 };
 
                 ui.Call("OpenCutDialog", null, null);
