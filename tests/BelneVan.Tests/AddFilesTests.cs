@@ -70,8 +70,8 @@ namespace BelneVan.Tests
                 Ui.Tone(dir, "a.mp3");
                 Ui.Tone(Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName, "b.ogg");
                 File.WriteAllText(Path.Combine(dir, "c.txt"), "x");
-                string list = Path.Combine(dir, "list.txt");
-                File.WriteAllLines(list, new[] { "#EXTM3U", "a.mp3", "sub", "c.txt", "missing.mp3" });
+                string list = Path.Combine(dir, "list.m3u");
+                File.WriteAllLines(list, new[] { "#EXTM3U", "#EXTINF:1,A", "a.mp3", "sub", "c.txt", "missing.mp3" });
 
                 ui.Form.SilentAddErr = "";
                 PlaylistImporter.ImportPlaylist(list);
@@ -79,6 +79,7 @@ namespace BelneVan.Tests
                 Assert.Equal(2, ui.Form.sourceTable.Rows.Count);
                 Assert.Contains("Not allowed extension in file: \r\n" + Path.Combine(dir, "c.txt"), ui.Form.SilentAddErr);
                 Assert.Contains("Can't locate file/folder: \r\n" + Path.Combine(dir, "missing.mp3"), ui.Form.SilentAddErr);
+                Assert.DoesNotContain("#EXTINF", ui.Form.SilentAddErr);
                 Assert.False(ui.Form.SilentAdd);
             }
         }
@@ -92,20 +93,20 @@ namespace BelneVan.Tests
                 Ui.Tone(dir, "a.mp3");
                 Ui.Tone(dir, "b.wav");
                 Ui.Tone(dir, "c.flac");
-                string d = Ui.Tone(Ui.NewFolder(), "d.ogg");
+                string d = Ui.Tone(Ui.NewFolder(), "d e.ogg");
                 string xspf = Path.Combine(dir, "list.xspf");
-                File.WriteAllText(xspf, "<playlist><trackList>\n<track><location>a.mp3</location></track>\n<track><location>file://" + d + "</location></track>\n<track><location>http://host/x.mp3</location></track>\n</trackList></playlist>");
+                File.WriteAllText(xspf, "<playlist><trackList>\n<track><location>a.mp3</location></track>\n<track><location>file://" + d.Replace(" ", "%20") + "</location></track>\n<track><location>http://host/x.mp3</location></track>\n</trackList></playlist>");
                 string conf = Path.Combine(dir, "list.conf");
                 File.WriteAllText(conf, "<playlist><track title=\"b.wav\"/><track/><track title=\"nothere.wav\"/></playlist>");
                 string m3u = Path.Combine(dir, "list.m3u");
-                File.WriteAllText(m3u, "<smil><body><seq><ref src=\"file://c.flac\"/></seq></body></smil>");
+                File.WriteAllText(m3u, "<smil><body><seq><ref src=\"file://" + Path.Combine(dir, "c.flac") + "\"/></seq></body></smil>");
 
                 ui.Form.SilentAddErr = "";
                 PlaylistImporter.ImportPlaylist(xspf);
                 PlaylistImporter.ImportPlaylist(conf);
                 PlaylistImporter.ImportPlaylist(m3u);
 
-                Assert.Equal(new[] { "a.mp3", "d.ogg", "b.wav", "c.flac" }, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
+                Assert.Equal(new[] { "a.mp3", "d e.ogg", "b.wav", "c.flac" }, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
                 Assert.Equal("Can't locate file/folder: \r\n" + Path.Combine(dir, "nothere.wav") + "\r\n", ui.Form.SilentAddErr);
             }
         }

@@ -177,7 +177,7 @@ namespace App.Common
                         if (read > 0)
                             inflateBuffer.Write(chunk, 0, read);
 
-                    } while (read >= chunkSize);
+                    } while (read > 0);
 
                     result = inflateBuffer;
                 }

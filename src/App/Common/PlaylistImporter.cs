@@ -27,11 +27,12 @@ namespace App.Common {
         }
 
         /// <summary>
-        /// The extension test is case-insensitive because of ToLower. The .m3u, .xspf and .conf
-        /// extensions go to the other importers, and any other file is read line by line below.
+        /// The extension test is case-insensitive because of ToLower. An .m3u written as XML, .xspf
+        /// and .conf go to the other importers, and any other file, a plain .m3u too, is read line
+        /// by line below.
         /// </summary>
         public static void ImportPlaylist(string fileName) {
-            if (fileName.ToLower().EndsWith(".m3u")) {
+            if (fileName.ToLower().EndsWith(".m3u") && File.Exists(fileName) && File.ReadAllText(fileName).TrimStart().StartsWith("<")) {
                 ImportXmlPlaylist(fileName);
                 return;
             }
@@ -54,8 +55,9 @@ namespace App.Common {
                         if (line.StartsWith("#EXTM3U"))
                             continue;
 
-                        // The whole line is used unless a second marker is found. If the fragment
-                        // handling throws, a message is recorded and the raw line is still tried.
+                        // An #EXTINF line only describes the next entry, so it is skipped unless a
+                        // second marker is found. If the fragment handling throws, a message is
+                        // recorded and the raw line is still tried.
                         string entry = line;
                         try {
 
@@ -63,11 +65,15 @@ namespace App.Common {
                                 int end = line.IndexOf("#EXTINF:", 1);
                                 if (end > 0)
                                     entry = line.Substring(1, end - 1);
+                                else
+                                    continue;
                             }
                             else if (line.StartsWith("#EXTINF")) {
                                 int end = line.IndexOf("#EXTINF", 1);
                                 if (end > 0)
                                     entry = line.Substring(1, end - 1);
+                                else
+                                    continue;
                             }
                         }
                         catch (Exception ex) {
@@ -128,7 +134,7 @@ namespace App.Common {
                     if (srcNode != null) {
                         string source = srcNode.InnerText;
                         if (source.StartsWith("file://")) {
-                            source = source.Substring("file://".Length);
+                            source = new Uri(source).LocalPath;
                             source = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), source);
                             source = System.IO.Path.GetFullPath(source);
                         }
@@ -173,6 +179,7 @@ namespace App.Common {
             // this pattern does not use.
             Regex regex = new Regex("<.*location>(?<Pasto>.+?)</.*location>", RegexOptions.Multiline);
             try {
+                BelneVan.frmMain.Instance.SilentAdd = true;
                 MatchCollection matches = regex.Matches(System.IO.File.ReadAllText(fileName));
                 for (int i = 0; i < matches.Count; i++) {
                     // This is initialised before the try so that the catch can report it even when
@@ -183,7 +190,7 @@ namespace App.Common {
                         if (location.IndexOf("://") >= 0 && !location.ToLower().StartsWith("file://"))
                             continue;
                         if (location.ToLower().StartsWith("file://"))
-                            location = location.Substring("file://".Length);
+                            location = new Uri(location).LocalPath;
                         location = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), location);
                         location = System.IO.Path.GetFullPath(location);
                         if (File.Exists(location)) {
@@ -230,7 +237,7 @@ namespace App.Common {
                     // Unlike in ImportXmlPlaylist, entries with any other scheme are skipped here
                     // without a message.
                     if (source.StartsWith("file://")) {
-                        source = source.Substring("file://".Length);
+                        source = new Uri(source).LocalPath;
                         source = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(fileName), source);
                         source = System.IO.Path.GetFullPath(source);
                     }
