@@ -29,12 +29,15 @@ namespace BelneVan
                 fmpeg_process.StartInfo.Arguments = StringTable.Get(3692) + filepath;
 
                 bool started = fmpeg_process.Start();
+                // Standard error is read alongside standard output, so neither pipe can fill up
+                // and stall the tool while the other is read to its end.
+                var standardErrorTask = fmpeg_process.StandardError.ReadToEndAsync();
 
                 string strStandardOutput =
                 fmpeg_process.StandardOutput.ReadToEnd();
 
                 string strStandardError =
-                fmpeg_process.StandardError.ReadToEnd();
+                standardErrorTask.Result;
                 fmpeg_process.WaitForExit();
 
                 if (!fmpeg_process.HasExited)

@@ -55,7 +55,9 @@ namespace BelneVan
                 File.Move(TempFileName, OutputFile);
 
             // Only the merge branch leaves this file behind. In the move-back branch it no longer
-            // exists.
+            // exists. A merge that wrote no output gets the untouched output back.
+            if (File.Exists(TempFileName) && !File.Exists(OutputFile))
+                File.Move(TempFileName, OutputFile);
             if (File.Exists(TempFileName))
                 File.Delete(TempFileName);
         }

@@ -46,13 +46,15 @@ namespace BelneVan
                 }
             }
 
-            // Only an exact reading of "0.0" skips re-encoding. The comparison is on text, so
-            // "-0.0" still re-encodes.
-            if (dbDiff != "0.0")
+            // A reading of exactly "0.0", or none at all (no audio, or a cancel during the
+            // analysis), skips re-encoding. The comparison is on text, so "-0.0" still re-encodes.
+            if (dbDiff != "0.0" && dbDiff != "")
             {
                 // The source is moved aside so ffmpeg can write the result under the original
                 // path. For song.mp3 the backup is song-bakup.mp3.
                 String backupFile = Path.Combine(Path.GetDirectoryName(InputFile), Path.GetFileNameWithoutExtension(InputFile) + "-bakup" + Path.GetExtension(InputFile));
+                // True while the backup is the only copy of the original.
+                bool backupOnly = false;
 
                 try
                 {
@@ -74,6 +76,7 @@ namespace BelneVan
                     try
                     {
                         File.Move(InputFile, backupFile);
+                        backupOnly = true;
                     }
                     catch(Exception ex)
                     {
@@ -107,6 +110,7 @@ namespace BelneVan
                         }
 
                         Response += line;
+                        exceptionLine = line;
                         if ((line != null) && (line.Contains("time=")))
                         {
                             TimeFound = true;
@@ -177,12 +181,21 @@ namespace BelneVan
                         frmMain.Instance.errstr += exceptionLine + "\n";
                     }
 
+                    if (!frmMain.Instance.bwConvert.CancellationPending)
+                    {
+                        frmMain.Instance.psFFMpeg.WaitForExit();
+                        backupOnly = frmMain.Instance.psFFMpeg.ExitCode != 0;
+                    }
+
                 }
                 finally
                 {
-                    // The backup is removed whether re-encoding finished, was cancelled or threw.
+                    // Unless re-encoding succeeded, the original is put back from the backup. The
+                    // backup is then removed.
                     try
                     {
+                        if (backupOnly)
+                            File.Copy(backupFile, InputFile, true);
                         if (File.Exists(backupFile))
                         {
                             File.Delete(backupFile);

@@ -590,7 +590,7 @@ namespace BelneVan
                             // drops only that progress update while reading goes on.
                             int start = StreamReaderLine.LastIndexOf("time=") + "time=".Length;
 
-                            int end = StreamReaderLine.IndexOf(".", start);
+                            int end = StreamReaderLine.IndexOf(" ", start);
 
                             string SubLine = StreamReaderLine.Substring(start, end-start+1);
                                              

@@ -101,17 +101,18 @@ namespace BelneVan
                     Result += Localizer.Translate("Bitrate") + ": " + tempLine.Substring(j + 1) + "\r\n";
                     copyLines = false;
                 }
-                else if (tempLine.StartsWith("Video"))
+                else if (tempLine.StartsWith("Video") && !tempLine.StartsWith("Video codec"))
                 {
                     int j = tempLine.IndexOf(":");
                     Result += Localizer.Translate("Video Format") + ": " + tempLine.Substring(j + 1) + "\r\n";
                     mInfo.VideoFormat = tempLine.Substring(j + 1);
                     // This searches the whole text, not the current line, so it finds the first
                     // "Video codec" anywhere. The codec is the text between that label and the
-                    // next newline, with the label itself excluded.
+                    // next newline (or the end of the text), with the label itself excluded.
                     int start = Output.IndexOf("Video codec");
-                    int end = Output.IndexOf("\n", start);
-                    Result += Localizer.Translate("Video Codec") + ": " + Output.Substring(start + "Video codec".Length, end - start - "Video codec".Length) + "\r\n\r\n";
+                    int end = Output.IndexOf("\n", Math.Max(start, 0));
+                    if (start >= 0)
+                        Result += Localizer.Translate("Video Codec") + ": " + Output.Substring(start + "Video codec".Length, (end < 0 ? Output.Length : end) - start - "Video codec".Length) + "\r\n\r\n";
                     copyLines = false;
                 }
                 else if (tempLine.StartsWith("File size"))
@@ -151,16 +152,17 @@ namespace BelneVan
                     int j = tempLine.IndexOf(":");
                     Result += Localizer.Translate("Frame Rate") + ": " + tempLine.Substring(j + 1) + "\r\n";
                 }
-                else if (tempLine.StartsWith("Audio"))
+                else if (tempLine.StartsWith("Audio") && !tempLine.StartsWith("Audio codec"))
                 {
                     int j = tempLine.IndexOf(":");
                     Result += Localizer.Translate("Audio Format") + ": " + tempLine.Substring(j + 1) + "\r\n";
                     mInfo.AudioFormat = tempLine.Substring(j + 1);
                     // As with video, this takes the first "Audio codec" in the whole text, up to
-                    // the next newline.
+                    // the next newline or the end of the text.
                     int start = Output.IndexOf("Audio codec");
-                    int end = Output.IndexOf("\n", start);
-                    Result += Localizer.Translate("Audio Codec") + ": " + Output.Substring(start + "Audio codec".Length, end - start - "Audio codec".Length) + "\r\n\r\n";
+                    int end = Output.IndexOf("\n", Math.Max(start, 0));
+                    if (start >= 0)
+                        Result += Localizer.Translate("Audio Codec") + ": " + Output.Substring(start + "Audio codec".Length, (end < 0 ? Output.Length : end) - start - "Audio codec".Length) + "\r\n\r\n";
                 }
                 else if (tempLine.StartsWith("Bit rate"))
                 {
@@ -207,12 +209,12 @@ namespace BelneVan
                     // This header is written again for every Duration line.
                     Result += "\r\n" + Localizer.Translate("============ Other Info ============") + "\r\n\r\n"; 
                     int j = tempLine.IndexOf(":");
-                    // The value is truncated to whole seconds, and only the hours, minutes and
-                    // seconds parts are printed. For example, 3725.9 gives 01:02:05, and 90000
-                    // seconds (one day and one hour) prints as 01:00:00.
+                    // The value is truncated to whole seconds and printed as hours, minutes and
+                    // seconds. For example, 3725.9 gives 01:02:05, and 90000 seconds (one day and
+                    // one hour) prints as 25:00:00.
                     int tInt = (int)decimal.Parse(tempLine.Substring(j + 1), new System.Globalization.CultureInfo("en-US"));
                     TimeSpan t = new TimeSpan(0, 0, tInt);
-                    Result += Localizer.Translate("Duration") + ": " + t.Hours.ToString("00") + ":" + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + "\r\n";
+                    Result += Localizer.Translate("Duration") + ": " + ((int)t.TotalHours).ToString("00") + ":" + t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00") + "\r\n";
                 }
                 else if (tempLine.StartsWith("Cabac") )
                 {

@@ -1,6 +1,7 @@
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using App.Common;
 using Xunit;
@@ -27,6 +28,8 @@ namespace BelneVan.Tests
                 Assert.Equal("Mono", row["col_channels"]);
                 Assert.Equal("44100", row["col_samplingrate"]);
                 Assert.Contains("Sampling Rate: 44100.00", row["col_playtime_msecs"].ToString());
+                // The probe's "Audio codec" line is not read as a second audio format.
+                Assert.Single(Regex.Matches(row["col_playtime_msecs"].ToString(), "Audio Format"));
                 Assert.True((bool)row["Checked"]);
                 Assert.False((bool)row["Merged"]);
                 Assert.Equal(-1, row["MergeGroup"]);

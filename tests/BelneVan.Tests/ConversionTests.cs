@@ -55,6 +55,22 @@ namespace BelneVan.Tests
                 Application.DoEvents();
                 Assert.Equal(200, ui.Form.CompletedSecs);
                 Assert.Equal(new[] { 100 }, reports);
+
+                // A file with no peak reading is left as it is and counts as done; one that ffmpeg
+                // reads but cannot write again gets its original back.
+                string broken = Path.Combine(dir, "broken.wav");
+                File.WriteAllText(broken, "not audio");
+                reports.Clear();
+                FFMpegNormaizer.NormalizeAudio(broken);
+                Application.DoEvents();
+                Assert.Equal("not audio", File.ReadAllText(broken));
+                Assert.Equal(new[] { 100 }, reports);
+                string ape = Path.Combine(dir, "quiet.ape");
+                File.Move(Ui.Tone(dir, "quiet2.wav"), ape);
+                byte[] original = File.ReadAllBytes(ape);
+                FFMpegNormaizer.NormalizeAudio(ape);
+                Assert.Equal(original, File.ReadAllBytes(ape));
+                Assert.False(File.Exists(Path.Combine(dir, "quiet-bakup.ape")));
             }
         }
 

@@ -108,6 +108,8 @@ namespace BelneVan.Tests
                     cut.tbStartTime.Maximum = cut.tbEndTime.Maximum = 3000;
                     cut.tbStartTime.Value = 500;
                     cut.tbEndTime.Value = 2000;
+                    var reports = new System.Collections.Generic.List<int>();
+                    cut.bwCut.ProgressChanged += (s, e) => reports.Add(e.ProgressPercentage);
                     Action export = () =>
                     {
                         Invoke(cut, "btnExport_Click", null, null);
@@ -115,6 +117,7 @@ namespace BelneVan.Tests
                             Application.DoEvents();
                     };
                     export();
+                    Assert.NotEmpty(reports);
                     Assert.True(File.Exists(output));
                     var psi = new ProcessStartInfo("ffprobe", "-v error -show_entries format=duration -of csv=p=0 \"" + output + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
                     using (Process p = Process.Start(psi))
