@@ -630,6 +630,10 @@ namespace BelneVan
                     }
                 }
 
+                // Once stderr has ended, the exit is waited for, so no empty pass follows.
+                if (StreamReaderLine == null)
+                    psFFMpeg.WaitForExit();
+
                 // If a pass produced no time= line, the last stderr line is kept as the error
                 // text.
                 if (e1_Completed == false)
@@ -637,7 +641,7 @@ namespace BelneVan
                     errstr = errstr + LastLine + Environment.NewLine;
                 }
             }
-            while (psFFMpeg.HasExited == false);
+            while (psFFMpeg.HasExited == false && !bwCut.CancellationPending);
 
             // Post-processing runs on OutFilepath only after ffmpeg has exited. Normalising comes
             // first, then album art is copied from the source file.
@@ -649,8 +653,6 @@ namespace BelneVan
 
         private void bwCut_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // ffmpeg may not have exited yet when its stderr ends; the pass that follows then adds
-            // only a line break to errstr.
             if (e.Error != null)
                 AppHelper.ReportError(errstr + e.Error.Message, e.Error);
             else if (errstr.Trim() != String.Empty)

@@ -42,7 +42,7 @@ namespace BelneVan
             LoadColumnVisibility();
             LoadProfiles();
 
-            if (cmbProfiles.Items.Count > 1)
+            if (cmbProfiles.Items.Count > 2)
             { cmbProfiles.SelectedIndex = 2; }
             profileComboBox.Items.Add(Localizer.Translate(Strings.NoActionTitle));
             int cmbWhenFinishedMsgBoxIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.DisplayMessageTitle));
@@ -278,7 +278,7 @@ namespace BelneVan
                 }
                 for (int i = 0; i < dtCSVLines.Rows.Count; i++)
                 {
-                    if (dtCSVLines.Rows[i]["ColumnName"].ToString().ToLower() != "Row")
+                    if (dtCSVLines.Rows[i]["ColumnName"].ToString().ToLower() != "row")
                     {
                         if (dgFiles.Columns.Contains(dtCSVLines.Rows[i]["ColumnName"].ToString()))
                         {

@@ -42,6 +42,9 @@ namespace BelneVan
 			dt.Columns.Add ( "col_20" );
 			DataColumn col_21 = dt.Columns.Add ( "col_21" );
 			DataColumn col_22 = dt.Columns.Add ( "col_22" );
+			dt.Columns.Add ( "col_extra1" );
+			dt.Columns.Add ( "col_extra2" );
+			dt.Columns.Add ( "col_extra3" );
 
 			DataRow dr1 = dt.NewRow();
 			dr1 [ "col_file" ] = "DragDropFilesHere";
@@ -169,7 +172,7 @@ namespace BelneVan
 			long fileSize;
 			decimal fileProgress;
 			decimal fileProgress2;
-			Process proc;
+			Process proc = null;
 			string tags; 
 			MediaInfo objMediaInfo;
 			int indx;
@@ -225,13 +228,12 @@ namespace BelneVan
 				
 				//Find the next index for the new file
 				indx = 0;
-				// The new index is the count of rows whose col_index is at least the running
-				// counter. For example, rows holding 0, 1, 2 in that order give 3. The cast
-				// requires every col_index to hold a boxed int.
+				// The new index is one above the highest col_index. For example, rows holding 0
+				// and 2 give 3. The cast requires every col_index to hold a boxed int.
 				for ( int i = 0; i < sourceTable.Rows.Count; i++ )
 				{
 					int rowStatus = ( int ) sourceTable.Rows [ i ] [ "col_index" ];
-					if ( rowStatus >= indx ) { indx++; }
+					if ( rowStatus >= indx ) { indx = rowStatus + 1; }
 				}
 
 				newRow [ "col_index" ] = indx;
@@ -284,8 +286,10 @@ namespace BelneVan
 			}
 			finally
 			{
-				// The cursor is restored on every exit, including early returns and exceptions.
+				// The cursor is restored and the probe released on every exit, including early
+				// returns and exceptions.
 				this.Cursor = null;
+				if ( proc != null ) { proc.Dispose (); }
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace BelneVan
                 if (isCancelled == true)
                 {
                     isJoining = true;
-                    isCancelled = true;
+                    isCancelled = false;
                     elapsedTimer.Enabled = true;
                     ProcessSuspender.Resume(psFFMpeg.Id);
                     removeFileButton.Image = ImageResources.media_pause;

@@ -348,6 +348,12 @@ namespace BelneVan
                     }
                 }
 
+                // Once stderr has ended, the exit is waited for, so no empty pass follows.
+                if (line == null)
+                {
+                    this.psFFMpeg.WaitForExit();
+                }
+
                 // When a pass produces no Duration line, its last stderr line is recorded as the
                 // error.
                 if (!durationfound)
@@ -355,7 +361,7 @@ namespace BelneVan
                     this.errstr = this.errstr + errline + Environment.NewLine;
                 }
             }
-            while (!this.psFFMpeg.HasExited);
+            while (!this.psFFMpeg.HasExited && !this.bwConvert.CancellationPending);
 
             bool IsCuePoint = (bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["Merged"];
             string path = "";
@@ -375,8 +381,8 @@ namespace BelneVan
             }
             if (this.KeepAlbumArt && !IsCuePoint)
             {
-                string albumarts = this.sourceTable.Rows[this.SelectedDTRowIndex]["OutputFormat"].ToString();
-                FFMpegAlbumArtHelper.WriteAlbumArt(path, albumarts);
+                string albumarts = this.sourceTable.Rows[this.SelectedDTRowIndex]["Source"].ToString();
+                FFMpegAlbumArtHelper.WriteAlbumArt(albumarts, path);
             }
         }
 
@@ -437,7 +443,7 @@ namespace BelneVan
             {
                 // Right-click does not move the selection by itself, so the clicked row is made
                 // current. A click outside any row cancels the menu.
-                dgFiles.CurrentCell = this.dgFiles.Rows[info.RowIndex].Cells[info.ColumnIndex];
+                dgFiles.CurrentCell = this.dgFiles.Rows[info.RowIndex].Cells[Math.Max(info.ColumnIndex, 0)];
                 dgFiles.Rows[info.RowIndex].Selected = true;
             }
             else

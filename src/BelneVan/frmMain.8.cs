@@ -258,12 +258,15 @@ namespace BelneVan
                 tProfile.EncodeMode = tDataRow[Resources.frmMain_cmfClone_Click_EncodeMode].ToString();
                 tProfile.VBRQuality = tDataRow[Resources.frmMain_cmfClone_Click_VBRQuality].ToString();
                 tProfile.ID3v2 = tDataRow[Resources.frmMain_cmfClone_Click_ID3v2].ToString();
+                tProfile.WriteID3v2_3Tags = tDataRow[Resources.frmMain_cmfClone_Click_WriteID3v2_3Tagswithencoding].ToString();
+                tProfile.KeepAlbumArt = tDataRow[Resources.frmMain_cmfClone_Click_LeaveAlbumArtWithoutReEncodingstring].ToString();
                 formatSettings.Add(tProfile);
                 int tInt = cmbProfiles.Items.Add(tDataRow[Resources.frmMain_ButtonModifyProfile_Click_ProfileName].ToString());
                 // Selecting the new last item raises OnProfileSelectionChanged, which shows the
                 // copy in the grid.
                 cmbProfiles.SelectedIndex = cmbProfiles.Items.Count - 1; //display new copied profile
             }
+            tfrmProfileName.Dispose();
         }
 
         #endregion
@@ -442,6 +445,7 @@ namespace BelneVan
                 frmMessage msg = new frmMessage();
                 msg.txtMsg.Text = SilentAddErr;
                 msg.ShowDialog();
+                msg.Dispose();
             }
 
             UpdateAllOutputNames();
@@ -490,6 +494,7 @@ namespace BelneVan
                     frmMessage msg = new frmMessage();
                     msg.txtMsg.Text = SilentAddErr;
                     msg.ShowDialog();
+                    msg.Dispose();
                 }
             }
 

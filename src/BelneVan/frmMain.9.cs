@@ -50,6 +50,7 @@ namespace BelneVan
                 // Repaints so the cut icon appears.
                 dgFiles.Invalidate();
             }
+            dlg.Dispose();
 
         }
 

@@ -246,6 +246,8 @@ namespace BelneVan
                 }
             }
             catch { }
+            if (psFFMpeg != null)
+                psFFMpeg.Dispose();
 
             // This wait runs on every call, even when no ffmpeg was running, and blocks the
             // calling thread for a full second.

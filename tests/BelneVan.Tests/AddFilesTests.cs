@@ -187,6 +187,8 @@ namespace BelneVan.Tests
                 ui.Form.dgFiles.Rows[1].Selected = true;
                 ui.Call("OnRemoveSelectedClick", null, null);
                 Assert.Equal(new[] { "a.mp3", "c.mp3" }, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["FileName"].ToString()));
+                ui.Form.AddFile(Ui.Tone(dir, "d.mp3"));
+                Assert.Equal(3, ui.Form.sourceTable.Rows.Cast<DataRow>().Select(r => r["col_index"]).Distinct().Count());
 
                 ui.Call("OnGridCellContentClick", null, new DataGridViewCellEventArgs(0, 1));
                 Assert.Equal(true, ui.Form.dgFiles.Rows[1].Cells[0].Value);

@@ -3,6 +3,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using App.Common;
@@ -145,6 +146,30 @@ namespace BelneVan.Tests
 
                 ui.Call("OnStopConvertClick", null, null);
                 Assert.Contains(ui.Dialogs, d => d.Contains("Stopped converting"));
+            }
+        }
+
+        [Fact]
+        public void AfterPauseAndResumeTheNextRunStartsAnew()
+        {
+            using (var ui = new Ui())
+            {
+                ui.Field<CheckBox>("normalizeCheckBox").Checked = false;
+                ui.Form.CreateFFMpegProcess();
+                ui.Form.psFFMpeg.StartInfo.FileName = "sleep";
+                ui.Form.psFFMpeg.StartInfo.Arguments = "30";
+                ui.Form.psFFMpeg.Start();
+                typeof(frmMain).GetField("isJoining", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui.Form, true);
+
+                ui.Call("StartOrPauseConversion", null, null);
+                ui.Call("StartOrPauseConversion", null, null);
+
+                // The encode ends and the run with it; the next click starts a new run.
+                ui.Form.psFFMpeg.Kill();
+                ui.Form.psFFMpeg.WaitForExit();
+                typeof(frmMain).GetField("isJoining", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ui.Form, false);
+                ui.Call("StartOrPauseConversion", null, null);
+                Assert.Single(ui.Dialogs);
             }
         }
     }

@@ -50,6 +50,18 @@ namespace BelneVan.Tests
         }
 
         [Fact]
+        public void AStartWithTwoProfilesFinishesItsLoad()
+        {
+            int last = shipped.LastIndexOf("<ConversionGroups>");
+            File.WriteAllText(profileFile, shipped.Remove(last, shipped.LastIndexOf("</ConversionGroups>") + "</ConversionGroups>".Length - last));
+            using (var ui = new Ui())
+            {
+                Assert.Equal(2, ui.Field<ComboBox>("cmbProfiles").Items.Count);
+                Assert.Equal(9, ui.Field<ComboBox>("profileComboBox").Items.Count);
+            }
+        }
+
+        [Fact]
         public void SaveRefusesBadNumbersAndNeedsConfirmation()
         {
             using (var ui = new Ui())
@@ -112,6 +124,7 @@ namespace BelneVan.Tests
             {
                 var profiles = ui.Field<ComboBox>("cmbProfiles");
                 int count = profiles.Items.Count;
+                FormatSetting source = Selected(ui);
                 ui.Answer = DialogResult.OK;
                 ui.OnDialog = f => ((frmProfileName)f).txtProfileName.Text = "Copy";
                 ui.Call("DuplicateProfile", null, null);
@@ -119,6 +132,8 @@ namespace BelneVan.Tests
                 Assert.Equal(count + 1, profiles.Items.Count);
                 Assert.Equal("Copy", profiles.Text);
                 Assert.Equal("320k", Selected(ui).BitRate);
+                Assert.Equal(source.KeepAlbumArt, Selected(ui).KeepAlbumArt);
+                Assert.Equal(source.WriteID3v2_3Tags, Selected(ui).WriteID3v2_3Tags);
 
                 ui.OnDialog = f =>
                 {

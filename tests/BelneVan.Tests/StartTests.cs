@@ -1,3 +1,5 @@
+using System.IO;
+using App.Common;
 using System.Windows.Forms;
 using Xunit;
 
@@ -18,6 +20,11 @@ namespace BelneVan.Tests
                 Assert.Equal(6, ui.Field<ToolStripMenuItem>("priorityMenuItem").DropDownItems.Count);
                 Assert.Equal(frmLanguage.LangCodes.Count, ui.Field<ToolStripMenuItem>("languageMenuItem").DropDownItems.Count);
                 Assert.NotNull(ui.Field<PropertyGrid>("formatPropertyGrid").SelectedObject);
+
+                // Without a profile file the load writes the sample job table first.
+                File.Delete(AppHelper.AppDataPath + "Jobs.xml");
+                ui.Call("BuildFileTable");
+                Assert.True(File.Exists(AppHelper.AppDataPath + "Jobs.xml"));
             }
         }
     }
