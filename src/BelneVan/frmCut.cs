@@ -655,7 +655,7 @@ namespace BelneVan
         {
             if (e.Error != null)
                 AppHelper.ReportError(errstr + e.Error.Message, e.Error);
-            else if (errstr.Trim() != String.Empty)
+            else if (errstr != String.Empty)
                 AppHelper.ShowMessage(errstr);
             else
                 ShowOutputFile();
