@@ -204,8 +204,8 @@ namespace BelneVan
 
             // Stopped disables the seek buttons until playback starts again.
             convertState = ConversionState.Stopped;
-            btnFastForward.Enabled = false;
             btnRewind.Enabled = false;
+            btnFastForward.Enabled = false;
             if (dgFiles.CurrentRow != null)
             {
                 TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
@@ -427,9 +427,9 @@ namespace BelneVan
             isConverting = true;
             isJoining = false;
             isCancelled = false;
-            cancelButton2.Enabled = false;
-            removeFileButton.Image = ImageResources.flash1;
-            removeFileButton.Text = Localizer.Translate(StringTable.GetString(15035));
+            stopConvertButton.Enabled = false;
+            convertButton.Image = ImageResources.flash1;
+            convertButton.Text = Localizer.Translate(StringTable.GetString(15035));
             // The encoder may have exited or never started, so Kill's exception is ignored.
             try
             {

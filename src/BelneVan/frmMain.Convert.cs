@@ -30,8 +30,8 @@ namespace BelneVan
                     isCancelled = true;
                     isJoining = false;
                     elapsedTimer.Enabled = false;
-                    removeFileButton.Image = ImageResources.flash1;
-                    removeFileButton.Text = Localizer.Translate(StringTable.Get(15091));
+                    convertButton.Image = ImageResources.flash1;
+                    convertButton.Text = Localizer.Translate(StringTable.Get(15091));
                 }
             }
             else
@@ -44,8 +44,8 @@ namespace BelneVan
                     isCancelled = false;
                     elapsedTimer.Enabled = true;
                     ProcessSuspender.Resume(psFFMpeg.Id);
-                    removeFileButton.Image = ImageResources.media_pause;
-                    removeFileButton.Text = Localizer.Translate(StringTable.Get(15104));
+                    convertButton.Image = ImageResources.media_pause;
+                    convertButton.Text = Localizer.Translate(StringTable.Get(15104));
                 }
                 else
                 {
@@ -164,8 +164,8 @@ namespace BelneVan
                                 // The bitrate combo text must contain this separator, because the
                                 // audio type is the text before its first occurrence. Without it,
                                 // IndexOf returns -1 and Substring throws.
-                                int lastBackSlashIndex = bitrateComboBox.Text.IndexOf(StringTable.Get(15426));
-                                String strAudioType = bitrateComboBox.Text.Substring(0, lastBackSlashIndex);
+                                int lastBackSlashIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
+                                String strAudioType = outputFormatComboBox.Text.Substring(0, lastBackSlashIndex);
 
                                 if (strAudioType == StringTable.Get(4516))
                                 {
@@ -379,14 +379,14 @@ namespace BelneVan
                                 // Setting isJoining marks a job as running, so a click during the
                                 // encode pauses instead of starting a new run.
                                 isJoining = true;
-                                cancelButton2.Visible = true;
+                                stopConvertButton.Visible = true;
                                 psFFMpeg.StartInfo.Arguments = encoderOutputFile;
                                 SelectedDTRowIndex = i;
                                 elapsedTimer.Enabled = true;
                                 bwConvert.RunWorkerAsync();
-                                removeFileButton.Image = ImageResources.media_pause;
-                                cancelButton2.Enabled = true;
-                                removeFileButton.Text = Localizer.Translate(StringTable.Get(15104));
+                                convertButton.Image = ImageResources.media_pause;
+                                stopConvertButton.Enabled = true;
+                                convertButton.Text = Localizer.Translate(StringTable.Get(15104));
                                 // Application.DoEvents keeps the form responsive while the worker
                                 // runs, so a click on the pause button re-enters this method and
                                 // takes the isJoining branch. Files are still encoded strictly one
@@ -438,8 +438,8 @@ namespace BelneVan
                             encoderOutputFile += StringTable.Get(15415);
                             CreateFFMpegProcess();
                             bool frequenciesChanged = false;
-                            int lastBackSlashIndex = bitrateComboBox.Text.IndexOf(StringTable.Get(15426));
-                            String strAudioType = bitrateComboBox.Text.Substring(0, lastBackSlashIndex);
+                            int lastBackSlashIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
+                            String strAudioType = outputFormatComboBox.Text.Substring(0, lastBackSlashIndex);
                             if (strAudioType == StringTable.Get(4516))
                             {
                                 encoderOutputFile += StringTable.Get(15433);
@@ -581,14 +581,14 @@ namespace BelneVan
 
                             encoderOutputFile = encoderOutputFile + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(10059)].ToString() + StringTable.Get(15410);
                             isJoining = true;
-                            cancelButton2.Visible = true;
+                            stopConvertButton.Visible = true;
                             psFFMpeg.StartInfo.Arguments = encoderOutputFile;
                             SelectedDTRowIndex = i;
                             elapsedTimer.Enabled = true;
                             bwConvertJoin.RunWorkerAsync();
-                            removeFileButton.Image = ImageResources.media_pause;
-                            cancelButton2.Enabled = true;
-                            removeFileButton.Text = Localizer.Translate(StringTable.Get(15104));
+                            convertButton.Image = ImageResources.media_pause;
+                            stopConvertButton.Enabled = true;
+                            convertButton.Text = Localizer.Translate(StringTable.Get(15104));
                             // The form stays responsive as in the single-file loop, so the join
                             // can also be paused or stopped.
                             while (bwConvertJoin.IsBusy == true)
@@ -634,11 +634,11 @@ namespace BelneVan
                         else
                         {
                             isJoining = false;
-                            cancelButton2.Visible = false;
-                            // The completion message appears when normalizeCheckBox is unchecked,
-                            // or when it is checked and profile index 7 or 8 is chosen. It is
+                            stopConvertButton.Visible = false;
+                            // The completion message appears when whenFinishedCheckBox is unchecked,
+                            // or when it is checked and when-finished index 7 or 8 is chosen. It is
                             // never shown after a stop.
-                            if (normalizeCheckBox.Checked == false || (normalizeCheckBox.Checked == true && (profileComboBox.SelectedIndex == 8 || profileComboBox.SelectedIndex == 7)))
+                            if (whenFinishedCheckBox.Checked == false || (whenFinishedCheckBox.Checked == true && (whenFinishedComboBox.SelectedIndex == 8 || whenFinishedComboBox.SelectedIndex == 7)))
                             {
                                 if (isConverting == false)
                                 {
@@ -654,17 +654,17 @@ namespace BelneVan
                                 }
                             }
 
-                            // The after-finish action runs only when normalizeCheckBox is checked
+                            // The after-finish action runs only when whenFinishedCheckBox is checked
                             // and the run was not stopped.
-                            if (normalizeCheckBox.Checked == true && isConverting == false)
+                            if (whenFinishedCheckBox.Checked == true && isConverting == false)
                             {
                                 ApplyWhenFinishedAction();
                             }
                         }
                         // The button is returned to its start state whichever way the run ended.
-                        removeFileButton.Image = ImageResources.flash1;
-                        cancelButton2.Enabled = false;
-                        removeFileButton.Text = Localizer.Translate(StringTable.Get(15035));
+                        convertButton.Image = ImageResources.flash1;
+                        stopConvertButton.Enabled = false;
+                        convertButton.Text = Localizer.Translate(StringTable.Get(15035));
                     }
                 }
             }

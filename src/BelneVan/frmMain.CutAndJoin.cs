@@ -207,8 +207,8 @@ namespace BelneVan
         {
             foreach (ToolStripItem item in MainToolStrip.Items)
             {
-                // Remove and cancel keep their state while the toolbar toggles.
-                if (item == removeFileButton || item == cancelButton2) continue;
+                // Convert and stop keep their state while the toolbar toggles.
+                if (item == convertButton || item == stopConvertButton) continue;
                 item.Enabled = enabled;
             }
         }

@@ -27,15 +27,15 @@ namespace BelneVan {
 			global::System.Windows.Forms.DataGridViewCellStyle checkCellStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
 			global::System.Windows.Forms.DataGridViewCellStyle imageCellStyle = new global::System.Windows.Forms.DataGridViewCellStyle();
 			this.openFileDialog = new global::System.Windows.Forms.OpenFileDialog();
-			this.progressTimer = new global::System.Windows.Forms.Timer(this.components);
+			this.playTimer = new global::System.Windows.Forms.Timer(this.components);
 			this.folderBrowserDialog = new global::System.Windows.Forms.FolderBrowserDialog();
 			this.notifyIcon = new global::System.Windows.Forms.NotifyIcon(this.components);
-			this.gridContextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
+			this.trayContextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
 			this.statusTimer = new global::System.Windows.Forms.Timer(this.components);
 			this.cpuCounter = new global::System.Diagnostics.PerformanceCounter();
 			this.hintToolTip = new global::System.Windows.Forms.ToolTip(this.components);
-			this.moveUpButton = new global::System.Windows.Forms.Button();
-			this.moveDownButton = new global::System.Windows.Forms.Button();
+			this.duplicateProfileButton = new global::System.Windows.Forms.Button();
+			this.saveProfileButton = new global::System.Windows.Forms.Button();
 			this.cancelButton = new global::System.Windows.Forms.Button();
 			this.filesContextMenu = new global::System.Windows.Forms.ContextMenuStrip(this.components);
 			this.showInFolderMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -48,34 +48,34 @@ namespace BelneVan {
 			this.progressBar = new global::System.Windows.Forms.ToolStripProgressBar();
 			this.statusLabel = new global::System.Windows.Forms.ToolStripStatusLabel();
 			this.lblElapsedTime = new global::System.Windows.Forms.ToolStripStatusLabel();
-			this.listPanel = new global::System.Windows.Forms.Panel();
-			this.progressSlider = new global::MediaSlider.MediaSlider();
-			this.playButton = new global::GlowButton.GlowButton();
+			this.playerPanel = new global::System.Windows.Forms.Panel();
+			this.volumeSlider = new global::MediaSlider.MediaSlider();
+			this.muteButton = new global::GlowButton.GlowButton();
 			this.btnStop = new global::GlowButton.GlowButton();
 			this.btnPlay = new global::GlowButton.GlowButton();
-			this.btnRewind = new global::GlowButton.GlowButton();
 			this.btnFastForward = new global::GlowButton.GlowButton();
+			this.btnRewind = new global::GlowButton.GlowButton();
 			this.positionSlider = new global::MediaSlider.MediaSlider();
 			this.elapsedTimeLabel = new global::System.Windows.Forms.Label();
 			this.optionsPanel = new global::App.Common.OptionsPanel();
 			this.formatPropertyGrid = new global::System.Windows.Forms.PropertyGrid();
-			this.startButton = new global::System.Windows.Forms.Button();
+			this.editProfileButton = new global::System.Windows.Forms.Button();
 			this.cmbProfiles = new global::System.Windows.Forms.ComboBox();
 			this.outputDirLabel = new global::System.Windows.Forms.Label();
-			this.bitrateComboBox = new global::App.Common.BitrateComboBox();
+			this.outputFormatComboBox = new global::App.Common.BitrateComboBox();
 			this.sourceLabel = new global::System.Windows.Forms.Label();
 			this.fileCountLabel = new global::System.Windows.Forms.Label();
 			this.clearListButton = new global::System.Windows.Forms.Button();
-			this.profileComboBox = new global::System.Windows.Forms.ComboBox();
+			this.whenFinishedComboBox = new global::System.Windows.Forms.ComboBox();
 			this.cmbOutputDir = new global::System.Windows.Forms.ComboBox();
 			this.browseButton = new global::System.Windows.Forms.Button();
 			this.statusHeaderLabel = new global::System.Windows.Forms.Label();
-			this.normalizeCheckBox = new global::System.Windows.Forms.CheckBox();
+			this.whenFinishedCheckBox = new global::System.Windows.Forms.CheckBox();
 			this.dgFiles = new global::System.Windows.Forms.DataGridView();
 			this.MainToolStrip = new global::System.Windows.Forms.ToolStrip();
 			this.tsdbAddFile = new global::System.Windows.Forms.ToolStripSplitButton();
-			this.addFileButton = new global::System.Windows.Forms.ToolStripButton();
-			this.addFolderButton = new global::System.Windows.Forms.ToolStripButton();
+			this.removeSelectedButton = new global::System.Windows.Forms.ToolStripButton();
+			this.clearButton = new global::System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator1 = new global::System.Windows.Forms.ToolStripSeparator();
 			this.tsdbAddFolder = new global::System.Windows.Forms.ToolStripSplitButton();
 			this.tsdbImportList = new global::System.Windows.Forms.ToolStripSplitButton();
@@ -87,14 +87,14 @@ namespace BelneVan {
 			this.linkedInMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.mailMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator2 = new global::System.Windows.Forms.ToolStripSeparator();
-			this.joinButton = new global::System.Windows.Forms.ToolStripButton();
-			this.cancelJoinButton = new global::System.Windows.Forms.ToolStripButton();
+			this.cutButton = new global::System.Windows.Forms.ToolStripButton();
+			this.mergeButton = new global::System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator3 = new global::System.Windows.Forms.ToolStripSeparator();
-			this.removeFileButton = new global::System.Windows.Forms.ToolStripButton();
-			this.cancelButton2 = new global::System.Windows.Forms.ToolStripButton();
+			this.convertButton = new global::System.Windows.Forms.ToolStripButton();
+			this.stopConvertButton = new global::System.Windows.Forms.ToolStripButton();
 			this.mainMenuStrip = new global::System.Windows.Forms.MenuStrip();
 			this.fileMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-			this.fileSubMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.addFilesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.priorityMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.realTimePriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.highPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -102,16 +102,16 @@ namespace BelneVan {
 			this.normalPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.belowNormalPriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.idlePriorityItem = new global::System.Windows.Forms.ToolStripMenuItem();
-			this.editMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.exitMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.optionsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.normalizeConvertedAudioFilesToolStripMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.fadeInFadeOutMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator4 = new global::System.Windows.Forms.ToolStripSeparator();
 			this.overwriteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-			this.optionsMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.helpLinksMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.languageMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
-			this.optionsMenuItem2 = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.helpMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
+			this.homepageMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.websiteMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.followMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
 			this.checkUpdatesMenuItem = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -155,39 +155,39 @@ namespace BelneVan {
 			((global::System.ComponentModel.ISupportInitialize)this.cpuCounter).BeginInit();
 			this.filesContextMenu.SuspendLayout();
 			this.statusStrip.SuspendLayout();
-			this.listPanel.SuspendLayout();
+			this.playerPanel.SuspendLayout();
 			this.optionsPanel.SuspendLayout();
 			((global::System.ComponentModel.ISupportInitialize)this.dgFiles).BeginInit();
 			this.MainToolStrip.SuspendLayout();
 			this.mainMenuStrip.SuspendLayout();
 			this.SuspendLayout();
 			this.openFileDialog.FileName = global::App.Common.StringTable.Get(7765);
-			this.progressTimer.Enabled = true;
-			this.progressTimer.Interval = 1000;
-			this.progressTimer.Tick += new global::System.EventHandler(this.OnPlayTimerTick);
+			this.playTimer.Enabled = true;
+			this.playTimer.Interval = 1000;
+			this.playTimer.Tick += new global::System.EventHandler(this.OnPlayTimerTick);
 			componentResourceManager.ApplyResources(this.notifyIcon, global::App.Common.StringTable.Get(18302));
 			this.notifyIcon.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnNotifyIconMouseClick);
-			this.gridContextMenu.Name = global::App.Common.StringTable.Get(18325);
-			componentResourceManager.ApplyResources(this.gridContextMenu, global::App.Common.StringTable.Get(18325));
-			this.gridContextMenu.ItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnTrayMenuItemClicked);
+			this.trayContextMenu.Name = global::App.Common.StringTable.Get(18325);
+			componentResourceManager.ApplyResources(this.trayContextMenu, global::App.Common.StringTable.Get(18325));
+			this.trayContextMenu.ItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnTrayMenuItemClicked);
 			this.statusTimer.Enabled = true;
 			this.statusTimer.Interval = 1000;
 			this.statusTimer.Tick += new global::System.EventHandler(this.OnStatusTimerTick);
 			this.cpuCounter.CategoryName = global::App.Common.StringTable.Get(18340);
 			this.cpuCounter.CounterName = global::App.Common.StringTable.Get(18359);
 			this.cpuCounter.InstanceName = global::App.Common.StringTable.Get(18392);
-			componentResourceManager.ApplyResources(this.moveUpButton, global::App.Common.StringTable.Get(18405));
-			this.moveUpButton.Image = global::App.Common.ImageResources.document_plain_new;
-			this.moveUpButton.Name = global::App.Common.StringTable.Get(18405);
-			this.hintToolTip.SetToolTip(this.moveUpButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18432)));
-			this.moveUpButton.UseVisualStyleBackColor = true;
-			this.moveUpButton.Click += new global::System.EventHandler(this.DuplicateProfile);
-			componentResourceManager.ApplyResources(this.moveDownButton, global::App.Common.StringTable.Get(18475));
-			this.moveDownButton.Image = global::App.Common.ImageResources.disk_blue;
-			this.moveDownButton.Name = global::App.Common.StringTable.Get(18475);
-			this.hintToolTip.SetToolTip(this.moveDownButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18506)));
-			this.moveDownButton.UseVisualStyleBackColor = true;
-			this.moveDownButton.Click += new global::System.EventHandler(this.SaveProfile);
+			componentResourceManager.ApplyResources(this.duplicateProfileButton, global::App.Common.StringTable.Get(18405));
+			this.duplicateProfileButton.Image = global::App.Common.ImageResources.document_plain_new;
+			this.duplicateProfileButton.Name = global::App.Common.StringTable.Get(18405);
+			this.hintToolTip.SetToolTip(this.duplicateProfileButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18432)));
+			this.duplicateProfileButton.UseVisualStyleBackColor = true;
+			this.duplicateProfileButton.Click += new global::System.EventHandler(this.DuplicateProfile);
+			componentResourceManager.ApplyResources(this.saveProfileButton, global::App.Common.StringTable.Get(18475));
+			this.saveProfileButton.Image = global::App.Common.ImageResources.disk_blue;
+			this.saveProfileButton.Name = global::App.Common.StringTable.Get(18475);
+			this.hintToolTip.SetToolTip(this.saveProfileButton, componentResourceManager.GetString(global::App.Common.StringTable.Get(18506)));
+			this.saveProfileButton.UseVisualStyleBackColor = true;
+			this.saveProfileButton.Click += new global::System.EventHandler(this.SaveProfile);
 			componentResourceManager.ApplyResources(this.cancelButton, global::App.Common.StringTable.Get(18553));
 			this.cancelButton.Image = global::App.Common.ImageResources.preferences;
 			this.cancelButton.Name = global::App.Common.StringTable.Get(18553);
@@ -252,77 +252,77 @@ namespace BelneVan {
 			this.lblElapsedTime.Name = global::App.Common.StringTable.Get(7917);
 			this.lblElapsedTime.Overflow = global::System.Windows.Forms.ToolStripItemOverflow.Always;
 			this.lblElapsedTime.Padding = new global::System.Windows.Forms.Padding(0, 0, 5, 0);
-			componentResourceManager.ApplyResources(this.listPanel, global::App.Common.StringTable.Get(18972));
-			this.listPanel.BackColor = global::System.Drawing.Color.Black;
-			this.listPanel.Controls.Add(this.progressSlider);
-			this.listPanel.Controls.Add(this.playButton);
-			this.listPanel.Controls.Add(this.btnStop);
-			this.listPanel.Controls.Add(this.btnPlay);
-			this.listPanel.Controls.Add(this.btnRewind);
-			this.listPanel.Controls.Add(this.btnFastForward);
-			this.listPanel.Controls.Add(this.positionSlider);
-			this.listPanel.Controls.Add(this.elapsedTimeLabel);
-			this.listPanel.Name = global::App.Common.StringTable.Get(18972);
-			this.progressSlider.Animated = false;
-			this.progressSlider.AnimationSize = 0.2f;
-			this.progressSlider.AnimationSpeed = global::MediaSlider.MediaSlider.AnimateSpeed.NORMAL;
-			componentResourceManager.ApplyResources(this.progressSlider, global::App.Common.StringTable.Get(6387));
-			this.progressSlider.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
-			this.progressSlider.BackGroundImage = null;
-			this.progressSlider.ButtonAccentColor = global::System.Drawing.Color.FromArgb(128, 32, 32, 32);
-			this.progressSlider.ButtonBorderColor = global::System.Drawing.Color.FromArgb(64, 64, 64);
-			this.progressSlider.ButtonColor = global::System.Drawing.Color.Black;
-			this.progressSlider.ButtonCornerRadius = 4U;
-			this.progressSlider.ButtonSize = new global::System.Drawing.Size(12, 12);
-			this.progressSlider.ButtonStyle = global::MediaSlider.MediaSlider.ButtonType.RECTANGLE;
-			this.progressSlider.ContextMenuStrip = null;
-			this.progressSlider.IsForRangeSelect = false;
-			this.progressSlider.IsForShowMeter = false;
-			this.progressSlider.IsForShowSegment = false;
-			this.progressSlider.LargeChange = 2;
-			this.progressSlider.Maximum = 255;
-			this.progressSlider.Minimum = 0;
-			this.progressSlider.Name = global::App.Common.StringTable.Get(6387);
-			this.progressSlider.Orientation = global::System.Windows.Forms.Orientation.Horizontal;
-			this.progressSlider.RangeEndPixels = 1;
-			this.progressSlider.RangeStartPixels = 0;
-			this.progressSlider.ShowButtonOnHover = false;
-			this.progressSlider.SliderFlyOut = global::MediaSlider.MediaSlider.FlyOutStyle.NONE;
-			this.progressSlider.SmallChange = 1;
-			this.progressSlider.SmoothScrolling = true;
-			this.progressSlider.TickColor = global::System.Drawing.Color.DarkGray;
-			this.progressSlider.TickStyle = global::System.Windows.Forms.TickStyle.None;
-			this.progressSlider.TickType = global::MediaSlider.MediaSlider.TickMode.NONE;
-			this.progressSlider.TrackBorderColor = global::System.Drawing.Color.FromArgb(160, 255, 255, 255);
-			this.progressSlider.TrackDepth = 4;
-			this.progressSlider.TrackFillColor = global::System.Drawing.Color.Transparent;
-			this.progressSlider.TrackProgressColor = global::System.Drawing.Color.LightSkyBlue;
-			this.progressSlider.TrackShadow = true;
-			this.progressSlider.TrackShadowColor = global::System.Drawing.Color.DarkGray;
-			this.progressSlider.TrackStyle = global::MediaSlider.MediaSlider.TrackType.NORMAL;
-			this.progressSlider.Value = 127;
-			this.progressSlider.ValueChanged += new global::MediaSlider.MediaSlider.ValueChangedDelegate(this.OnProgressSliderValueChanged);
-			componentResourceManager.ApplyResources(this.playButton, global::App.Common.StringTable.Get(6451));
-			this.playButton.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
-			this.playButton.Checked = false;
-			this.playButton.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
-			this.playButton.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.MUTE;
-			this.playButton.ContextMenuStrip = null;
-			this.playButton.FocusedMask = false;
-			this.playButton.FocusOnHover = false;
-			this.playButton.Image = global::App.Common.ImageResources.mute;
-			this.playButton.ImageCheckedColor = global::System.Drawing.Color.Firebrick;
-			this.playButton.ImageDisabledColor = global::System.Drawing.Color.Transparent;
-			this.playButton.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
-			this.playButton.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
-			this.playButton.ImageGlowFactor = 2;
-			this.playButton.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
-			this.playButton.ImageMirror = true;
-			this.playButton.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
-			this.playButton.Name = global::App.Common.StringTable.Get(6451);
-			this.playButton.Tag = global::App.Common.StringTable.Get(6466);
-			this.playButton.Click += new global::System.EventHandler(this.OnPlaceholderClick2);
-			this.playButton.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnPlayClick);
+			componentResourceManager.ApplyResources(this.playerPanel, global::App.Common.StringTable.Get(18972));
+			this.playerPanel.BackColor = global::System.Drawing.Color.Black;
+			this.playerPanel.Controls.Add(this.volumeSlider);
+			this.playerPanel.Controls.Add(this.muteButton);
+			this.playerPanel.Controls.Add(this.btnStop);
+			this.playerPanel.Controls.Add(this.btnPlay);
+			this.playerPanel.Controls.Add(this.btnFastForward);
+			this.playerPanel.Controls.Add(this.btnRewind);
+			this.playerPanel.Controls.Add(this.positionSlider);
+			this.playerPanel.Controls.Add(this.elapsedTimeLabel);
+			this.playerPanel.Name = global::App.Common.StringTable.Get(18972);
+			this.volumeSlider.Animated = false;
+			this.volumeSlider.AnimationSize = 0.2f;
+			this.volumeSlider.AnimationSpeed = global::MediaSlider.MediaSlider.AnimateSpeed.NORMAL;
+			componentResourceManager.ApplyResources(this.volumeSlider, global::App.Common.StringTable.Get(6387));
+			this.volumeSlider.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.volumeSlider.BackGroundImage = null;
+			this.volumeSlider.ButtonAccentColor = global::System.Drawing.Color.FromArgb(128, 32, 32, 32);
+			this.volumeSlider.ButtonBorderColor = global::System.Drawing.Color.FromArgb(64, 64, 64);
+			this.volumeSlider.ButtonColor = global::System.Drawing.Color.Black;
+			this.volumeSlider.ButtonCornerRadius = 4U;
+			this.volumeSlider.ButtonSize = new global::System.Drawing.Size(12, 12);
+			this.volumeSlider.ButtonStyle = global::MediaSlider.MediaSlider.ButtonType.RECTANGLE;
+			this.volumeSlider.ContextMenuStrip = null;
+			this.volumeSlider.IsForRangeSelect = false;
+			this.volumeSlider.IsForShowMeter = false;
+			this.volumeSlider.IsForShowSegment = false;
+			this.volumeSlider.LargeChange = 2;
+			this.volumeSlider.Maximum = 255;
+			this.volumeSlider.Minimum = 0;
+			this.volumeSlider.Name = global::App.Common.StringTable.Get(6387);
+			this.volumeSlider.Orientation = global::System.Windows.Forms.Orientation.Horizontal;
+			this.volumeSlider.RangeEndPixels = 1;
+			this.volumeSlider.RangeStartPixels = 0;
+			this.volumeSlider.ShowButtonOnHover = false;
+			this.volumeSlider.SliderFlyOut = global::MediaSlider.MediaSlider.FlyOutStyle.NONE;
+			this.volumeSlider.SmallChange = 1;
+			this.volumeSlider.SmoothScrolling = true;
+			this.volumeSlider.TickColor = global::System.Drawing.Color.DarkGray;
+			this.volumeSlider.TickStyle = global::System.Windows.Forms.TickStyle.None;
+			this.volumeSlider.TickType = global::MediaSlider.MediaSlider.TickMode.NONE;
+			this.volumeSlider.TrackBorderColor = global::System.Drawing.Color.FromArgb(160, 255, 255, 255);
+			this.volumeSlider.TrackDepth = 4;
+			this.volumeSlider.TrackFillColor = global::System.Drawing.Color.Transparent;
+			this.volumeSlider.TrackProgressColor = global::System.Drawing.Color.LightSkyBlue;
+			this.volumeSlider.TrackShadow = true;
+			this.volumeSlider.TrackShadowColor = global::System.Drawing.Color.DarkGray;
+			this.volumeSlider.TrackStyle = global::MediaSlider.MediaSlider.TrackType.NORMAL;
+			this.volumeSlider.Value = 127;
+			this.volumeSlider.ValueChanged += new global::MediaSlider.MediaSlider.ValueChangedDelegate(this.OnProgressSliderValueChanged);
+			componentResourceManager.ApplyResources(this.muteButton, global::App.Common.StringTable.Get(6451));
+			this.muteButton.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.muteButton.Checked = false;
+			this.muteButton.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.muteButton.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.MUTE;
+			this.muteButton.ContextMenuStrip = null;
+			this.muteButton.FocusedMask = false;
+			this.muteButton.FocusOnHover = false;
+			this.muteButton.Image = global::App.Common.ImageResources.mute;
+			this.muteButton.ImageCheckedColor = global::System.Drawing.Color.Firebrick;
+			this.muteButton.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.muteButton.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.muteButton.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.muteButton.ImageGlowFactor = 2;
+			this.muteButton.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.muteButton.ImageMirror = true;
+			this.muteButton.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.muteButton.Name = global::App.Common.StringTable.Get(6451);
+			this.muteButton.Tag = global::App.Common.StringTable.Get(6466);
+			this.muteButton.Click += new global::System.EventHandler(this.OnPlaceholderClick2);
+			this.muteButton.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnPlayClick);
 			componentResourceManager.ApplyResources(this.btnStop, global::App.Common.StringTable.Get(6522));
 			this.btnStop.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
 			this.btnStop.Checked = false;
@@ -364,27 +364,7 @@ namespace BelneVan {
 			this.btnPlay.Name = global::App.Common.StringTable.Get(6593);
 			this.btnPlay.Tag = global::App.Common.StringTable.Get(6608);
 			this.btnPlay.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnBtnPlayMouseClick);
-			componentResourceManager.ApplyResources(this.btnRewind, global::App.Common.StringTable.Get(6690));
-			this.btnRewind.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
-			this.btnRewind.Checked = false;
-			this.btnRewind.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
-			this.btnRewind.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
-			this.btnRewind.ContextMenuStrip = null;
-			this.btnRewind.FocusedMask = false;
-			this.btnRewind.FocusOnHover = false;
-			this.btnRewind.Image = global::App.Common.ImageResources.ff;
-			this.btnRewind.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
-			this.btnRewind.ImageDisabledColor = global::System.Drawing.Color.Transparent;
-			this.btnRewind.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
-			this.btnRewind.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
-			this.btnRewind.ImageGlowFactor = 2;
-			this.btnRewind.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
-			this.btnRewind.ImageMirror = true;
-			this.btnRewind.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
-			this.btnRewind.Name = global::App.Common.StringTable.Get(6690);
-			this.btnRewind.Tag = global::App.Common.StringTable.Get(6719);
-			this.btnRewind.Click += new global::System.EventHandler(this.OnFastForwardClick);
-			componentResourceManager.ApplyResources(this.btnFastForward, global::App.Common.StringTable.Get(6744));
+			componentResourceManager.ApplyResources(this.btnFastForward, global::App.Common.StringTable.Get(6690));
 			this.btnFastForward.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
 			this.btnFastForward.Checked = false;
 			this.btnFastForward.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
@@ -392,7 +372,7 @@ namespace BelneVan {
 			this.btnFastForward.ContextMenuStrip = null;
 			this.btnFastForward.FocusedMask = false;
 			this.btnFastForward.FocusOnHover = false;
-			this.btnFastForward.Image = global::App.Common.ImageResources.fr;
+			this.btnFastForward.Image = global::App.Common.ImageResources.ff;
 			this.btnFastForward.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
 			this.btnFastForward.ImageDisabledColor = global::System.Drawing.Color.Transparent;
 			this.btnFastForward.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
@@ -401,9 +381,29 @@ namespace BelneVan {
 			this.btnFastForward.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
 			this.btnFastForward.ImageMirror = true;
 			this.btnFastForward.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
-			this.btnFastForward.Name = global::App.Common.StringTable.Get(6744);
-			this.btnFastForward.Tag = global::App.Common.StringTable.Get(6763);
-			this.btnFastForward.Click += new global::System.EventHandler(this.OnRewindClick);
+			this.btnFastForward.Name = global::App.Common.StringTable.Get(6690);
+			this.btnFastForward.Tag = global::App.Common.StringTable.Get(6719);
+			this.btnFastForward.Click += new global::System.EventHandler(this.OnFastForwardClick);
+			componentResourceManager.ApplyResources(this.btnRewind, global::App.Common.StringTable.Get(6744));
+			this.btnRewind.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
+			this.btnRewind.Checked = false;
+			this.btnRewind.CheckedBorderColor = global::System.Drawing.Color.WhiteSmoke;
+			this.btnRewind.CheckStyle = global::GlowButton.GlowButton.CheckedStyle.NORMAL;
+			this.btnRewind.ContextMenuStrip = null;
+			this.btnRewind.FocusedMask = false;
+			this.btnRewind.FocusOnHover = false;
+			this.btnRewind.Image = global::App.Common.ImageResources.fr;
+			this.btnRewind.ImageCheckedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.ImageDisabledColor = global::System.Drawing.Color.Transparent;
+			this.btnRewind.ImageFocusedColor = global::System.Drawing.Color.SkyBlue;
+			this.btnRewind.ImageGlowColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.ImageGlowFactor = 2;
+			this.btnRewind.ImageHoverColor = global::System.Drawing.Color.LightSkyBlue;
+			this.btnRewind.ImageMirror = true;
+			this.btnRewind.ImagePressedColor = global::System.Drawing.Color.SteelBlue;
+			this.btnRewind.Name = global::App.Common.StringTable.Get(6744);
+			this.btnRewind.Tag = global::App.Common.StringTable.Get(6763);
+			this.btnRewind.Click += new global::System.EventHandler(this.OnRewindClick);
 			this.positionSlider.Animated = false;
 			this.positionSlider.AnimationSize = 0.2f;
 			this.positionSlider.AnimationSpeed = global::MediaSlider.MediaSlider.AnimateSpeed.NORMAL;
@@ -453,13 +453,13 @@ namespace BelneVan {
 			this.elapsedTimeLabel.Name = global::App.Common.StringTable.Get(6810);
 			componentResourceManager.ApplyResources(this.optionsPanel, global::App.Common.StringTable.Get(18985));
 			this.optionsPanel.BackColor = global::System.Drawing.Color.FromArgb(224, 224, 224);
-			this.optionsPanel.Controls.Add(this.moveUpButton);
-			this.optionsPanel.Controls.Add(this.moveDownButton);
+			this.optionsPanel.Controls.Add(this.duplicateProfileButton);
+			this.optionsPanel.Controls.Add(this.saveProfileButton);
 			this.optionsPanel.Controls.Add(this.formatPropertyGrid);
-			this.optionsPanel.Controls.Add(this.startButton);
+			this.optionsPanel.Controls.Add(this.editProfileButton);
 			this.optionsPanel.Controls.Add(this.cmbProfiles);
 			this.optionsPanel.Controls.Add(this.outputDirLabel);
-			this.optionsPanel.Controls.Add(this.bitrateComboBox);
+			this.optionsPanel.Controls.Add(this.outputFormatComboBox);
 			this.optionsPanel.Controls.Add(this.sourceLabel);
 			this.optionsPanel.Name = global::App.Common.StringTable.Get(18985);
 			this.optionsPanel.TabStop = false;
@@ -470,11 +470,11 @@ namespace BelneVan {
 			this.formatPropertyGrid.PropertySort = global::System.Windows.Forms.PropertySort.Categorized;
 			this.formatPropertyGrid.ToolbarVisible = false;
 			this.formatPropertyGrid.PropertyValueChanged += new global::System.Windows.Forms.PropertyValueChangedEventHandler(this.OnFormatPropertyChanged);
-			componentResourceManager.ApplyResources(this.startButton, global::App.Common.StringTable.Get(19023));
-			this.startButton.Image = global::App.Common.ImageResources.preferences;
-			this.startButton.Name = global::App.Common.StringTable.Get(19023);
-			this.startButton.UseVisualStyleBackColor = true;
-			this.startButton.Click += new global::System.EventHandler(this.OnEditProfileClick);
+			componentResourceManager.ApplyResources(this.editProfileButton, global::App.Common.StringTable.Get(19023));
+			this.editProfileButton.Image = global::App.Common.ImageResources.preferences;
+			this.editProfileButton.Name = global::App.Common.StringTable.Get(19023);
+			this.editProfileButton.UseVisualStyleBackColor = true;
+			this.editProfileButton.Click += new global::System.EventHandler(this.OnEditProfileClick);
 			componentResourceManager.ApplyResources(this.cmbProfiles, global::App.Common.StringTable.Get(19052));
 			this.cmbProfiles.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cmbProfiles.FormattingEnabled = true;
@@ -484,14 +484,14 @@ namespace BelneVan {
 			this.outputDirLabel.BackColor = global::System.Drawing.Color.Transparent;
 			this.outputDirLabel.Name = global::App.Common.StringTable.Get(5180);
 			this.outputDirLabel.Click += new global::System.EventHandler(this.OnOutputDirLabelClick);
-			componentResourceManager.ApplyResources(this.bitrateComboBox, global::App.Common.StringTable.Get(19073));
-			this.bitrateComboBox.DrawMode = global::System.Windows.Forms.DrawMode.OwnerDrawFixed;
-			this.bitrateComboBox.DropDownBackColor = global::System.Drawing.Color.White;
-			this.bitrateComboBox.DropDownBorderColor = global::System.Drawing.Color.Black;
-			this.bitrateComboBox.FormattingEnabled = true;
-			this.bitrateComboBox.Name = global::App.Common.StringTable.Get(19073);
-			this.bitrateComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnFormatSelectionChanged);
-			this.bitrateComboBox.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.SuppressKeyPressSound);
+			componentResourceManager.ApplyResources(this.outputFormatComboBox, global::App.Common.StringTable.Get(19073));
+			this.outputFormatComboBox.DrawMode = global::System.Windows.Forms.DrawMode.OwnerDrawFixed;
+			this.outputFormatComboBox.DropDownBackColor = global::System.Drawing.Color.White;
+			this.outputFormatComboBox.DropDownBorderColor = global::System.Drawing.Color.Black;
+			this.outputFormatComboBox.FormattingEnabled = true;
+			this.outputFormatComboBox.Name = global::App.Common.StringTable.Get(19073);
+			this.outputFormatComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnFormatSelectionChanged);
+			this.outputFormatComboBox.KeyDown += new global::System.Windows.Forms.KeyEventHandler(this.SuppressKeyPressSound);
 			componentResourceManager.ApplyResources(this.sourceLabel, global::App.Common.StringTable.Get(5127));
 			this.sourceLabel.BackColor = global::System.Drawing.Color.Transparent;
 			this.sourceLabel.Name = global::App.Common.StringTable.Get(5127);
@@ -503,11 +503,11 @@ namespace BelneVan {
 			this.clearListButton.Name = global::App.Common.StringTable.Get(19105);
 			this.clearListButton.UseVisualStyleBackColor = true;
 			this.clearListButton.Click += new global::System.EventHandler(this.OnClearListClick);
-			componentResourceManager.ApplyResources(this.profileComboBox, global::App.Common.StringTable.Get(19144));
-			this.profileComboBox.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
-			this.profileComboBox.FormattingEnabled = true;
-			this.profileComboBox.Name = global::App.Common.StringTable.Get(19144);
-			this.profileComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnProfileComboSelectionChanged);
+			componentResourceManager.ApplyResources(this.whenFinishedComboBox, global::App.Common.StringTable.Get(19144));
+			this.whenFinishedComboBox.DropDownStyle = global::System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.whenFinishedComboBox.FormattingEnabled = true;
+			this.whenFinishedComboBox.Name = global::App.Common.StringTable.Get(19144);
+			this.whenFinishedComboBox.SelectedIndexChanged += new global::System.EventHandler(this.OnProfileComboSelectionChanged);
 			componentResourceManager.ApplyResources(this.cmbOutputDir, global::App.Common.StringTable.Get(19167));
 			this.cmbOutputDir.FormattingEnabled = true;
 			this.cmbOutputDir.Name = global::App.Common.StringTable.Get(19167);
@@ -520,10 +520,10 @@ namespace BelneVan {
 			componentResourceManager.ApplyResources(this.statusHeaderLabel, global::App.Common.StringTable.Get(5095));
 			this.statusHeaderLabel.BackColor = global::System.Drawing.Color.Transparent;
 			this.statusHeaderLabel.Name = global::App.Common.StringTable.Get(5095);
-			componentResourceManager.ApplyResources(this.normalizeCheckBox, global::App.Common.StringTable.Get(19235));
-			this.normalizeCheckBox.BackColor = global::System.Drawing.Color.Transparent;
-			this.normalizeCheckBox.Name = global::App.Common.StringTable.Get(19235);
-			this.normalizeCheckBox.UseVisualStyleBackColor = false;
+			componentResourceManager.ApplyResources(this.whenFinishedCheckBox, global::App.Common.StringTable.Get(19235));
+			this.whenFinishedCheckBox.BackColor = global::System.Drawing.Color.Transparent;
+			this.whenFinishedCheckBox.Name = global::App.Common.StringTable.Get(19235);
+			this.whenFinishedCheckBox.UseVisualStyleBackColor = false;
 			this.dgFiles.AllowDrop = true;
 			this.dgFiles.AllowUserToAddRows = false;
 			this.dgFiles.AllowUserToDeleteRows = false;
@@ -595,19 +595,19 @@ namespace BelneVan {
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
 				this.tsdbAddFile,
-				this.addFileButton,
-				this.addFolderButton,
+				this.removeSelectedButton,
+				this.clearButton,
 				this.toolStripSeparator1,
 				this.tsdbAddFolder,
 				this.tsdbImportList,
 				this.toolbarSeparator,
 				this.shareDropDownButton,
 				this.toolStripSeparator2,
-				this.joinButton,
-				this.cancelJoinButton,
+				this.cutButton,
+				this.mergeButton,
 				this.toolStripSeparator3,
-				this.removeFileButton,
-				this.cancelButton2
+				this.convertButton,
+				this.stopConvertButton
 			};
 			toolbarItems.AddRange(array);
 			this.MainToolStrip.Name = global::App.Common.StringTable.Get(19314);
@@ -616,14 +616,14 @@ namespace BelneVan {
 			this.tsdbAddFile.Name = global::App.Common.StringTable.Get(19327);
 			this.tsdbAddFile.ButtonClick += new global::System.EventHandler(this.OnAddFilesClick);
 			this.tsdbAddFile.DropDownItemClicked += new global::System.Windows.Forms.ToolStripItemClickedEventHandler(this.OnRecentFileClicked);
-			componentResourceManager.ApplyResources(this.addFileButton, global::App.Common.StringTable.Get(19350));
-			this.addFileButton.Image = global::App.Common.ImageResources.delete1;
-			this.addFileButton.Name = global::App.Common.StringTable.Get(19350);
-			this.addFileButton.Click += new global::System.EventHandler(this.OnRemoveSelectedClick);
-			componentResourceManager.ApplyResources(this.addFolderButton, global::App.Common.StringTable.Get(19369));
-			this.addFolderButton.Image = global::App.Common.ImageResources.brush21;
-			this.addFolderButton.Name = global::App.Common.StringTable.Get(19369);
-			this.addFolderButton.Click += new global::System.EventHandler(this.OnClearClick);
+			componentResourceManager.ApplyResources(this.removeSelectedButton, global::App.Common.StringTable.Get(19350));
+			this.removeSelectedButton.Image = global::App.Common.ImageResources.delete1;
+			this.removeSelectedButton.Name = global::App.Common.StringTable.Get(19350);
+			this.removeSelectedButton.Click += new global::System.EventHandler(this.OnRemoveSelectedClick);
+			componentResourceManager.ApplyResources(this.clearButton, global::App.Common.StringTable.Get(19369));
+			this.clearButton.Image = global::App.Common.ImageResources.brush21;
+			this.clearButton.Name = global::App.Common.StringTable.Get(19369);
+			this.clearButton.Click += new global::System.EventHandler(this.OnClearClick);
 			this.toolStripSeparator1.Name = global::App.Common.StringTable.Get(19386);
 			componentResourceManager.ApplyResources(this.toolStripSeparator1, global::App.Common.StringTable.Get(19386));
 			componentResourceManager.ApplyResources(this.tsdbAddFolder, global::App.Common.StringTable.Get(19425));
@@ -673,32 +673,32 @@ namespace BelneVan {
 			this.mailMenuItem.Click += new global::System.EventHandler(this.OnShowCreditsClicked);
 			this.toolStripSeparator2.Name = global::App.Common.StringTable.Get(19609);
 			componentResourceManager.ApplyResources(this.toolStripSeparator2, global::App.Common.StringTable.Get(19609));
-			componentResourceManager.ApplyResources(this.joinButton, global::App.Common.StringTable.Get(8165));
-			this.joinButton.Image = global::App.Common.ImageResources.cut1;
-			this.joinButton.Name = global::App.Common.StringTable.Get(8165);
-			this.joinButton.Click += new global::System.EventHandler(this.OpenCutDialog);
-			componentResourceManager.ApplyResources(this.cancelJoinButton, global::App.Common.StringTable.Get(19648));
-			this.cancelJoinButton.Image = global::App.Common.ImageResources.merge_24;
-			this.cancelJoinButton.Name = global::App.Common.StringTable.Get(19648);
-			this.cancelJoinButton.Click += new global::System.EventHandler(this.ColorSelectedRows);
+			componentResourceManager.ApplyResources(this.cutButton, global::App.Common.StringTable.Get(8165));
+			this.cutButton.Image = global::App.Common.ImageResources.cut1;
+			this.cutButton.Name = global::App.Common.StringTable.Get(8165);
+			this.cutButton.Click += new global::System.EventHandler(this.OpenCutDialog);
+			componentResourceManager.ApplyResources(this.mergeButton, global::App.Common.StringTable.Get(19648));
+			this.mergeButton.Image = global::App.Common.ImageResources.merge_24;
+			this.mergeButton.Name = global::App.Common.StringTable.Get(19648);
+			this.mergeButton.Click += new global::System.EventHandler(this.ColorSelectedRows);
 			this.toolStripSeparator3.Name = global::App.Common.StringTable.Get(19663);
 			componentResourceManager.ApplyResources(this.toolStripSeparator3, global::App.Common.StringTable.Get(19663));
-			componentResourceManager.ApplyResources(this.removeFileButton, global::App.Common.StringTable.Get(19702));
-			this.removeFileButton.Image = global::App.Common.ImageResources.flash1;
-			this.removeFileButton.Name = global::App.Common.StringTable.Get(19702);
-			this.removeFileButton.Click += new global::System.EventHandler(this.StartOrPauseConversion);
-			componentResourceManager.ApplyResources(this.cancelButton2, global::App.Common.StringTable.Get(19723));
-			this.cancelButton2.Image = global::App.Common.ImageResources.media_stop;
-			this.cancelButton2.Name = global::App.Common.StringTable.Get(19723);
-			this.cancelButton2.Click += new global::System.EventHandler(this.OnStopConvertClick);
+			componentResourceManager.ApplyResources(this.convertButton, global::App.Common.StringTable.Get(19702));
+			this.convertButton.Image = global::App.Common.ImageResources.flash1;
+			this.convertButton.Name = global::App.Common.StringTable.Get(19702);
+			this.convertButton.Click += new global::System.EventHandler(this.StartOrPauseConversion);
+			componentResourceManager.ApplyResources(this.stopConvertButton, global::App.Common.StringTable.Get(19723));
+			this.stopConvertButton.Image = global::App.Common.ImageResources.media_stop;
+			this.stopConvertButton.Name = global::App.Common.StringTable.Get(19723);
+			this.stopConvertButton.Click += new global::System.EventHandler(this.OnStopConvertClick);
 			global::System.Windows.Forms.ToolStripItemCollection menuItems = this.mainMenuStrip.Items;
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
 				this.fileMenuItem,
-				this.exitMenuItem,
 				this.optionsMenuItem,
+				this.helpLinksMenuItem,
 				this.languageMenuItem,
-				this.optionsMenuItem2
+				this.helpMenuItem
 			};
 			menuItems.AddRange(array);
 			componentResourceManager.ApplyResources(this.mainMenuStrip, global::App.Common.StringTable.Get(19758));
@@ -706,16 +706,16 @@ namespace BelneVan {
 			global::System.Windows.Forms.ToolStripItemCollection fileItems = this.fileMenuItem.DropDownItems;
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
-				this.fileSubMenuItem,
+				this.addFilesMenuItem,
 				this.priorityMenuItem,
-				this.editMenuItem
+				this.exitMenuItem
 			};
 			fileItems.AddRange(array);
 			this.fileMenuItem.Name = global::App.Common.StringTable.Get(19771);
 			componentResourceManager.ApplyResources(this.fileMenuItem, global::App.Common.StringTable.Get(19771));
-			this.fileSubMenuItem.Name = global::App.Common.StringTable.Get(19814);
-			componentResourceManager.ApplyResources(this.fileSubMenuItem, global::App.Common.StringTable.Get(19814));
-			this.fileSubMenuItem.Click += new global::System.EventHandler(this.OnFileSubMenuClick);
+			this.addFilesMenuItem.Name = global::App.Common.StringTable.Get(19814);
+			componentResourceManager.ApplyResources(this.addFilesMenuItem, global::App.Common.StringTable.Get(19814));
+			this.addFilesMenuItem.Click += new global::System.EventHandler(this.OnFileSubMenuClick);
 			global::System.Windows.Forms.ToolStripItemCollection priorityItems = this.priorityMenuItem.DropDownItems;
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
@@ -747,11 +747,11 @@ namespace BelneVan {
 			this.idlePriorityItem.Name = global::App.Common.StringTable.Get(20167);
 			componentResourceManager.ApplyResources(this.idlePriorityItem, global::App.Common.StringTable.Get(20167));
 			this.idlePriorityItem.Click += new global::System.EventHandler(this.SetProcessPriority);
-			this.editMenuItem.Image = global::App.Common.ImageResources.exit;
-			this.editMenuItem.Name = global::App.Common.StringTable.Get(20210);
-			componentResourceManager.ApplyResources(this.editMenuItem, global::App.Common.StringTable.Get(20210));
-			this.editMenuItem.Click += new global::System.EventHandler(this.OnExitClick);
-			global::System.Windows.Forms.ToolStripItemCollection optionsItems = this.exitMenuItem.DropDownItems;
+			this.exitMenuItem.Image = global::App.Common.ImageResources.exit;
+			this.exitMenuItem.Name = global::App.Common.StringTable.Get(20210);
+			componentResourceManager.ApplyResources(this.exitMenuItem, global::App.Common.StringTable.Get(20210));
+			this.exitMenuItem.Click += new global::System.EventHandler(this.OnExitClick);
+			global::System.Windows.Forms.ToolStripItemCollection optionsItems = this.optionsMenuItem.DropDownItems;
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
 				this.normalizeConvertedAudioFilesToolStripMenuItem,
@@ -760,8 +760,8 @@ namespace BelneVan {
 				this.overwriteMenuItem
 			};
 			optionsItems.AddRange(array);
-			this.exitMenuItem.Name = global::App.Common.StringTable.Get(20253);
-			componentResourceManager.ApplyResources(this.exitMenuItem, global::App.Common.StringTable.Get(20253));
+			this.optionsMenuItem.Name = global::App.Common.StringTable.Get(20253);
+			componentResourceManager.ApplyResources(this.optionsMenuItem, global::App.Common.StringTable.Get(20253));
 			this.normalizeConvertedAudioFilesToolStripMenuItem.Name = global::App.Common.StringTable.Get(20290);
 			componentResourceManager.ApplyResources(this.normalizeConvertedAudioFilesToolStripMenuItem, global::App.Common.StringTable.Get(20290));
 			this.normalizeConvertedAudioFilesToolStripMenuItem.Click += new global::System.EventHandler(this.OnNormalizeToggled);
@@ -773,26 +773,26 @@ namespace BelneVan {
 			this.overwriteMenuItem.Name = global::App.Common.StringTable.Get(20499);
 			componentResourceManager.ApplyResources(this.overwriteMenuItem, global::App.Common.StringTable.Get(20499));
 			this.overwriteMenuItem.Click += new global::System.EventHandler(this.ToggleOverwrite);
-			this.optionsMenuItem.Name = global::App.Common.StringTable.Get(20590);
-			componentResourceManager.ApplyResources(this.optionsMenuItem, global::App.Common.StringTable.Get(20590));
+			this.helpLinksMenuItem.Name = global::App.Common.StringTable.Get(20590);
+			componentResourceManager.ApplyResources(this.helpLinksMenuItem, global::App.Common.StringTable.Get(20590));
 			this.languageMenuItem.Name = global::App.Common.StringTable.Get(20613);
 			componentResourceManager.ApplyResources(this.languageMenuItem, global::App.Common.StringTable.Get(20613));
-			global::System.Windows.Forms.ToolStripItemCollection helpItems = this.optionsMenuItem2.DropDownItems;
+			global::System.Windows.Forms.ToolStripItemCollection helpItems = this.helpMenuItem.DropDownItems;
 			array = new global::System.Windows.Forms.ToolStripItem[]
 			{
-				this.helpMenuItem,
+				this.homepageMenuItem,
 				this.websiteMenuItem,
 				this.followMenuItem,
 				this.checkUpdatesMenuItem,
 				this.aboutMenuItem
 			};
 			helpItems.AddRange(array);
-			this.optionsMenuItem2.Name = global::App.Common.StringTable.Get(20664);
-			componentResourceManager.ApplyResources(this.optionsMenuItem2, global::App.Common.StringTable.Get(20664));
-			this.helpMenuItem.Image = global::App.Common.ImageResources.help2;
-			this.helpMenuItem.Name = global::App.Common.StringTable.Get(20707);
-			componentResourceManager.ApplyResources(this.helpMenuItem, global::App.Common.StringTable.Get(20707));
-			this.helpMenuItem.Click += new global::System.EventHandler(this.OpenHomepage);
+			this.helpMenuItem.Name = global::App.Common.StringTable.Get(20664);
+			componentResourceManager.ApplyResources(this.helpMenuItem, global::App.Common.StringTable.Get(20664));
+			this.homepageMenuItem.Image = global::App.Common.ImageResources.help2;
+			this.homepageMenuItem.Name = global::App.Common.StringTable.Get(20707);
+			componentResourceManager.ApplyResources(this.homepageMenuItem, global::App.Common.StringTable.Get(20707));
+			this.homepageMenuItem.Click += new global::System.EventHandler(this.OpenHomepage);
 			this.websiteMenuItem.Image = global::App.Common.ImageResources.earth;
 			this.websiteMenuItem.Name = global::App.Common.StringTable.Get(20772);
 			componentResourceManager.ApplyResources(this.websiteMenuItem, global::App.Common.StringTable.Get(20772));
@@ -970,16 +970,16 @@ namespace BelneVan {
 			this.Controls.Add(this.helpLinkLabel);
 			this.Controls.Add(this.dgFiles);
 			this.Controls.Add(this.statusStrip);
-			this.Controls.Add(this.listPanel);
+			this.Controls.Add(this.playerPanel);
 			this.Controls.Add(this.optionsPanel);
 			this.Controls.Add(this.cancelButton);
 			this.Controls.Add(this.fileCountLabel);
 			this.Controls.Add(this.clearListButton);
-			this.Controls.Add(this.profileComboBox);
+			this.Controls.Add(this.whenFinishedComboBox);
 			this.Controls.Add(this.cmbOutputDir);
 			this.Controls.Add(this.browseButton);
 			this.Controls.Add(this.statusHeaderLabel);
-			this.Controls.Add(this.normalizeCheckBox);
+			this.Controls.Add(this.whenFinishedCheckBox);
 			this.Controls.Add(this.MainToolStrip);
 			this.Controls.Add(this.mainMenuStrip);
 			base.KeyPreview = true;
@@ -994,8 +994,8 @@ namespace BelneVan {
 			this.filesContextMenu.ResumeLayout(false);
 			this.statusStrip.ResumeLayout(false);
 			this.statusStrip.PerformLayout();
-			this.listPanel.ResumeLayout(false);
-			this.listPanel.PerformLayout();
+			this.playerPanel.ResumeLayout(false);
+			this.playerPanel.PerformLayout();
 			this.optionsPanel.ResumeLayout(false);
 			this.optionsPanel.PerformLayout();
 			((global::System.ComponentModel.ISupportInitialize)this.dgFiles).EndInit();

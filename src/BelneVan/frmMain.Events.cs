@@ -43,7 +43,7 @@ namespace BelneVan
 
         private void OnProgressSliderValueChanged(object sender, EventArgs e)
         {
-            WriteToEncoder("setvol " + progressSlider.Value);
+            WriteToEncoder("setvol " + volumeSlider.Value);
         }
 
         private void OnNotifyIconMouseClick(object sender, MouseEventArgs e)
@@ -91,7 +91,7 @@ namespace BelneVan
 
         private void OnProfileComboSelectionChanged(object sender, EventArgs e)
         {
-            Settings.Default.WhenFinished = profileComboBox.SelectedIndex;
+            Settings.Default.WhenFinished = whenFinishedComboBox.SelectedIndex;
         }
 
         private void OnOutputDirSelectionChanged(object sender, EventArgs e)

@@ -44,46 +44,46 @@ namespace BelneVan
 
             if (cmbProfiles.Items.Count > 2)
             { cmbProfiles.SelectedIndex = 2; }
-            profileComboBox.Items.Add(Localizer.Translate(Strings.NoActionTitle));
-            int cmbWhenFinishedMsgBoxIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.DisplayMessageTitle));
-            int cmbWhenFinishedShowInExplorerIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.ShowInExplorerTitle));
-            profileComboBox.Items.Add(Localizer.Translate(Strings.ShowInFinderTitle));
-            profileComboBox.Items.Add(Localizer.Translate(Strings.ExitApplicationTitle));
-            int cmbWhenFinishedPlayWhenFinishedIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.PlayWhenDoneTitle));
-            int cmbWhenFinishedExecuteAudioPlayerIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.ExecuteAudioPlayerTitle));
-            int cmbWhenFinishedMailToIndex = profileComboBox.Items.Add(Localizer.Translate(Strings.OpenEmailClientTitle));
-            profileComboBox.Items.Add(Localizer.Translate(Strings.ShutDown));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.NoActionTitle));
+            int cmbWhenFinishedMsgBoxIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.DisplayMessageTitle));
+            int cmbWhenFinishedShowInExplorerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowInExplorerTitle));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowInFinderTitle));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExitApplicationTitle));
+            int cmbWhenFinishedPlayWhenFinishedIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.PlayWhenDoneTitle));
+            int cmbWhenFinishedExecuteAudioPlayerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExecuteAudioPlayerTitle));
+            int cmbWhenFinishedMailToIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.OpenEmailClientTitle));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShutDown));
             // -1 means no choice has been saved: index 7 is selected and the checkbox keeps its
             // designer state. A saved choice also ticks the checkbox, which
             // ApplyWhenFinishedAction needs before it acts.
             if (Properties.Settings.Default.WhenFinished == -1)
             {
-                profileComboBox.SelectedIndex = 7;
+                whenFinishedComboBox.SelectedIndex = 7;
             }
             else
             {
-                profileComboBox.SelectedIndex = Properties.Settings.Default.WhenFinished;
-                normalizeCheckBox.Checked = true;
+                whenFinishedComboBox.SelectedIndex = Properties.Settings.Default.WhenFinished;
+                whenFinishedCheckBox.Checked = true;
             }
-            bitrateComboBox.Items.Add(Strings.DarkGalaxyTitle);
-            int cmbThemesDarkBlue = bitrateComboBox.Items.Add(Strings.DarkBlueTitle);
-            int cmbThemesDarkRed = bitrateComboBox.Items.Add(Strings.DarkRedTitle);
-            int cmbThemesDarkGreen = bitrateComboBox.Items.Add(Strings.DarkGreenTitle);
-            bitrateComboBox.Items.Add(Strings.DarkGreyTitle);
-            int cmbThemesDarkOrange = bitrateComboBox.Items.Add(Strings.DarkOrangeTitle);
-            int cmbThemesGreenFoliage = bitrateComboBox.Items.Add(Strings.GreenFoliageTitle);
-            int cmbThemesWhiteSky = bitrateComboBox.Items.Add(Strings.WhiteSkyTitle);
-            int cmbThemesPacificBlue = bitrateComboBox.Items.Add(Strings.PacificBlueTitle);
-            int cmbThemesOrangeApricot = bitrateComboBox.Items.Add(Strings.OrangeApricotTitle);
-            int cmbThemesBlackPearl = bitrateComboBox.Items.Add(Strings.BlackPearlTitle);
-            bitrateComboBox.Items.Add(Strings.SignalRGBTitle);
-            bitrateComboBox.Items.Add(Strings.Wine);
-            bitrateComboBox.SelectedIndex = 0;
-            progressSlider.Maximum = 100;
-            progressSlider.Value = 70;
-            cancelButton2.Visible = false;
+            outputFormatComboBox.Items.Add(Strings.DarkGalaxyTitle);
+            int cmbThemesDarkBlue = outputFormatComboBox.Items.Add(Strings.DarkBlueTitle);
+            int cmbThemesDarkRed = outputFormatComboBox.Items.Add(Strings.DarkRedTitle);
+            int cmbThemesDarkGreen = outputFormatComboBox.Items.Add(Strings.DarkGreenTitle);
+            outputFormatComboBox.Items.Add(Strings.DarkGreyTitle);
+            int cmbThemesDarkOrange = outputFormatComboBox.Items.Add(Strings.DarkOrangeTitle);
+            int cmbThemesGreenFoliage = outputFormatComboBox.Items.Add(Strings.GreenFoliageTitle);
+            int cmbThemesWhiteSky = outputFormatComboBox.Items.Add(Strings.WhiteSkyTitle);
+            int cmbThemesPacificBlue = outputFormatComboBox.Items.Add(Strings.PacificBlueTitle);
+            int cmbThemesOrangeApricot = outputFormatComboBox.Items.Add(Strings.OrangeApricotTitle);
+            int cmbThemesBlackPearl = outputFormatComboBox.Items.Add(Strings.BlackPearlTitle);
+            outputFormatComboBox.Items.Add(Strings.SignalRGBTitle);
+            outputFormatComboBox.Items.Add(Strings.Wine);
+            outputFormatComboBox.SelectedIndex = 0;
+            volumeSlider.Maximum = 100;
+            volumeSlider.Value = 70;
+            stopConvertButton.Visible = false;
             HelpLinksMenu helpLinksMenu = new HelpLinksMenu();
-            helpLinksMenu.BuildMenu(optionsMenuItem);
+            helpLinksMenu.BuildMenu(helpLinksMenuItem);
             // The saved index must point at a drop-down entry that is a ToolStripMenuItem.
             // Otherwise the cast throws InvalidCastException.
             ToolStripMenuItem item = (ToolStripMenuItem)priorityMenuItem.DropDownItems[Properties.Settings.Default.ThreadPriorityLevelIndex];
@@ -200,46 +200,46 @@ namespace BelneVan
 
 
         /// <summary>
-        /// Nothing runs unless normalizeCheckBox is ticked. Indexes 0 to 6 and 8 each start one
+        /// Nothing runs unless whenFinishedCheckBox is ticked. Indexes 0 to 6 and 8 each start one
         /// action, 7 does nothing, and any other index also does nothing.
         /// </summary>
         private void ApplyWhenFinishedAction()
         {
-            if (normalizeCheckBox.Checked == true)
+            if (whenFinishedCheckBox.Checked == true)
             {
-                if (profileComboBox.SelectedIndex == 0)
+                if (whenFinishedComboBox.SelectedIndex == 0)
                 {
                     ShutdownHelper.Shutdown();
                 }
-                else if (profileComboBox.SelectedIndex == 1)
+                else if (whenFinishedComboBox.SelectedIndex == 1)
                 {
                     ShutdownHelper.Sleep();
                 }
-                else if (profileComboBox.SelectedIndex == 2)
+                else if (whenFinishedComboBox.SelectedIndex == 2)
                 {
                     ShutdownHelper.Hibernate();
                 }
-                else if (profileComboBox.SelectedIndex == 3)
+                else if (whenFinishedComboBox.SelectedIndex == 3)
                 {
                     ShutdownHelper.Logoff();
                 }
-                else if (profileComboBox.SelectedIndex == 4)
+                else if (whenFinishedComboBox.SelectedIndex == 4)
                 {
                     ShutdownHelper.Lock();
                 }
-                else if (profileComboBox.SelectedIndex == 5)
+                else if (whenFinishedComboBox.SelectedIndex == 5)
                 {
                     ShutdownHelper.Restart();
                 }
-                else if (profileComboBox.SelectedIndex == 6)
+                else if (whenFinishedComboBox.SelectedIndex == 6)
                 {
                     Application.Exit();
                 }
-                else if (profileComboBox.SelectedIndex == 7)
+                else if (whenFinishedComboBox.SelectedIndex == 7)
                 {
                     // do nothing
                 }
-                else if (profileComboBox.SelectedIndex == 8)
+                else if (whenFinishedComboBox.SelectedIndex == 8)
                 {
                     // "/select," opens a new Explorer window with this file highlighted. The
                     // quotes keep paths containing spaces or commas in one argument.

@@ -100,7 +100,7 @@ namespace BelneVan
             {
                 // Escape cancels only while a conversion can be stopped. The handler is called
                 // with null arguments, so it must not use them.
-                if (cancelButton2.Visible && cancelButton2.Enabled)
+                if (stopConvertButton.Visible && stopConvertButton.Enabled)
                     OnStopConvertClick(null, null);
             }
         }

@@ -15,7 +15,7 @@ namespace BelneVan
         {
             // The output extension comes from the format combo, so nothing is named until formats
             // are loaded.
-            if (this.bitrateComboBox.Items.Count == 0)
+            if (this.outputFormatComboBox.Items.Count == 0)
                 return;
 
             string sourcepath = this.sourceTable.Rows[rowindex]["Source"].ToString();
@@ -72,9 +72,9 @@ namespace BelneVan
 
             // The combo text must contain "(". The lowercased text before it is the extension, so
             // "MP3(..." gives "mp3". With no "(", IndexOf returns -1 and Substring throws.
-            int audioformatindex = this.bitrateComboBox.Text.IndexOf("(");
+            int audioformatindex = this.outputFormatComboBox.Text.IndexOf("(");
 
-            string fileext = this.bitrateComboBox.Text.Substring(0, audioformatindex).ToLower();
+            string fileext = this.outputFormatComboBox.Text.Substring(0, audioformatindex).ToLower();
 
             if (fileext == "opus")
                 fileext = "ogg";
@@ -139,7 +139,7 @@ namespace BelneVan
         // Events
         private void OnFormatSelectionChanged(object sender, EventArgs e)
         {
-            if ((this.bitrateComboBox.Items.Count > 0) && (this.bitrateComboBox.SelectedIndex >= 0))
+            if ((this.outputFormatComboBox.Items.Count > 0) && (this.outputFormatComboBox.SelectedIndex >= 0))
             {
                 this.UpdateAllOutputNames();
             }
@@ -478,8 +478,8 @@ namespace BelneVan
             convertState = ConversionState.Ready;
 
             btnStop.Enabled = true;
-            btnRewind.Enabled = true;
             btnFastForward.Enabled = true;
+            btnRewind.Enabled = true;
 
             this.btnPlay.Image = ImageResources.pause;
         }

@@ -17,38 +17,38 @@ namespace BelneVan
     public partial class frmMain : CustomForm
     {
         private System.Windows.Forms.ToolStrip MainToolStrip;
-        private System.Windows.Forms.ToolStripButton addFileButton;
-        private System.Windows.Forms.ToolStripButton addFolderButton;
-        private System.Windows.Forms.ToolStripButton removeFileButton;
-        private System.Windows.Forms.ToolStripButton cancelButton2;
+        private System.Windows.Forms.ToolStripButton removeSelectedButton;
+        private System.Windows.Forms.ToolStripButton clearButton;
+        private System.Windows.Forms.ToolStripButton convertButton;
+        private System.Windows.Forms.ToolStripButton stopConvertButton;
         private System.Windows.Forms.ToolStripSeparator toolbarSeparator;
         private System.Windows.Forms.OpenFileDialog openFileDialog;
         private System.Windows.Forms.MenuStrip mainMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem fileMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem editMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem optionsMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem optionsMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem helpLinksMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem homepageMenuItem;
         private System.Windows.Forms.ToolStripMenuItem aboutMenuItem;
-        private System.Windows.Forms.CheckBox normalizeCheckBox;
+        private System.Windows.Forms.CheckBox whenFinishedCheckBox;
         private System.Windows.Forms.Label statusHeaderLabel;
         private System.Windows.Forms.Button browseButton;
-        private MediaSlider.MediaSlider progressSlider;
-        private GlowButton.GlowButton playButton;
+        private MediaSlider.MediaSlider volumeSlider;
+        private GlowButton.GlowButton muteButton;
         private GlowButton.GlowButton btnStop;
         private GlowButton.GlowButton btnPlay;
-        private GlowButton.GlowButton btnRewind;
         private GlowButton.GlowButton btnFastForward;
+        private GlowButton.GlowButton btnRewind;
         private MediaSlider.MediaSlider positionSlider;
         private System.Windows.Forms.Label elapsedTimeLabel;
-        private System.Windows.Forms.Panel listPanel;
-        private System.Windows.Forms.Timer progressTimer;
+        private System.Windows.Forms.Panel playerPanel;
+        private System.Windows.Forms.Timer playTimer;
         private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
         private System.Windows.Forms.ToolStripMenuItem showInFolderMenuItem;
         private System.Windows.Forms.NotifyIcon notifyIcon;
         private System.Windows.Forms.ToolStripMenuItem openFileMenuItem;
-        private System.Windows.Forms.ComboBox profileComboBox;
-        private System.Windows.Forms.ContextMenuStrip gridContextMenu;
+        private System.Windows.Forms.ComboBox whenFinishedComboBox;
+        private System.Windows.Forms.ContextMenuStrip trayContextMenu;
         private System.Windows.Forms.Button clearListButton;
         private System.Windows.Forms.Label fileCountLabel;
         private System.Windows.Forms.Timer statusTimer;
@@ -71,11 +71,11 @@ namespace BelneVan
         private System.Windows.Forms.DataGridViewTextBoxColumn channelsColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn outputPathColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn statusColumn;
-        private BitrateComboBox bitrateComboBox;
+        private BitrateComboBox outputFormatComboBox;
         private System.Windows.Forms.Label outputDirLabel;
         private System.Windows.Forms.ComboBox cmbProfiles;
         private OptionsPanel optionsPanel;
-        private System.Windows.Forms.Button startButton;
+        private System.Windows.Forms.Button editProfileButton;
         private System.Windows.Forms.Timer elapsedTimer;
         private System.Windows.Forms.ToolStripMenuItem playOutputMenuItem;
         private System.Windows.Forms.ToolStripMenuItem facebookMenuItem;
@@ -97,16 +97,16 @@ namespace BelneVan
         private System.Windows.Forms.ToolStripStatusLabel lblElapsedTime;
         private System.Windows.Forms.ToolStripProgressBar progressBar;
         private System.Windows.Forms.PropertyGrid formatPropertyGrid;
-        private System.Windows.Forms.Button moveUpButton;
-        private System.Windows.Forms.Button moveDownButton;
-        private System.Windows.Forms.ToolStripMenuItem exitMenuItem;
+        private System.Windows.Forms.Button duplicateProfileButton;
+        private System.Windows.Forms.Button saveProfileButton;
+        private System.Windows.Forms.ToolStripMenuItem optionsMenuItem;
         private System.Windows.Forms.ToolStripMenuItem languageMenuItem;
         public System.Windows.Forms.ToolStripSplitButton tsdbAddFile;
         public System.Windows.Forms.ToolStripSplitButton tsdbAddFolder;
         public System.Windows.Forms.ToolStripSplitButton tsdbImportList;
         private System.Windows.Forms.ToolStripDropDownButton shareDropDownButton;
         private System.Windows.Forms.ToolStripMenuItem mailMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem fileSubMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem addFilesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem websiteMenuItem;
         private System.Windows.Forms.ToolStripMenuItem followMenuItem;
         private System.Windows.Forms.ToolStripMenuItem checkUpdatesMenuItem;
@@ -115,9 +115,9 @@ namespace BelneVan
         public System.Windows.Forms.ToolStripMenuItem normalizeConvertedAudioFilesToolStripMenuItem;
         public System.ComponentModel.BackgroundWorker bwConvert;
         private System.Windows.Forms.ToolStripMenuItem fadeInFadeOutMenuItem;
-        private System.Windows.Forms.ToolStripButton joinButton;
+        private System.Windows.Forms.ToolStripButton cutButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-        private System.Windows.Forms.ToolStripButton cancelJoinButton;
+        private System.Windows.Forms.ToolStripButton mergeButton;
         public System.ComponentModel.BackgroundWorker bwConvertJoin;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
         private System.Windows.Forms.ToolStripMenuItem overwriteMenuItem;
@@ -379,9 +379,9 @@ namespace BelneVan
                 // was.
                 encoderStarted = true;
 
-                // The new encoder takes its volume from progressSlider's current value right after
+                // The new encoder takes its volume from volumeSlider's current value right after
                 // it starts.
-                bool r = WriteToEncoder("setvol " + progressSlider.Value);
+                bool r = WriteToEncoder("setvol " + volumeSlider.Value);
             }
             catch (Exception ex)
             {

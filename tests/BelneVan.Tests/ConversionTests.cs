@@ -136,13 +136,13 @@ namespace BelneVan.Tests
             {
                 ui.Form.AddFile(Ui.Tone(Ui.NewFolder(), "a.wav"));
                 ui.Dialogs.Clear();
-                ui.Field<CheckBox>("normalizeCheckBox").Checked = false;
+                ui.Field<CheckBox>("whenFinishedCheckBox").Checked = false;
 
                 ui.Call("StartOrPauseConversion", null, null);
 
                 Assert.Single(ui.Dialogs);
                 Assert.True(ui.Field<ToolStripSplitButton>("tsdbAddFile").Enabled);
-                Assert.False(ui.Field<ToolStripButton>("cancelButton2").Visible);
+                Assert.False(ui.Field<ToolStripButton>("stopConvertButton").Visible);
 
                 ui.Call("OnStopConvertClick", null, null);
                 Assert.Contains(ui.Dialogs, d => d.Contains("Stopped converting"));
@@ -154,7 +154,7 @@ namespace BelneVan.Tests
         {
             using (var ui = new Ui())
             {
-                ui.Field<CheckBox>("normalizeCheckBox").Checked = false;
+                ui.Field<CheckBox>("whenFinishedCheckBox").Checked = false;
                 ui.Form.CreateFFMpegProcess();
                 ui.Form.psFFMpeg.StartInfo.FileName = "sleep";
                 ui.Form.psFFMpeg.StartInfo.Arguments = "30";

@@ -25,7 +25,7 @@ namespace BelneVan.Tests
                 {
                     ui.Form.cmbOutputDir.Items.Add(folder);
                     ui.Form.cmbOutputDir.SelectedIndex = ui.Form.cmbOutputDir.Items.Count - 1;
-                    ui.Field<ComboBox>("profileComboBox").SelectedIndex = 2;
+                    ui.Field<ComboBox>("whenFinishedComboBox").SelectedIndex = 2;
                     ui.Call("SetProcessPriority", ui.Field<ToolStripMenuItem>("highPriorityItem"), null);
                     var normalize = ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem");
                     bool wasNormalizing = normalize.Checked;
@@ -38,7 +38,7 @@ namespace BelneVan.Tests
                 using (var ui = new Ui())
                 {
                     Assert.Equal(folder, ui.Form.cmbOutputDir.Text);
-                    Assert.Equal(2, ui.Field<ComboBox>("profileComboBox").SelectedIndex);
+                    Assert.Equal(2, ui.Field<ComboBox>("whenFinishedComboBox").SelectedIndex);
                     Assert.True(ui.Field<ToolStripMenuItem>("highPriorityItem").Checked);
                     Assert.True(ui.Field<ToolStripMenuItem>("normalizeConvertedAudioFilesToolStripMenuItem").Checked);
                     Assert.Equal(640, ui.Form.Width);
@@ -139,10 +139,10 @@ namespace BelneVan.Tests
                 ui.Call("OnShowAboutClicked", null, null);
                 ui.Call("OnShowCreditsClicked", null, null);
                 ui.Call("OnAboutClick", null, null);
-                ui.Field<CheckBox>("normalizeCheckBox").Checked = true;
-                ui.Field<ComboBox>("profileComboBox").SelectedIndex = 0;
+                ui.Field<CheckBox>("whenFinishedCheckBox").Checked = true;
+                ui.Field<ComboBox>("whenFinishedComboBox").SelectedIndex = 0;
                 ui.Call("ApplyWhenFinishedAction");
-                ui.Field<ComboBox>("profileComboBox").SelectedIndex = 4;
+                ui.Field<ComboBox>("whenFinishedComboBox").SelectedIndex = 4;
                 ui.Call("ApplyWhenFinishedAction");
                 System.Threading.Thread.Sleep(500);
 

@@ -22,7 +22,7 @@ namespace BelneVan.Tests
                 string dir = Ui.NewFolder();
                 ui.Form.AddFile(Ui.Tone(dir, "a.wav"));
                 ui.Form.AddFile(Ui.Tone(Directory.CreateDirectory(Path.Combine(dir, "sub")).FullName, "b.wav"));
-                var formats = ui.Field<ComboBox>("bitrateComboBox");
+                var formats = ui.Field<ComboBox>("outputFormatComboBox");
 
                 ui.Form.cmbOutputDir.SelectedIndex = 0;
                 Assert.Equal(dir + "/a.mp3", Output(ui, 0));

@@ -57,7 +57,7 @@ namespace BelneVan.Tests
             using (var ui = new Ui())
             {
                 Assert.Equal(2, ui.Field<ComboBox>("cmbProfiles").Items.Count);
-                Assert.Equal(9, ui.Field<ComboBox>("profileComboBox").Items.Count);
+                Assert.Equal(9, ui.Field<ComboBox>("whenFinishedComboBox").Items.Count);
             }
         }
 

@@ -14,9 +14,9 @@ namespace BelneVan.Tests
             {
                 Assert.True(ui.Field<ComboBox>("cmbProfiles").Items.Count >= 3);
                 Assert.Equal(2, ui.Field<ComboBox>("cmbProfiles").SelectedIndex);
-                Assert.Equal(13, ui.Field<ComboBox>("bitrateComboBox").Items.Count);
+                Assert.Equal(13, ui.Field<ComboBox>("outputFormatComboBox").Items.Count);
                 Assert.True(ui.Form.cmbOutputDir.Items.Count >= 4);
-                Assert.Equal(9, ui.Field<ComboBox>("profileComboBox").Items.Count);
+                Assert.Equal(9, ui.Field<ComboBox>("whenFinishedComboBox").Items.Count);
                 Assert.Equal(6, ui.Field<ToolStripMenuItem>("priorityMenuItem").DropDownItems.Count);
                 Assert.Equal(frmLanguage.LangCodes.Count, ui.Field<ToolStripMenuItem>("languageMenuItem").DropDownItems.Count);
                 Assert.NotNull(ui.Field<PropertyGrid>("formatPropertyGrid").SelectedObject);
