@@ -8,34 +8,34 @@ namespace BelneVan
     {
         // cmbOutputDir: the same folder as the input, a subfolder (named after "*") of the input's
         // folder, My Music (added by path), and a folder chosen in the folder dialog.
-        public const string ApplicationFolder = "The same as input file";
-        public const string CurrentDirTitle = "Subfolder of the input file's folder * Converted";
-        public const string ChooseManuallyTitle = "Choose manually...";
+        public const string SameAsInputFolder = "The same as input file";
+        public const string ConvertedSubfolder = "Subfolder of the input file's folder * Converted";
+        public const string ChooseManually = "Choose manually...";
 
-        // profileComboBox: the when-finished action, in ApplyWhenFinishedAction's index order.
-        public const string NoActionTitle = "Shut down the computer";
-        public const string DisplayMessageTitle = "Sleep";
-        public const string ShowInExplorerTitle = "Hibernate";
-        public const string ShowInFinderTitle = "Log off";
-        public const string ExitApplicationTitle = "Lock the computer";
-        public const string PlayWhenDoneTitle = "Restart the computer";
-        public const string ExecuteAudioPlayerTitle = "Exit the program";
-        public const string OpenEmailClientTitle = "Do nothing";
-        public const string ShutDown = "Show the output file in its folder";
+        // whenFinishedComboBox: the when-finished action, in ApplyWhenFinishedAction's index order.
+        public const string ShutDownComputer = "Shut down the computer";
+        public const string SleepComputer = "Sleep";
+        public const string HibernateComputer = "Hibernate";
+        public const string LogOff = "Log off";
+        public const string LockComputer = "Lock the computer";
+        public const string RestartComputer = "Restart the computer";
+        public const string ExitProgram = "Exit the program";
+        public const string DoNothing = "Do nothing";
+        public const string ShowOutputInFolder = "Show the output file in its folder";
 
-        // bitrateComboBox: the output format. The lower-cased text before "(" is the extension.
-        public const string DarkGalaxyTitle = "MP3(MPEG Layer 3)";
-        public const string DarkBlueTitle = "WAV(Waveform Audio)";
-        public const string DarkRedTitle = "FLAC(Free Lossless Audio Codec)";
-        public const string DarkGreenTitle = "OGG(Ogg Vorbis)";
-        public const string DarkGreyTitle = "OPUS(Opus, saved as .ogg)";
-        public const string DarkOrangeTitle = "M4A(MPEG-4 Audio)";
-        public const string GreenFoliageTitle = "AAC(Advanced Audio Coding)";
-        public const string WhiteSkyTitle = "WMA(Windows Media Audio)";
-        public const string PacificBlueTitle = "AC3(Dolby Digital)";
-        public const string OrangeApricotTitle = "AIFF(Audio Interchange File Format)";
-        public const string BlackPearlTitle = "MP2(MPEG Layer 2)";
-        public const string SignalRGBTitle = "AMR(Adaptive Multi-Rate)";
-        public const string Wine = "WV(WavPack)";
+        // outputFormatComboBox: the output format. The lower-cased text before "(" is the extension.
+        public const string Mp3Format = "MP3(MPEG Layer 3)";
+        public const string WavFormat = "WAV(Waveform Audio)";
+        public const string FlacFormat = "FLAC(Free Lossless Audio Codec)";
+        public const string OggFormat = "OGG(Ogg Vorbis)";
+        public const string OpusFormat = "OPUS(Opus, saved as .ogg)";
+        public const string M4aFormat = "M4A(MPEG-4 Audio)";
+        public const string AacFormat = "AAC(Advanced Audio Coding)";
+        public const string WmaFormat = "WMA(Windows Media Audio)";
+        public const string Ac3Format = "AC3(Dolby Digital)";
+        public const string AiffFormat = "AIFF(Audio Interchange File Format)";
+        public const string Mp2Format = "MP2(MPEG Layer 2)";
+        public const string AmrFormat = "AMR(Adaptive Multi-Rate)";
+        public const string WvFormat = "WV(WavPack)";
     }
 }

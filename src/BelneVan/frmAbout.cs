@@ -12,7 +12,7 @@ namespace BelneVan
         {
             Text = Localizer.Translate("About");
             ClientSize = new Size(360, 160);
-            txtMsg.Text = AppHelper.ExpectedVersion;
+            txtMsg.Text = AppHelper.TitleAndVersion;
         }
     }
 }

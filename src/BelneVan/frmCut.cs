@@ -121,7 +121,7 @@ namespace BelneVan
 
         private void btnBrowseIn_Click(object sender, EventArgs e)
         {
-            openFileDialog1.Filter = AppHelper.SuccessMessage;
+            openFileDialog1.Filter = AppHelper.AudioFileFilter;
 
             openFileDialog1.Multiselect = false;
 

@@ -15,7 +15,7 @@ namespace BelneVan
 
         void OnAddFilesClick(object sender, EventArgs e)
         {
-            openFileDialog.Filter = AppHelper.SuccessMessage;
+            openFileDialog.Filter = AppHelper.AudioFileFilter;
             openFileDialog.Multiselect = true;
             // Clears the previous selection so the dialog does not open prefilled.
             openFileDialog.FileName = "";
@@ -219,7 +219,7 @@ namespace BelneVan
 
         }
 
-        private void OnPlayClick(object sender, MouseEventArgs e)
+        private void OnMuteClick(object sender, MouseEventArgs e)
         {
             bool b = WriteToEncoder(StringTable.GetString(14839));
         }

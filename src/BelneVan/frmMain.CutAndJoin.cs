@@ -122,7 +122,7 @@ namespace BelneVan
             else AppHelper.ShowMessage(StringTable.GetString(18207));
         }
 
-        private void RunConversion(object sender, DoWorkEventArgs e)
+        private void OnJoinDoWork(object sender, DoWorkEventArgs e)
         {
             psFFMpeg.Start();
             SetThreadPriorityLevel(psFFMpeg);
@@ -192,7 +192,7 @@ namespace BelneVan
             strOutput = strOutput ?? "";
         }
 
-        private void UpdateProgress(object sender, ProgressChangedEventArgs e)
+        private void OnJoinProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // Zero, negative or over-maximum totals show the bar as full, keeping Value inside the
             // bar's range.
@@ -223,7 +223,7 @@ namespace BelneVan
 
         private void OpenLink(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var proc = Process.Start(AppHelper.ConfirmMessage);
+            var proc = Process.Start(AppHelper.HelpUrl);
         }
     }
 }

@@ -38,10 +38,10 @@ namespace BelneVan
             if (convertState == ConversionState.Ready)
                 StopPlayback(null, null);
             else
-                OnFileSelected(sender, e);
+                OnPlayOutputClick(sender, e);
         }
 
-        private void OnProgressSliderValueChanged(object sender, EventArgs e)
+        private void OnVolumeSliderValueChanged(object sender, EventArgs e)
         {
             WriteToEncoder("setvol " + volumeSlider.Value);
         }
@@ -89,14 +89,14 @@ namespace BelneVan
             OnClearClick(sender, e);
         }
 
-        private void OnProfileComboSelectionChanged(object sender, EventArgs e)
+        private void OnWhenFinishedSelectionChanged(object sender, EventArgs e)
         {
             Settings.Default.WhenFinished = whenFinishedComboBox.SelectedIndex;
         }
 
         private void OnOutputDirSelectionChanged(object sender, EventArgs e)
         {
-            if (Equals(cmbOutputDir.SelectedItem, Strings.ChooseManuallyTitle))
+            if (Equals(cmbOutputDir.SelectedItem, Strings.ChooseManually))
                 OnBrowseOutputClick(sender, e);
             else
                 UpdateAllOutputNames();
@@ -160,7 +160,7 @@ namespace BelneVan
 
         private void OnVisitWebsiteClick(object sender, EventArgs e)
         {
-            MenuActions.OpenUrl(AppHelper.ErrorTitle);
+            MenuActions.OpenUrl(AppHelper.HomepageUrl);
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace BelneVan
             imageColumn.DefaultCellStyle.NullValue = null;
 
             Text = AppHelper.MessageTitle;
-            notifyIcon.Text = AppHelper.ExpectedVersion;
+            notifyIcon.Text = AppHelper.TitleAndVersion;
 
             // This must be set before binding, so that only the designer columns appear instead of
             // one per table column.
@@ -29,10 +29,10 @@ namespace BelneVan
             // Clicking the header checkbox of column 0 checks or unchecks every row.
             ch.OnCheckBoxClicked += new CheckBoxClickedHandler(SetAllRowsChecked);
 
-            cmbOutputDir.Items.Add(Localizer.Translate(Strings.ApplicationFolder));
-            cmbOutputDir.Items.Add(Localizer.Translate(Strings.CurrentDirTitle));
+            cmbOutputDir.Items.Add(Localizer.Translate(Strings.SameAsInputFolder));
+            cmbOutputDir.Items.Add(Localizer.Translate(Strings.ConvertedSubfolder));
             int cmbOutputDirMyMusicIndex = cmbOutputDir.Items.Add(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic).ToString());
-            int cmbOutputDirSelectManuallyIndex = cmbOutputDir.Items.Add(Strings.ChooseManuallyTitle);
+            int cmbOutputDirSelectManuallyIndex = cmbOutputDir.Items.Add(Strings.ChooseManually);
             ComboBoxLoader.Load();
             // Items.Add returns the new index, so this list holds indexes 0 to 3. A saved value
             // outside that range throws ArgumentOutOfRangeException.
@@ -44,15 +44,15 @@ namespace BelneVan
 
             if (cmbProfiles.Items.Count > 2)
             { cmbProfiles.SelectedIndex = 2; }
-            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.NoActionTitle));
-            int cmbWhenFinishedMsgBoxIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.DisplayMessageTitle));
-            int cmbWhenFinishedShowInExplorerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowInExplorerTitle));
-            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowInFinderTitle));
-            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExitApplicationTitle));
-            int cmbWhenFinishedPlayWhenFinishedIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.PlayWhenDoneTitle));
-            int cmbWhenFinishedExecuteAudioPlayerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExecuteAudioPlayerTitle));
-            int cmbWhenFinishedMailToIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.OpenEmailClientTitle));
-            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShutDown));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShutDownComputer));
+            int cmbWhenFinishedMsgBoxIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.SleepComputer));
+            int cmbWhenFinishedShowInExplorerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.HibernateComputer));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.LogOff));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.LockComputer));
+            int cmbWhenFinishedPlayWhenFinishedIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.RestartComputer));
+            int cmbWhenFinishedExecuteAudioPlayerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExitProgram));
+            int cmbWhenFinishedMailToIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.DoNothing));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowOutputInFolder));
             // -1 means no choice has been saved: index 7 is selected and the checkbox keeps its
             // designer state. A saved choice also ticks the checkbox, which
             // ApplyWhenFinishedAction needs before it acts.
@@ -65,19 +65,19 @@ namespace BelneVan
                 whenFinishedComboBox.SelectedIndex = Properties.Settings.Default.WhenFinished;
                 whenFinishedCheckBox.Checked = true;
             }
-            outputFormatComboBox.Items.Add(Strings.DarkGalaxyTitle);
-            int cmbThemesDarkBlue = outputFormatComboBox.Items.Add(Strings.DarkBlueTitle);
-            int cmbThemesDarkRed = outputFormatComboBox.Items.Add(Strings.DarkRedTitle);
-            int cmbThemesDarkGreen = outputFormatComboBox.Items.Add(Strings.DarkGreenTitle);
-            outputFormatComboBox.Items.Add(Strings.DarkGreyTitle);
-            int cmbThemesDarkOrange = outputFormatComboBox.Items.Add(Strings.DarkOrangeTitle);
-            int cmbThemesGreenFoliage = outputFormatComboBox.Items.Add(Strings.GreenFoliageTitle);
-            int cmbThemesWhiteSky = outputFormatComboBox.Items.Add(Strings.WhiteSkyTitle);
-            int cmbThemesPacificBlue = outputFormatComboBox.Items.Add(Strings.PacificBlueTitle);
-            int cmbThemesOrangeApricot = outputFormatComboBox.Items.Add(Strings.OrangeApricotTitle);
-            int cmbThemesBlackPearl = outputFormatComboBox.Items.Add(Strings.BlackPearlTitle);
-            outputFormatComboBox.Items.Add(Strings.SignalRGBTitle);
-            outputFormatComboBox.Items.Add(Strings.Wine);
+            outputFormatComboBox.Items.Add(Strings.Mp3Format);
+            int cmbThemesDarkBlue = outputFormatComboBox.Items.Add(Strings.WavFormat);
+            int cmbThemesDarkRed = outputFormatComboBox.Items.Add(Strings.FlacFormat);
+            int cmbThemesDarkGreen = outputFormatComboBox.Items.Add(Strings.OggFormat);
+            outputFormatComboBox.Items.Add(Strings.OpusFormat);
+            int cmbThemesDarkOrange = outputFormatComboBox.Items.Add(Strings.M4aFormat);
+            int cmbThemesGreenFoliage = outputFormatComboBox.Items.Add(Strings.AacFormat);
+            int cmbThemesWhiteSky = outputFormatComboBox.Items.Add(Strings.WmaFormat);
+            int cmbThemesPacificBlue = outputFormatComboBox.Items.Add(Strings.Ac3Format);
+            int cmbThemesOrangeApricot = outputFormatComboBox.Items.Add(Strings.AiffFormat);
+            int cmbThemesBlackPearl = outputFormatComboBox.Items.Add(Strings.Mp2Format);
+            outputFormatComboBox.Items.Add(Strings.AmrFormat);
+            outputFormatComboBox.Items.Add(Strings.WvFormat);
             outputFormatComboBox.SelectedIndex = 0;
             volumeSlider.Maximum = 100;
             volumeSlider.Value = 70;

@@ -76,7 +76,7 @@ namespace BelneVan
 
         private void OpenHomepage(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(AppHelper.ErrorTitle);
+            System.Diagnostics.Process.Start(AppHelper.HomepageUrl);
         }
 
         private void CheckForUpdates(object sender, EventArgs e)
@@ -451,32 +451,32 @@ namespace BelneVan
             UpdateAllOutputNames();
         }
 
-        private void OnShowAboutClicked(object sender, EventArgs e)
+        private void OnShareFacebookClick(object sender, EventArgs e)
         {
-            MenuActions.ShowAbout();
+            MenuActions.ShareOnFacebook();
         }
 
-        private void OnShowHelpClicked(object sender, EventArgs e)
+        private void OnShareTwitterClick(object sender, EventArgs e)
         {
-            MenuActions.ShowHelp();
+            MenuActions.ShareOnTwitter();
         }
 
-        private void OnShowChangelogClicked(object sender, EventArgs e)
+        private void OnShareGooglePlusClick(object sender, EventArgs e)
         {
-            MenuActions.ShowChangelog();
+            MenuActions.ShareOnGooglePlus();
         }
 
-        private void OnShowLicenseClicked(object sender, EventArgs e)
+        private void OnShareLinkedInClick(object sender, EventArgs e)
         {
-            MenuActions.ShowLicense();
+            MenuActions.ShareOnLinkedIn();
         }
 
-        private void OnShowCreditsClicked(object sender, EventArgs e)
+        private void OnShareByMailClick(object sender, EventArgs e)
         {
-            MenuActions.ShowCredits();
+            MenuActions.ShareByMail();
         }
 
-        private void OnAddFilesClicked(object sender, EventArgs e)
+        private void OnImportListClick(object sender, EventArgs e)
         {
             SilentAddErr = "";
             openFileDialog.Filter = Resources.frmMain_ButtonAddFile_Click_MP3_files;

@@ -452,7 +452,7 @@ namespace BelneVan
             }
         }
 
-        private void OnFileSelected(object sender, EventArgs e)
+        private void OnPlayOutputClick(object sender, EventArgs e)
         {
             if (dgFiles.CurrentRow == null)
                 return;

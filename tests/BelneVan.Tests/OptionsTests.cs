@@ -124,7 +124,7 @@ namespace BelneVan.Tests
                 {
                     ui.Call("ApplyLanguage", "en");
                 }
-                Assert.Equal(Strings.ApplicationFolder, ui.Form.cmbOutputDir.Items[0]);
+                Assert.Equal(Strings.SameAsInputFolder, ui.Form.cmbOutputDir.Items[0]);
             }
         }
 
@@ -136,8 +136,8 @@ namespace BelneVan.Tests
             using (var ui = new Ui())
             {
                 ui.Call("OnVisitWebsiteClick", null, null);
-                ui.Call("OnShowAboutClicked", null, null);
-                ui.Call("OnShowCreditsClicked", null, null);
+                ui.Call("OnShareFacebookClick", null, null);
+                ui.Call("OnShareByMailClick", null, null);
                 ui.Call("OnAboutClick", null, null);
                 ui.Field<CheckBox>("whenFinishedCheckBox").Checked = true;
                 ui.Field<ComboBox>("whenFinishedComboBox").SelectedIndex = 0;
@@ -146,10 +146,10 @@ namespace BelneVan.Tests
                 ui.Call("ApplyWhenFinishedAction");
                 System.Threading.Thread.Sleep(500);
 
-                Assert.Contains(ui.Dialogs, d => d.Contains(AppHelper.ExpectedVersion));
+                Assert.Contains(ui.Dialogs, d => d.Contains(AppHelper.TitleAndVersion));
             }
             string[] lines = File.ReadAllLines(log);
-            Assert.Contains("explorer.exe " + AppHelper.ErrorTitle, lines);
+            Assert.Contains("explorer.exe " + AppHelper.HomepageUrl, lines);
             Assert.Contains(lines, l => l.StartsWith("explorer.exe https://www.facebook.com/sharer/sharer.php?u="));
             Assert.Contains(lines, l => l.StartsWith("explorer.exe mailto:"));
             Assert.Contains("shutdown.exe /s /t 0", lines);

@@ -15,18 +15,18 @@ namespace App.Common
         /// <summary>
         /// The tray icon's text.
         /// </summary>
-        public static string ExpectedVersion = MessageTitle + " " + typeof(AppHelper).Assembly.GetName().Version;
+        public static string TitleAndVersion = MessageTitle + " " + typeof(AppHelper).Assembly.GetName().Version;
 
         /// <summary>
         /// The homepage that the help menu opens. The product's own address is not known here, so
         /// this is a placeholder.
         /// </summary>
-        public static string ErrorTitle = "https://www.example.com/";
+        public static string HomepageUrl = "https://www.example.com/";
 
         /// <summary>
         /// The help page that the link label opens (a placeholder, as above).
         /// </summary>
-        public static string ConfirmMessage = "https://www.example.com/help";
+        public static string HelpUrl = "https://www.example.com/help";
 
         /// <summary>
         /// Each extension as ".*.ext", so that AddFolder's ".*" + ext and the playlist importer's
@@ -37,7 +37,7 @@ namespace App.Common
         /// <summary>
         /// The filter of the open-file dialogs.
         /// </summary>
-        public static string SuccessMessage = "Audio files|" + SupportedExtensions.Replace(".*.", "*.") + "|All files|*.*";
+        public static string AudioFileFilter = "Audio files|" + SupportedExtensions.Replace(".*.", "*.") + "|All files|*.*";
 
         /// <summary>
         /// The profile a conversion runs with.

@@ -9,17 +9,17 @@ namespace App.Common
     /// </summary>
     internal static class MenuActions
     {
-        static string Homepage { get { return HttpUtility.UrlEncode(AppHelper.ErrorTitle); } }
+        static string Homepage { get { return HttpUtility.UrlEncode(AppHelper.HomepageUrl); } }
 
-        public static void ShowAbout() { OpenUrl("https://www.facebook.com/sharer/sharer.php?u=" + Homepage); }
+        public static void ShareOnFacebook() { OpenUrl("https://www.facebook.com/sharer/sharer.php?u=" + Homepage); }
 
-        public static void ShowHelp() { OpenUrl("https://twitter.com/intent/tweet?url=" + Homepage); }
+        public static void ShareOnTwitter() { OpenUrl("https://twitter.com/intent/tweet?url=" + Homepage); }
 
-        public static void ShowChangelog() { OpenUrl("https://plus.google.com/share?url=" + Homepage); }
+        public static void ShareOnGooglePlus() { OpenUrl("https://plus.google.com/share?url=" + Homepage); }
 
-        public static void ShowLicense() { OpenUrl("https://www.linkedin.com/shareArticle?url=" + Homepage); }
+        public static void ShareOnLinkedIn() { OpenUrl("https://www.linkedin.com/shareArticle?url=" + Homepage); }
 
-        public static void ShowCredits() { OpenUrl("mailto:?subject=" + HttpUtility.UrlPathEncode(AppHelper.MessageTitle) + "&body=" + Homepage); }
+        public static void ShareByMail() { OpenUrl("mailto:?subject=" + HttpUtility.UrlPathEncode(AppHelper.MessageTitle) + "&body=" + Homepage); }
 
         public static void OpenUrl(string url)
         {
