@@ -85,7 +85,7 @@ namespace BelneVan
         void OnPlayTimerTick(object sender, EventArgs e)
         {
             // Advances one second per tick only in the Ready state, and never moves past Maximum.
-            if (convertState == ConversionState.Ready)
+            if (playerState == ConversionState.Ready)
             {
                 if (positionSlider.Value + 1 <= positionSlider.Maximum)
                 {
@@ -112,7 +112,7 @@ namespace BelneVan
 
             }
             string strStatus = "";
-            if (convertState == ConversionState.Started)
+            if (playerState == ConversionState.Started)
             {
                 strStatus = "Time Move To : ";
             }
@@ -140,7 +140,7 @@ namespace BelneVan
 
             }
             string strStatus = "";
-            if (convertState == ConversionState.Started)
+            if (playerState == ConversionState.Started)
             {
                 strStatus = "Time Move To : ";
             }
@@ -158,12 +158,12 @@ namespace BelneVan
         {
 
 
-            // A seek is sent only while the mouse holds the slider; isNormalizing is set on mouse
+            // A seek is sent only while the mouse holds the slider; isSeeking is set on mouse
             // down and cleared on mouse up.
-            if (isNormalizing && convertState != ConversionState.Stopped)
+            if (isSeeking && playerState != ConversionState.Stopped)
             {
                 string strStatus = "";
-                if (convertState == ConversionState.Started)
+                if (playerState == ConversionState.Started)
                 {
                     strStatus = "Time Move To : ";
                 }
@@ -183,12 +183,12 @@ namespace BelneVan
 
         void OnSliderMouseDown(object sender, MouseEventArgs e)
         {
-            isNormalizing = true;
+            isSeeking = true;
         }
 
         void OnSliderMouseUp(object sender, MouseEventArgs e)
         {
-            isNormalizing = false;
+            isSeeking = false;
         }
 
 
@@ -203,7 +203,7 @@ namespace BelneVan
             btnPlay.Image = ImageResources.play;
 
             // Stopped disables the seek buttons until playback starts again.
-            convertState = ConversionState.Stopped;
+            playerState = ConversionState.Stopped;
             btnRewind.Enabled = false;
             btnFastForward.Enabled = false;
             if (dgFiles.CurrentRow != null)
@@ -424,9 +424,9 @@ namespace BelneVan
 
         private void OnStopConvertClick(object sender, EventArgs e)
         {
-            isConverting = true;
-            isJoining = false;
-            isCancelled = false;
+            isStopRequested = true;
+            isRunning = false;
+            isPaused = false;
             stopConvertButton.Enabled = false;
             convertButton.Image = ImageResources.flash1;
             convertButton.Text = Localizer.Translate(StringTable.GetString(15035));

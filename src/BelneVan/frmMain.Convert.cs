@@ -13,13 +13,13 @@ namespace BelneVan
     public partial class frmMain : CustomForm
     {
         /// <summary>
-        /// A single button handler with three states. While a job is running (isJoining) it pauses.
-        /// While paused (isCancelled) it resumes. Otherwise it validates the inputs, encodes each
+        /// A single button handler with three states. While a job is running (isRunning) it pauses.
+        /// While paused (isPaused) it resumes. Otherwise it validates the inputs, encodes each
         /// selected row, runs the joins and then reports the result.
         /// </summary>
         private void StartOrPauseConversion(object sender, EventArgs e)
         {
-            if (isJoining == true)
+            if (isRunning == true)
             {
                 if (psFFMpeg.HasExited == false)
                 {
@@ -27,8 +27,8 @@ namespace BelneVan
                     // process is suspended, so the DoEvents loop below keeps waiting instead of
                     // moving to the next file.
                     ProcessSuspender.Suspend(psFFMpeg.Id);
-                    isCancelled = true;
-                    isJoining = false;
+                    isPaused = true;
+                    isRunning = false;
                     elapsedTimer.Enabled = false;
                     convertButton.Image = ImageResources.flash1;
                     convertButton.Text = Localizer.Translate(StringTable.Get(15091));
@@ -36,12 +36,12 @@ namespace BelneVan
             }
             else
             {
-                // This is reached only after a pause, because pausing clears isJoining and sets
-                // isCancelled. Resuming sets isJoining back so the next click pauses again.
-                if (isCancelled == true)
+                // This is reached only after a pause, because pausing clears isRunning and sets
+                // isPaused. Resuming sets isRunning back so the next click pauses again.
+                if (isPaused == true)
                 {
-                    isJoining = true;
-                    isCancelled = false;
+                    isRunning = true;
+                    isPaused = false;
                     elapsedTimer.Enabled = true;
                     ProcessSuspender.Resume(psFFMpeg.Id);
                     convertButton.Image = ImageResources.media_pause;
@@ -56,9 +56,9 @@ namespace BelneVan
                     UpdateAllOutputNames();
                     try
                     {
-                        // A true isConverting value stops the loops, so it has to start false for
+                        // A true isStopRequested value stops the loops, so it has to start false for
                         // every run.
-                        isConverting = false;
+                        isStopRequested = false;
                         errstr = "";
                         bool bKeepId3v23Tags = false;
                         lblElapsedTime.Visible = true;
@@ -151,8 +151,8 @@ namespace BelneVan
                         {
                             // Each file gets its own encoder process before its arguments are set.
                             CreateFFMpegProcess();
-                            encoderOutputFile = StringTable.Get(3490) + sourceTable.Rows[i][StringTable.Get(14848)].ToString() + StringTable.Get(15410);
-                            encoderOutputFile += StringTable.Get(15415);
+                            ffmpegArguments = StringTable.Get(3490) + sourceTable.Rows[i][StringTable.Get(14848)].ToString() + StringTable.Get(15410);
+                            ffmpegArguments += StringTable.Get(15415);
                             bool frequenciesChanged = false;
                             bool isAudioFile = (bool)sourceTable.Rows[i][StringTable.Get(4112)];
                             bool isFileToBeConverted = (bool)sourceTable.Rows[i][StringTable.Get(14255)];
@@ -169,49 +169,49 @@ namespace BelneVan
 
                                 if (strAudioType == StringTable.Get(4516))
                                 {
-                                    encoderOutputFile += StringTable.Get(15433);
+                                    ffmpegArguments += StringTable.Get(15433);
                                 }
                                 else if (strAudioType == StringTable.Get(4523))
                                 {
-                                    encoderOutputFile += StringTable.Get(15474);
+                                    ffmpegArguments += StringTable.Get(15474);
                                 }
                                 else if (strAudioType == StringTable.Get(4553))
                                 {
                                     // This audio type adds no codec option.
-                                    encoderOutputFile += "";
+                                    ffmpegArguments += "";
                                 }
                                 else if (strAudioType == StringTable.Get(4546))
                                 {
-                                    encoderOutputFile += StringTable.Get(15503);
+                                    ffmpegArguments += StringTable.Get(15503);
                                 }
                                 else if (strAudioType == StringTable.Get(4560))
                                 {
-                                    encoderOutputFile += StringTable.Get(15542);
+                                    ffmpegArguments += StringTable.Get(15542);
                                 }
                                 else if (strAudioType == StringTable.Get(4532))
                                 {
                                     // Both audio types map to the same option string.
-                                    encoderOutputFile += StringTable.Get(15569);
+                                    ffmpegArguments += StringTable.Get(15569);
                                 }
                                 else if (strAudioType == StringTable.Get(15660))
                                 {
-                                    encoderOutputFile += StringTable.Get(15569);
+                                    ffmpegArguments += StringTable.Get(15569);
                                 }
                                 else if (strAudioType == StringTable.Get(4576))
                                 {
-                                    encoderOutputFile += StringTable.Get(15667);
+                                    ffmpegArguments += StringTable.Get(15667);
                                 }
                                 else if (strAudioType == StringTable.Get(4567))
                                 {
-                                    encoderOutputFile += StringTable.Get(15694);
+                                    ffmpegArguments += StringTable.Get(15694);
                                 }
                                 else if (strAudioType == StringTable.Get(4539))
                                 {
-                                    encoderOutputFile += StringTable.Get(15729);
+                                    ffmpegArguments += StringTable.Get(15729);
                                 }
                                 else if (strAudioType == StringTable.Get(15760))
                                 {
-                                    encoderOutputFile += StringTable.Get(15767);
+                                    ffmpegArguments += StringTable.Get(15767);
                                     // This type sets its own options, so the channel,
                                     // sampling-rate and bitrate or quality options below are
                                     // skipped for it.
@@ -219,42 +219,42 @@ namespace BelneVan
                                 }
                                 else if (strAudioType == StringTable.Get(15820))
                                 {
-                                    encoderOutputFile += StringTable.Get(15829);
+                                    ffmpegArguments += StringTable.Get(15829);
                                 }
 
                                 if (frequenciesChanged == false)
                                 {
                                     if (AppHelper.DefaultFormat.AudioChannels == StringTable.Get(4386))
                                     {
-                                        encoderOutputFile += StringTable.Get(15848);
+                                        ffmpegArguments += StringTable.Get(15848);
                                     }
                                     else
                                     {
-                                        encoderOutputFile += StringTable.Get(15861);
+                                        ffmpegArguments += StringTable.Get(15861);
                                     }
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15874) + AppHelper.DefaultFormat.SamplingRate.Replace(StringTable.Get(15885), "");
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15874) + AppHelper.DefaultFormat.SamplingRate.Replace(StringTable.Get(15885), "");
                                     if (AppHelper.DefaultFormat.EncodeMode == StringTable.Get(4590))
                                     {
-                                        encoderOutputFile = encoderOutputFile + StringTable.Get(15890) + AppHelper.DefaultFormat.VBRQuality + StringTable.Get(3424);
+                                        ffmpegArguments = ffmpegArguments + StringTable.Get(15890) + AppHelper.DefaultFormat.VBRQuality + StringTable.Get(3424);
                                     }
                                     else
                                     {
-                                        encoderOutputFile = encoderOutputFile + StringTable.Get(15903) + AppHelper.DefaultFormat.BitRate;
+                                        ffmpegArguments = ffmpegArguments + StringTable.Get(15903) + AppHelper.DefaultFormat.BitRate;
                                     }
                                 }
 
                                 if (AppHelper.DefaultFormat.KeepTheSameMetadata == StringTable.Get(4604))
                                 {
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15914) + AppHelper.DefaultFormat.Title + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15951) + AppHelper.DefaultFormat.Timestamp + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15996) + AppHelper.DefaultFormat.Author + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16035) + AppHelper.DefaultFormat.Copyright + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16080) + AppHelper.DefaultFormat.Comment + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16121) + AppHelper.DefaultFormat.Album + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16158) + AppHelper.DefaultFormat.Track + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16195) + AppHelper.DefaultFormat.Date + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16230) + AppHelper.DefaultFormat.Artist + StringTable.Get(15410);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16269) + AppHelper.DefaultFormat.Genre + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15914) + AppHelper.DefaultFormat.Title + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15951) + AppHelper.DefaultFormat.Timestamp + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15996) + AppHelper.DefaultFormat.Author + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16035) + AppHelper.DefaultFormat.Copyright + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16080) + AppHelper.DefaultFormat.Comment + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16121) + AppHelper.DefaultFormat.Album + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16158) + AppHelper.DefaultFormat.Track + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16195) + AppHelper.DefaultFormat.Date + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16230) + AppHelper.DefaultFormat.Artist + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16269) + AppHelper.DefaultFormat.Genre + StringTable.Get(15410);
                                 }
                                 else
                                 {
@@ -263,11 +263,11 @@ namespace BelneVan
 
                                 // One of two values is always appended for this option, depending
                                 // on the ID3v2 setting.
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16306) + (AppHelper.DefaultFormat.ID3v2 == StringTable.Get(4597) ? StringTable.Get(16340) : StringTable.Get(16335));
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16306) + (AppHelper.DefaultFormat.ID3v2 == StringTable.Get(4597) ? StringTable.Get(16340) : StringTable.Get(16335));
 
                                 if (AppHelper.DefaultFormat.WriteID3v2_3Tags == StringTable.Get(4597))
                                 {
-                                    encoderOutputFile += StringTable.Get(16345);
+                                    ffmpegArguments += StringTable.Get(16345);
                                 }
 
                                 // Album art is recorded on Instance rather than in the argument
@@ -289,16 +289,16 @@ namespace BelneVan
                                 // and 150 gives 384, and the decimal division truncates, so 33
                                 // gives 84.
                                 volume = (int)((decimal)(volume * 256) / 100m);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16380) + volume.ToString();
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16380) + volume.ToString();
 
                                 if (Properties.Settings.Default.FadeInFadeOut == true)
                                 {
-                                    encoderOutputFile += StringTable.Get(16393);
+                                    ffmpegArguments += StringTable.Get(16393);
 
                                     if (Properties.Settings.Default.FadeIn == true)
                                     {
-                                        encoderOutputFile = encoderOutputFile + StringTable.Get(16430) + GetSecsTimeFromMsecs(0);
-                                        encoderOutputFile = encoderOutputFile + StringTable.Get(16459) +
+                                        ffmpegArguments = ffmpegArguments + StringTable.Get(16430) + GetSecsTimeFromMsecs(0);
+                                        ffmpegArguments = ffmpegArguments + StringTable.Get(16459) +
                                                             Properties.Settings.Default.FadeInSecs.ToString(StringTable.Get(16466)).Replace(StringTable.Get(3724), StringTable.Get(55));
                                     }
 
@@ -306,7 +306,7 @@ namespace BelneVan
                                     // both fade in and fade out are present.
                                     if (Properties.Settings.Default.FadeIn == true && Properties.Settings.Default.FadeOut == true)
                                     {
-                                        encoderOutputFile += StringTable.Get(3724);
+                                        ffmpegArguments += StringTable.Get(3724);
                                     }
 
                                     if (Properties.Settings.Default.FadeOut == true)
@@ -316,17 +316,17 @@ namespace BelneVan
                                         // For example, 3.5 becomes 350.
                                         int secs = (int)(Properties.Settings.Default.FadeOutSecs * 100);
                                         string fadeOutStartTime = GetSecsTimeFromMsecs((int)sourceTable.Rows[i][StringTable.Get(4156)] - secs);
-                                        encoderOutputFile = encoderOutputFile + StringTable.Get(16475) + fadeOutStartTime +
+                                        ffmpegArguments = ffmpegArguments + StringTable.Get(16475) + fadeOutStartTime +
                                                             StringTable.Get(16459) +
                                                             Properties.Settings.Default.FadeOutSecs.ToString(StringTable.Get(16466)).Replace(StringTable.Get(3724), StringTable.Get(55));
                                     }
 
-                                    encoderOutputFile += StringTable.Get(15410);
+                                    ffmpegArguments += StringTable.Get(15410);
                                 }
 
                                 if (bKeepId3v23Tags == true)
                                 {
-                                    encoderOutputFile += StringTable.Get(16506);
+                                    ffmpegArguments += StringTable.Get(16506);
                                 }
 
                                 if (isAudioFile == true)
@@ -336,7 +336,7 @@ namespace BelneVan
                                     // The fixed CultureInfo keeps the number format independent of
                                     // the user's locale.
                                     TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)sourceTable.Rows[i][StringTable.Get(7736)] * 10);
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16541) + sourceTable.Rows[i][StringTable.Get(8372)].ToString() + StringTable.Get(16552) +
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16541) + sourceTable.Rows[i][StringTable.Get(8372)].ToString() + StringTable.Get(16552) +
                                                         ts.TotalSeconds.ToString(StringTable.Get(16561), new CultureInfo(StringTable.Get(8937)));
                                 }
 
@@ -345,11 +345,11 @@ namespace BelneVan
                                 // 10059 otherwise.
                                 if (isFileToBeConverted == true)
                                 {
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(14324)].ToString() + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(14324)].ToString() + StringTable.Get(15410);
                                 }
                                 else
                                 {
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(10059)].ToString() + StringTable.Get(15410);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(10059)].ToString() + StringTable.Get(15410);
                                 }
 
                                 // This records the first selected row's output path. It is set
@@ -376,11 +376,11 @@ namespace BelneVan
                                         continue;
                                     }
                                 }
-                                // Setting isJoining marks a job as running, so a click during the
+                                // Setting isRunning marks a job as running, so a click during the
                                 // encode pauses instead of starting a new run.
-                                isJoining = true;
+                                isRunning = true;
                                 stopConvertButton.Visible = true;
-                                psFFMpeg.StartInfo.Arguments = encoderOutputFile;
+                                psFFMpeg.StartInfo.Arguments = ffmpegArguments;
                                 SelectedDTRowIndex = i;
                                 elapsedTimer.Enabled = true;
                                 bwConvert.RunWorkerAsync();
@@ -389,7 +389,7 @@ namespace BelneVan
                                 convertButton.Text = Localizer.Translate(StringTable.Get(15104));
                                 // Application.DoEvents keeps the form responsive while the worker
                                 // runs, so a click on the pause button re-enters this method and
-                                // takes the isJoining branch. Files are still encoded strictly one
+                                // takes the isRunning branch. Files are still encoded strictly one
                                 // at a time, because the loop does not move on until bwConvert is
                                 // idle.
                                 while (bwConvert.IsBusy == true)
@@ -397,11 +397,11 @@ namespace BelneVan
                                     Application.DoEvents();
                                 }
 
-                                // isConverting is cleared at the start of the run, so a true value
+                                // isStopRequested is cleared at the start of the run, so a true value
                                 // here means something set it during the encode. The remaining
                                 // files and all joins are then skipped, and the finally block
                                 // still restores the UI and deletes temporary files.
-                                if (isConverting == true)
+                                if (isStopRequested == true)
                                 {
                                     return;
                                 }
@@ -430,100 +430,100 @@ namespace BelneVan
                                     arrJoinAudioFiles.Add(sourceTable.Rows[j][StringTable.Get(14324)].ToString());
                                 }
                             }
-                            encoderOutputFile = String.Empty;
+                            ffmpegArguments = String.Empty;
                             for (int j = 0; j < arrJoinAudioFiles.Count; j++)
                             {
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(3490) + arrJoinAudioFiles[j] + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(3490) + arrJoinAudioFiles[j] + StringTable.Get(15410);
                             }
-                            encoderOutputFile += StringTable.Get(15415);
+                            ffmpegArguments += StringTable.Get(15415);
                             CreateFFMpegProcess();
                             bool frequenciesChanged = false;
                             int lastBackSlashIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
                             String strAudioType = outputFormatComboBox.Text.Substring(0, lastBackSlashIndex);
                             if (strAudioType == StringTable.Get(4516))
                             {
-                                encoderOutputFile += StringTable.Get(15433);
+                                ffmpegArguments += StringTable.Get(15433);
                             }
                             else if (strAudioType == StringTable.Get(4523))
                             {
-                                encoderOutputFile += StringTable.Get(15474);
+                                ffmpegArguments += StringTable.Get(15474);
                             }
                             else if (strAudioType == StringTable.Get(4553))
                             {
-                                encoderOutputFile += "";
+                                ffmpegArguments += "";
                             }
                             else if (strAudioType == StringTable.Get(4546))
                             {
-                                encoderOutputFile += StringTable.Get(15503);
+                                ffmpegArguments += StringTable.Get(15503);
                             }
                             else if (strAudioType == StringTable.Get(4560))
                             {
-                                encoderOutputFile += StringTable.Get(15542);
+                                ffmpegArguments += StringTable.Get(15542);
                             }
                             else if (strAudioType == StringTable.Get(4532))
                             {
-                                encoderOutputFile += StringTable.Get(15569);
+                                ffmpegArguments += StringTable.Get(15569);
                             }
                             else if (strAudioType == StringTable.Get(15660))
                             {
-                                encoderOutputFile += StringTable.Get(15569);
+                                ffmpegArguments += StringTable.Get(15569);
                             }
                             else if (strAudioType == StringTable.Get(4576))
                             {
-                                encoderOutputFile += StringTable.Get(15667);
+                                ffmpegArguments += StringTable.Get(15667);
                             }
                             else if (strAudioType == StringTable.Get(4567))
                             {
-                                encoderOutputFile += StringTable.Get(15694);
+                                ffmpegArguments += StringTable.Get(15694);
                             }
                             else if (strAudioType == StringTable.Get(4539))
                             {
-                                encoderOutputFile += StringTable.Get(15729);
+                                ffmpegArguments += StringTable.Get(15729);
                             }
                             else if (strAudioType == StringTable.Get(15760))
                             {
-                                encoderOutputFile += StringTable.Get(15767);
+                                ffmpegArguments += StringTable.Get(15767);
                                 frequenciesChanged = true;
                             }
                             else if (strAudioType == StringTable.Get(15820))
                             {
-                                encoderOutputFile += StringTable.Get(15829);
+                                ffmpegArguments += StringTable.Get(15829);
                             }
 
                             if (frequenciesChanged == false)
                             {
                                 if (AppHelper.DefaultFormat.AudioChannels == StringTable.Get(4386))
                                 {
-                                    encoderOutputFile += StringTable.Get(15848);
+                                    ffmpegArguments += StringTable.Get(15848);
                                 }
                                 else
                                 {
-                                    encoderOutputFile += StringTable.Get(15861);
+                                    ffmpegArguments += StringTable.Get(15861);
                                 }
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(15874) + AppHelper.DefaultFormat.SamplingRate.Replace(StringTable.Get(15885), "");
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(15874) + AppHelper.DefaultFormat.SamplingRate.Replace(StringTable.Get(15885), "");
                                 if (AppHelper.DefaultFormat.EncodeMode == StringTable.Get(4590))
                                 {
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15890) + AppHelper.DefaultFormat.VBRQuality + StringTable.Get(3424);
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15890) + AppHelper.DefaultFormat.VBRQuality + StringTable.Get(3424);
                                 }
                                 else
                                 {
-                                    encoderOutputFile = encoderOutputFile + StringTable.Get(15903) + AppHelper.DefaultFormat.BitRate;
+                                    ffmpegArguments = ffmpegArguments + StringTable.Get(15903) + AppHelper.DefaultFormat.BitRate;
                                 }
                             }
 
                             int volume = int.Parse(AppHelper.DefaultFormat.VolumeControl.Replace(StringTable.Get(52), ""));
                             volume = (int)((decimal)(volume * 256) / 100m);
-                            encoderOutputFile = encoderOutputFile + StringTable.Get(16380) + volume.ToString();
-                            encoderOutputFile += StringTable.Get(16393);
+                            ffmpegArguments = ffmpegArguments + StringTable.Get(16380) + volume.ToString();
+                            ffmpegArguments += StringTable.Get(16393);
 
                             // There is one entry per input index, followed by the input count.
                             // Three inputs give entries for 0, 1 and 2 and a count of 3.
                             for (int j = 0; j < arrJoinAudioFiles.Count; j++)
                             {
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16644) + j.ToString() +
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16644) + j.ToString() +
                                                     StringTable.Get(16647);
                             }
-                            encoderOutputFile = encoderOutputFile + StringTable.Get(16656) + arrJoinAudioFiles.Count.ToString() + StringTable.Get(16675);
+                            ffmpegArguments = ffmpegArguments + StringTable.Get(16656) + arrJoinAudioFiles.Count.ToString() + StringTable.Get(16675);
                             // The folder check comes after most arguments are built. If it fails,
                             // only this join is skipped and the error is collected.
                             if (Directory.Exists(Path.GetDirectoryName(sourceTable.Rows[i][StringTable.Get(10059)].ToString())) == false)
@@ -542,27 +542,27 @@ namespace BelneVan
 
                             if (AppHelper.DefaultFormat.KeepTheSameMetadata == StringTable.Get(4604))
                             {
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(15914) + AppHelper.DefaultFormat.Title + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(15951) + AppHelper.DefaultFormat.Timestamp + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(15996) + AppHelper.DefaultFormat.Author + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16035) + AppHelper.DefaultFormat.Copyright + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16080) + AppHelper.DefaultFormat.Comment + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16121) + AppHelper.DefaultFormat.Album + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16158) + AppHelper.DefaultFormat.Track + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16195) + AppHelper.DefaultFormat.Date + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16230) + AppHelper.DefaultFormat.Artist + StringTable.Get(15410);
-                                encoderOutputFile = encoderOutputFile + StringTable.Get(16269) + AppHelper.DefaultFormat.Genre + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(15914) + AppHelper.DefaultFormat.Title + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(15951) + AppHelper.DefaultFormat.Timestamp + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(15996) + AppHelper.DefaultFormat.Author + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16035) + AppHelper.DefaultFormat.Copyright + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16080) + AppHelper.DefaultFormat.Comment + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16121) + AppHelper.DefaultFormat.Album + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16158) + AppHelper.DefaultFormat.Track + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16195) + AppHelper.DefaultFormat.Date + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16230) + AppHelper.DefaultFormat.Artist + StringTable.Get(15410);
+                                ffmpegArguments = ffmpegArguments + StringTable.Get(16269) + AppHelper.DefaultFormat.Genre + StringTable.Get(15410);
                             }
                             else
                             {
                                 bKeepId3v23Tags = true;
                             }
 
-                            encoderOutputFile = encoderOutputFile + StringTable.Get(16306) + (AppHelper.DefaultFormat.ID3v2 == StringTable.Get(4597) ? StringTable.Get(16340) : StringTable.Get(16335));
+                            ffmpegArguments = ffmpegArguments + StringTable.Get(16306) + (AppHelper.DefaultFormat.ID3v2 == StringTable.Get(4597) ? StringTable.Get(16340) : StringTable.Get(16335));
 
                             if (AppHelper.DefaultFormat.WriteID3v2_3Tags == StringTable.Get(4597))
                             {
-                                encoderOutputFile += StringTable.Get(16345);
+                                ffmpegArguments += StringTable.Get(16345);
                             }
 
                             if (AppHelper.DefaultFormat.KeepAlbumArt == StringTable.Get(4597))
@@ -576,13 +576,13 @@ namespace BelneVan
 
                             if (bKeepId3v23Tags == true)
                             {
-                                encoderOutputFile += StringTable.Get(16506);
+                                ffmpegArguments += StringTable.Get(16506);
                             }
 
-                            encoderOutputFile = encoderOutputFile + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(10059)].ToString() + StringTable.Get(15410);
-                            isJoining = true;
+                            ffmpegArguments = ffmpegArguments + StringTable.Get(16572) + sourceTable.Rows[i][StringTable.Get(10059)].ToString() + StringTable.Get(15410);
+                            isRunning = true;
                             stopConvertButton.Visible = true;
-                            psFFMpeg.StartInfo.Arguments = encoderOutputFile;
+                            psFFMpeg.StartInfo.Arguments = ffmpegArguments;
                             SelectedDTRowIndex = i;
                             elapsedTimer.Enabled = true;
                             bwConvertJoin.RunWorkerAsync();
@@ -595,7 +595,7 @@ namespace BelneVan
                             {
                                 Application.DoEvents();
                             }
-                            if (isConverting == true)
+                            if (isStopRequested == true)
                             {
                                 return;
                             }
@@ -624,23 +624,23 @@ namespace BelneVan
                             {
                             }
                         }
-                        // A false isJoining with errors means the run stopped before any encode
+                        // A false isRunning with errors means the run stopped before any encode
                         // started, or was left paused. The errors are then shown as a plain
                         // message.
-                        if (isJoining == false && errstr != String.Empty)
+                        if (isRunning == false && errstr != String.Empty)
                         {
                             AppHelper.ShowMessage(errstr);
                         }
                         else
                         {
-                            isJoining = false;
+                            isRunning = false;
                             stopConvertButton.Visible = false;
                             // The completion message appears when whenFinishedCheckBox is unchecked,
                             // or when it is checked and when-finished index 7 or 8 is chosen. It is
                             // never shown after a stop.
                             if (whenFinishedCheckBox.Checked == false || (whenFinishedCheckBox.Checked == true && (whenFinishedComboBox.SelectedIndex == 8 || whenFinishedComboBox.SelectedIndex == 7)))
                             {
-                                if (isConverting == false)
+                                if (isStopRequested == false)
                                 {
                                     if (errstr != String.Empty)
                                     {
@@ -656,7 +656,7 @@ namespace BelneVan
 
                             // The after-finish action runs only when whenFinishedCheckBox is checked
                             // and the run was not stopped.
-                            if (whenFinishedCheckBox.Checked == true && isConverting == false)
+                            if (whenFinishedCheckBox.Checked == true && isStopRequested == false)
                             {
                                 ApplyWhenFinishedAction();
                             }

@@ -35,7 +35,7 @@ namespace BelneVan
 
         private void OnBtnPlayMouseClick(object sender, MouseEventArgs e)
         {
-            if (convertState == ConversionState.Ready)
+            if (playerState == ConversionState.Ready)
                 StopPlayback(null, null);
             else
                 OnPlayOutputClick(sender, e);

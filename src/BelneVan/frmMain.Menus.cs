@@ -34,9 +34,9 @@ namespace BelneVan
 
             if (tMenu == realTimePriorityItem)
             {
-                // joinState keeps the chosen level after the running process ends; a live process
+                // priorityLevel keeps the chosen level after the running process ends; a live process
                 // is also changed at once.
-                joinState = PriorityLevel.RealTime2;
+                priorityLevel = PriorityLevel.RealTime2;
                 // Setting PriorityClass on an exited process throws, so only a running process is
                 // touched.
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
@@ -44,31 +44,31 @@ namespace BelneVan
             }
             else if (tMenu == highPriorityItem)
             {
-                joinState = PriorityLevel.High2;
+                priorityLevel = PriorityLevel.High2;
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
                     psFFMpeg.PriorityClass = ProcessPriorityClass.High;
             }
             else if (tMenu == normalPriorityItem)
             {
-                joinState = PriorityLevel.Normal2;
+                priorityLevel = PriorityLevel.Normal2;
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
                     psFFMpeg.PriorityClass = ProcessPriorityClass.Normal;
             }
             else if (tMenu == aboveNormalPriorityItem)
             {
-                joinState = PriorityLevel.AboveNormal2;
+                priorityLevel = PriorityLevel.AboveNormal2;
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
                     psFFMpeg.PriorityClass = ProcessPriorityClass.AboveNormal;
             }
             else if (tMenu == belowNormalPriorityItem)
             {
-                joinState = PriorityLevel.BelowNormal2;
+                priorityLevel = PriorityLevel.BelowNormal2;
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
                     psFFMpeg.PriorityClass = ProcessPriorityClass.BelowNormal;
             }
             else if (tMenu == idlePriorityItem)
             {
-                joinState = PriorityLevel.Idle2;
+                priorityLevel = PriorityLevel.Idle2;
                 if ((psFFMpeg != null) && (!psFFMpeg.HasExited))
                     psFFMpeg.PriorityClass = ProcessPriorityClass.Idle;
             }

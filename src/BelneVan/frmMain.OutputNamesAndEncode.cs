@@ -233,45 +233,45 @@ namespace BelneVan
         public void SetThreadPriorityLevel(Process ps)
         {
             // Waits briefly after start before changing priority. Each branch checks HasExited
-            // because setting PriorityClass on an exited process throws. Any other joinState
+            // because setting PriorityClass on an exited process throws. Any other priorityLevel
             // leaves the priority unchanged.
             System.Threading.Thread.Sleep(300);
-            if (this.joinState == PriorityLevel.RealTime2)
+            if (this.priorityLevel == PriorityLevel.RealTime2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
                     ps.PriorityClass = ProcessPriorityClass.RealTime;
                 }
             }
-            else if (this.joinState == PriorityLevel.High2)
+            else if (this.priorityLevel == PriorityLevel.High2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
                     ps.PriorityClass = ProcessPriorityClass.High;
                 }
             }
-            else if (this.joinState == PriorityLevel.Normal2)
+            else if (this.priorityLevel == PriorityLevel.Normal2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
                     ps.PriorityClass = ProcessPriorityClass.Normal;
                 }
             }
-            else if (this.joinState == PriorityLevel.AboveNormal2)
+            else if (this.priorityLevel == PriorityLevel.AboveNormal2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
                     ps.PriorityClass = ProcessPriorityClass.AboveNormal;
                 }
             }
-            else if (this.joinState == PriorityLevel.BelowNormal2)
+            else if (this.priorityLevel == PriorityLevel.BelowNormal2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
                     ps.PriorityClass = ProcessPriorityClass.BelowNormal;
                 }
             }
-            else if (this.joinState == PriorityLevel.Idle2)
+            else if (this.priorityLevel == PriorityLevel.Idle2)
             {
                 if ((ps != null) && !ps.HasExited)
                 {
@@ -413,7 +413,7 @@ namespace BelneVan
         private void OnConvertCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // A file whose encode ran to its end can be played and opened.
-            if (e.Error == null && !this.isConverting)
+            if (e.Error == null && !this.isStopRequested)
                 this.sourceTable.Rows[this.SelectedDTRowIndex]["ProgressValue"] = "Completed";
         }
 
@@ -475,7 +475,7 @@ namespace BelneVan
             // DurationInSecs is in hundredths, so dividing by 100 gives whole seconds; 20543
             // becomes 205.
             positionSlider.Maximum = (int)((DataRowView)dgFiles.CurrentRow.DataBoundItem)["DurationInSecs"] / 100;
-            convertState = ConversionState.Ready;
+            playerState = ConversionState.Ready;
 
             btnStop.Enabled = true;
             btnFastForward.Enabled = true;

@@ -152,7 +152,7 @@ namespace BelneVan
         Process encoderProcess = null;
         bool encoderStarted = false;
         string encoderBaseArguments = "";
-        string encoderOutputFile = "";
+        string ffmpegArguments = "";
         string pendingInputFile = null;
 
         public Process psFFMpeg = null;
@@ -160,7 +160,7 @@ namespace BelneVan
         bool isEncoderBusy = false;
         List<string> pendingFiles = new List<string>();
         string currentFile = "";
-        bool isNormalizing = false;
+        bool isSeeking = false;
         bool isAlbumArtKept = false;
         bool isSilent = false;
         int elapsedSeconds = 0;
@@ -270,14 +270,14 @@ namespace BelneVan
 
         #region Old Methods
 
-        private ConversionState convertState = ConversionState.None;
-        private PriorityLevel joinState = PriorityLevel.Normal2;
+        private ConversionState playerState = ConversionState.None;
+        private PriorityLevel priorityLevel = PriorityLevel.Normal2;
         List<FormatSetting> formatSettings = new List<FormatSetting>();
         List<String> profileNames = new List<string>();
         public int SelectedDTRowIndex = -1;
-        bool isConverting = false;
-        bool isJoining = false;
-        bool isCancelled = false;
+        bool isStopRequested = false;
+        bool isRunning = false;
+        bool isPaused = false;
         public bool NormalizeAudioFiles = false;
 
         public int CompletedSecs = 0;

@@ -159,8 +159,8 @@ namespace BelneVan.Tests
                 ui.Form.psFFMpeg.StartInfo.FileName = "sleep";
                 ui.Form.psFFMpeg.StartInfo.Arguments = "30";
                 ui.Form.psFFMpeg.Start();
-                FieldInfo isJoining = typeof(frmMain).GetField("isJoining", BindingFlags.Instance | BindingFlags.NonPublic);
-                isJoining.SetValue(ui.Form, true);
+                FieldInfo isRunning = typeof(frmMain).GetField("isRunning", BindingFlags.Instance | BindingFlags.NonPublic);
+                isRunning.SetValue(ui.Form, true);
 
                 ui.Call("StartOrPauseConversion", null, null);
                 ui.Call("StartOrPauseConversion", null, null);
@@ -168,7 +168,7 @@ namespace BelneVan.Tests
                 // The encode ends and the run with it; the next click starts a new run.
                 ui.Form.psFFMpeg.Kill();
                 ui.Form.psFFMpeg.WaitForExit();
-                isJoining.SetValue(ui.Form, false);
+                isRunning.SetValue(ui.Form, false);
                 ui.Call("StartOrPauseConversion", null, null);
                 Assert.Single(ui.Dialogs);
             }
