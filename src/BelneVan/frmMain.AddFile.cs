@@ -20,28 +20,28 @@ namespace BelneVan
 		{
 			DataTable dt = new DataTable ( "SourceFiles" );
 
-			DataColumn col_file = dt.Columns.Add ( "col_file" );
-			DataColumn col_size = dt.Columns.Add ( "col_size" );
-			DataColumn col_status = dt.Columns.Add ( "col_status" );
-			DataColumn col_progress = dt.Columns.Add ( "col_progress" );
-			DataColumn col_format = dt.Columns.Add ( "col_format" );
-			DataColumn col_channels = dt.Columns.Add ( "col_channels" );
-        	DataColumn col_profile = dt.Columns.Add ( "col_profile", typeof ( string ) );	
-			DataColumn col_created = dt.Columns.Add ( "col_created" );	
-            DataColumn col_modified = dt.Columns.Add ( "col_modified" );
-			DataColumn col_bitrate = dt.Columns.Add ( "col_bitrate" );
-			DataColumn col_playtime = dt.Columns.Add ( "col_playtime" );
-			DataColumn col_samplingrate = dt.Columns.Add ( "col_samplingrate" );
-			DataColumn col_duration_msecs = dt.Columns.Add ( "col_duration_msecs" );
-			DataColumn col_duration = dt.Columns.Add ( "col_duration" );
-			DataColumn col_genre = dt.Columns.Add ( "col_genre" );
-			DataColumn col_16 = dt.Columns.Add ( "col_16" );
-			DataColumn col_17 = dt.Columns.Add ( "col_17" );
-			DataColumn col_18 = dt.Columns.Add ( "col_18" );
-			DataColumn col_19 = dt.Columns.Add ( "col_19" );
+			dt.Columns.Add ( "col_file" );
+			dt.Columns.Add ( "col_size" );
+			dt.Columns.Add ( "col_status" );
+			dt.Columns.Add ( "col_progress" );
+			dt.Columns.Add ( "col_format" );
+			dt.Columns.Add ( "col_channels" );
+        	dt.Columns.Add ( "col_profile", typeof ( string ) );	
+			dt.Columns.Add ( "col_created" );	
+            dt.Columns.Add ( "col_modified" );
+			dt.Columns.Add ( "col_bitrate" );
+			dt.Columns.Add ( "col_playtime" );
+			dt.Columns.Add ( "col_samplingrate" );
+			dt.Columns.Add ( "col_duration_msecs" );
+			dt.Columns.Add ( "col_duration" );
+			dt.Columns.Add ( "col_genre" );
+			dt.Columns.Add ( "col_16" );
+			dt.Columns.Add ( "col_17" );
+			dt.Columns.Add ( "col_18" );
+			dt.Columns.Add ( "col_19" );
 			dt.Columns.Add ( "col_20" );
-			DataColumn col_21 = dt.Columns.Add ( "col_21" );
-			DataColumn col_22 = dt.Columns.Add ( "col_22" );
+			dt.Columns.Add ( "col_21" );
+			dt.Columns.Add ( "col_22" );
 			dt.Columns.Add ( "col_extra1" );
 			dt.Columns.Add ( "col_extra2" );
 			dt.Columns.Add ( "col_extra3" );
@@ -170,10 +170,10 @@ namespace BelneVan
 		{
 			FileInfo fi;
 			long fileSize;
-			decimal fileProgress;
-			decimal fileProgress2;
+			decimal sizeKb;
+			decimal sizeMb;
 			Process proc = null;
-			string tags; 
+			string probeOutput; 
 			MediaInfo objMediaInfo;
 			int indx;
 			
@@ -191,12 +191,12 @@ namespace BelneVan
 				fileSize = fi.Length;
 				// Decimal division keeps the fraction. For example, 5,767,168 bytes / 1024 = 5632
 				// KB, / 1024 = 5.5 MB, shown as "5.50" by the culture-dependent "N" format.
-				fileProgress = ( decimal ) fileSize / 1024;
-				fileProgress2 = fileProgress / 1024;
+				sizeKb = ( decimal ) fileSize / 1024;
+				sizeMb = sizeKb / 1024;
 		
 				newRow [ "FileName" ] = fi.Name;
 				newRow [ "col_profile" ] = cmbProfiles.Text;
-				newRow [ "col_size" ] = fileProgress2.ToString ( "N" );
+				newRow [ "col_size" ] = sizeMb.ToString ( "N" );
 				newRow [ "col_modified" ] = fi.LastWriteTime.ToString ();
 				newRow [ "col_status" ] = 0;
 				newRow [ "col_created" ] = fi.CreationTime.ToString ();
@@ -218,13 +218,13 @@ namespace BelneVan
 				// The path is quoted so names with spaces reach the decoder as one argument.
 				proc.StartInfo.Arguments = " -i " + "\"" + file + "\"";
 				
-				bool blnReturn = proc.Start();
+				proc.Start();
                 // Standard output is read to the end before waiting. Waiting first could block if
                 // the decoder filled the pipe buffer.
-                tags = proc.StandardOutput.ReadToEnd();
+                probeOutput = proc.StandardOutput.ReadToEnd();
 				proc.WaitForExit ();
 				#endregion
-				objMediaInfo = this.ReadMediaInfo ( file, tags );
+				objMediaInfo = this.ReadMediaInfo ( file, probeOutput );
 				
 				//Find the next index for the new file
 				indx = 0;
@@ -232,8 +232,8 @@ namespace BelneVan
 				// and 2 give 3. The cast requires every col_index to hold a boxed int.
 				for ( int i = 0; i < sourceTable.Rows.Count; i++ )
 				{
-					int rowStatus = ( int ) sourceTable.Rows [ i ] [ "col_index" ];
-					if ( rowStatus >= indx ) { indx = rowStatus + 1; }
+					int rowIndex = ( int ) sourceTable.Rows [ i ] [ "col_index" ];
+					if ( rowIndex >= indx ) { indx = rowIndex + 1; }
 				}
 
 				newRow [ "col_index" ] = indx;
@@ -261,10 +261,10 @@ namespace BelneVan
 				newRow [ "col_samplingrate" ] = objMediaInfo.SamplingRate;
 
 				//Retrieving playtime
-				FFMPEGInfo objFFMEG = new FFMPEGInfo ( file );
-				newRow [ "DurationInSecs" ] = objFFMEG.DurationMsecs;
-				newRow [ "SelectedDurationInSecs" ] = objFFMEG.DurationMsecs;
-				newRow [ "Duration" ] = objFFMEG.DurationStr;
+				FFMPEGInfo ffmpegInfo = new FFMPEGInfo ( file );
+				newRow [ "DurationInSecs" ] = ffmpegInfo.DurationMsecs;
+				newRow [ "SelectedDurationInSecs" ] = ffmpegInfo.DurationMsecs;
+				newRow [ "Duration" ] = ffmpegInfo.DurationStr;
 				newRow [ "SASTimecode" ] = "00:00:00";
 				// The end time defaults to the full duration, so the range initially covers the
 				// whole file.

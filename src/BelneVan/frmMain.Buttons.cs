@@ -40,7 +40,7 @@ namespace BelneVan
         void OnAboutClick(object sender, EventArgs e)
         {
             frmAbout ctrAbout = new frmAbout();
-            DialogResult dr = ctrAbout.ShowDialog();
+            ctrAbout.ShowDialog();
         }
 
         void OnExitClick(object sender, EventArgs e)
@@ -65,8 +65,6 @@ namespace BelneVan
                 {
                     currentFile = ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Source"].ToString();
 
-                    DataRowView drv = (DataRowView)dgFiles.CurrentRow.DataBoundItem;
-
                     StopPlayback(null, null);
                     positionSlider.Value = 0;
 
@@ -75,7 +73,7 @@ namespace BelneVan
                     TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
                     // The slider counts seconds. A value of 3725 shows "01h:02m:05s:" followed by
                     // the row's TotalTime text.
-                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
+                    elapsedTimeLabel.Text = ts.Hours.ToString("00") + "h:" + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString();
 
                   }
             }
@@ -91,7 +89,7 @@ namespace BelneVan
                 {
                     positionSlider.Value++;
                     TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
-                    elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
+                    elapsedTimeLabel.Text = ts.Hours.ToString("00") + "h:" + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString();
 
                 }
             }
@@ -117,7 +115,7 @@ namespace BelneVan
                 strStatus = "Time Move To : ";
             }
 
-            bool blnRes = WriteToEncoder(strStatus + StringTable.GetString(14783));
+            WriteToEncoder(strStatus + StringTable.GetString(14783));
 
             positionSlider.Value = iMoveValue;
 
@@ -145,7 +143,7 @@ namespace BelneVan
                 strStatus = "Time Move To : ";
             }
 
-            bool blnRes = WriteToEncoder(strStatus + StringTable.GetString(14802));
+            WriteToEncoder(strStatus + StringTable.GetString(14802));
 
             positionSlider.Value = iMoveValue;
 
@@ -198,7 +196,7 @@ namespace BelneVan
 
         void StopPlayback(object sender, EventArgs e)
         {
-            bool b = WriteToEncoder(StringTable.GetString(7671));
+            WriteToEncoder(StringTable.GetString(7671));
             positionSlider.Value = 0;
             btnPlay.Image = ImageResources.play;
 
@@ -209,7 +207,7 @@ namespace BelneVan
             if (dgFiles.CurrentRow != null)
             {
                 TimeSpan ts = new TimeSpan(0, 0, positionSlider.Value);
-                elapsedTimeLabel.Text = (((String)ts.Hours.ToString("00") + "h:") + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString()).ToString();
+                elapsedTimeLabel.Text = ts.Hours.ToString("00") + "h:" + ts.Minutes.ToString("00") + "m:" + ts.Seconds.ToString("00") + "s:" + ((DataRowView)dgFiles.CurrentRow.DataBoundItem)["Duration"].ToString();
             }
 
         }
@@ -221,7 +219,7 @@ namespace BelneVan
 
         private void OnMuteClick(object sender, MouseEventArgs e)
         {
-            bool b = WriteToEncoder(StringTable.GetString(14839));
+            WriteToEncoder(StringTable.GetString(14839));
         }
 
         #endregion

@@ -75,13 +75,13 @@ namespace BelneVan
                         // The output folder is created only for a valid path that is not the
                         // placeholder entry. If creation fails, the message is shown by the
                         // finally block because no job has started yet.
-                        if (AppHelper.IsValidPath(cmbOutputDir.Text.Trim()) == true && cmbOutputDir.Text.ToString().Trim() != Localizer.Translate(StringTable.Get(11914)))
+                        if (AppHelper.IsValidPath(cmbOutputDir.Text.Trim()) == true && cmbOutputDir.Text.Trim() != Localizer.Translate(StringTable.Get(11914)))
                         {
-                            if (Directory.Exists(cmbOutputDir.Text.ToString()) == false)
+                            if (Directory.Exists(cmbOutputDir.Text) == false)
                             {
                                 try
                                 {
-                                    DirectoryInfo di = Directory.CreateDirectory(cmbOutputDir.Text);
+                                    Directory.CreateDirectory(cmbOutputDir.Text);
                                 }
                                 catch
                                 {
@@ -164,8 +164,8 @@ namespace BelneVan
                                 // The bitrate combo text must contain this separator, because the
                                 // audio type is the text before its first occurrence. Without it,
                                 // IndexOf returns -1 and Substring throws.
-                                int lastBackSlashIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
-                                String strAudioType = outputFormatComboBox.Text.Substring(0, lastBackSlashIndex);
+                                int separatorIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
+                                String strAudioType = outputFormatComboBox.Text.Substring(0, separatorIndex);
 
                                 if (strAudioType == StringTable.Get(4516))
                                 {
@@ -288,7 +288,7 @@ namespace BelneVan
                                 // The percentage is rescaled so that 100 becomes 256. 50 gives 128
                                 // and 150 gives 384, and the decimal division truncates, so 33
                                 // gives 84.
-                                volume = (int)((decimal)(volume * 256) / 100m);
+                                volume = (int)(volume * 256 / 100m);
                                 ffmpegArguments = ffmpegArguments + StringTable.Get(16380) + volume.ToString();
 
                                 if (Properties.Settings.Default.FadeInFadeOut == true)
@@ -418,14 +418,14 @@ namespace BelneVan
                                 continue;
                             }
                             List<string> arrJoinAudioFiles = new List<string>();
-                            int truncate = (int)sourceTable.Rows[i][StringTable.Get(14272)];
+                            int mergeGroup = (int)sourceTable.Rows[i][StringTable.Get(14272)];
                             // The group is every selected row whose 14272 value matches this
                             // row's, compared as text, in table order. The group's 14324 paths
                             // become the inputs.
                             for (int j = 0; j < sourceTable.Rows.Count; j++)
                             {
-                                bool bisFileToBeConverted = (bool)sourceTable.Rows[j][StringTable.Get(14351)];
-                                if (truncate.ToString() == sourceTable.Rows[j][StringTable.Get(14272)].ToString() && bisFileToBeConverted == true)
+                                bool isRowSelected = (bool)sourceTable.Rows[j][StringTable.Get(14351)];
+                                if (mergeGroup.ToString() == sourceTable.Rows[j][StringTable.Get(14272)].ToString() && isRowSelected == true)
                                 {
                                     arrJoinAudioFiles.Add(sourceTable.Rows[j][StringTable.Get(14324)].ToString());
                                 }
@@ -438,8 +438,8 @@ namespace BelneVan
                             ffmpegArguments += StringTable.Get(15415);
                             CreateFFMpegProcess();
                             bool frequenciesChanged = false;
-                            int lastBackSlashIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
-                            String strAudioType = outputFormatComboBox.Text.Substring(0, lastBackSlashIndex);
+                            int separatorIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
+                            String strAudioType = outputFormatComboBox.Text.Substring(0, separatorIndex);
                             if (strAudioType == StringTable.Get(4516))
                             {
                                 ffmpegArguments += StringTable.Get(15433);
@@ -512,7 +512,7 @@ namespace BelneVan
                             }
 
                             int volume = int.Parse(AppHelper.DefaultFormat.VolumeControl.Replace(StringTable.Get(52), ""));
-                            volume = (int)((decimal)(volume * 256) / 100m);
+                            volume = (int)(volume * 256 / 100m);
                             ffmpegArguments = ffmpegArguments + StringTable.Get(16380) + volume.ToString();
                             ffmpegArguments += StringTable.Get(16393);
 

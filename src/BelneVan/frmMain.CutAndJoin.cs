@@ -127,7 +127,6 @@ namespace BelneVan
             psFFMpeg.Start();
             SetThreadPriorityLevel(psFFMpeg);
 
-            string strOutput = "";
             while (true)
             {
                 // Each time= value is added to the total taken before this pass, so later readings
@@ -139,7 +138,6 @@ namespace BelneVan
                 while ((strLine = psFFMpeg.StandardError.ReadLine()) != null)
                 {
                     strLastLine = strLine;
-                    strOutput += strLine + "\r\n";
                     Application.DoEvents();
                     if (bwConvertJoin.CancellationPending) break;
 
@@ -160,8 +158,7 @@ namespace BelneVan
                             // gives 8345; with 1000 already completed, CompletedSecs becomes 9345.
                             var temp = new TimeSpan(0, int.Parse(strTempTime.Substring(0, 2)), int.Parse(strTempTime.Substring(3, 2)), int.Parse(strTempTime.Substring(6, 2)), int.Parse(strTempTime.Substring(9, 2)) * 10);
                             int nTemp = (int)(temp.TotalMilliseconds / 10);
-                            var result = nTempTotal + nTemp;
-                            CompletedSecs = result;
+                            CompletedSecs = nTempTotal + nTemp;
 
                             bwConvertJoin.ReportProgress(1, CompletedSecs);
                         }
@@ -189,7 +186,6 @@ namespace BelneVan
                 string strFirstArg = sourceTable.Rows[SelectedDTRowIndex][StringTable.GetString(14848)].ToString();
                 FFMpegAlbumArtHelper.WriteAlbumArt(strFirstArg, strSecondArg);
             }
-            strOutput = strOutput ?? "";
         }
 
         private void OnJoinProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -223,7 +219,7 @@ namespace BelneVan
 
         private void OpenLink(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            var proc = Process.Start(AppHelper.HelpUrl);
+            Process.Start(AppHelper.HelpUrl);
         }
     }
 }

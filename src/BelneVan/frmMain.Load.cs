@@ -31,8 +31,8 @@ namespace BelneVan
 
             cmbOutputDir.Items.Add(Localizer.Translate(Strings.SameAsInputFolder));
             cmbOutputDir.Items.Add(Localizer.Translate(Strings.ConvertedSubfolder));
-            int cmbOutputDirMyMusicIndex = cmbOutputDir.Items.Add(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic).ToString());
-            int cmbOutputDirSelectManuallyIndex = cmbOutputDir.Items.Add(Strings.ChooseManually);
+            cmbOutputDir.Items.Add(Environment.GetFolderPath(Environment.SpecialFolder.MyMusic));
+            cmbOutputDir.Items.Add(Strings.ChooseManually);
             ComboBoxLoader.Load();
             // Items.Add returns the new index, so this list holds indexes 0 to 3. A saved value
             // outside that range throws ArgumentOutOfRangeException.
@@ -45,13 +45,13 @@ namespace BelneVan
             if (cmbProfiles.Items.Count > 2)
             { cmbProfiles.SelectedIndex = 2; }
             whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShutDownComputer));
-            int cmbWhenFinishedMsgBoxIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.SleepComputer));
-            int cmbWhenFinishedShowInExplorerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.HibernateComputer));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.SleepComputer));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.HibernateComputer));
             whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.LogOff));
             whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.LockComputer));
-            int cmbWhenFinishedPlayWhenFinishedIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.RestartComputer));
-            int cmbWhenFinishedExecuteAudioPlayerIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExitProgram));
-            int cmbWhenFinishedMailToIndex = whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.DoNothing));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.RestartComputer));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ExitProgram));
+            whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.DoNothing));
             whenFinishedComboBox.Items.Add(Localizer.Translate(Strings.ShowOutputInFolder));
             // -1 means no choice has been saved: index 7 is selected and the checkbox keeps its
             // designer state. A saved choice also ticks the checkbox, which
@@ -66,16 +66,16 @@ namespace BelneVan
                 whenFinishedCheckBox.Checked = true;
             }
             outputFormatComboBox.Items.Add(Strings.Mp3Format);
-            int cmbThemesDarkBlue = outputFormatComboBox.Items.Add(Strings.WavFormat);
-            int cmbThemesDarkRed = outputFormatComboBox.Items.Add(Strings.FlacFormat);
-            int cmbThemesDarkGreen = outputFormatComboBox.Items.Add(Strings.OggFormat);
+            outputFormatComboBox.Items.Add(Strings.WavFormat);
+            outputFormatComboBox.Items.Add(Strings.FlacFormat);
+            outputFormatComboBox.Items.Add(Strings.OggFormat);
             outputFormatComboBox.Items.Add(Strings.OpusFormat);
-            int cmbThemesDarkOrange = outputFormatComboBox.Items.Add(Strings.M4aFormat);
-            int cmbThemesGreenFoliage = outputFormatComboBox.Items.Add(Strings.AacFormat);
-            int cmbThemesWhiteSky = outputFormatComboBox.Items.Add(Strings.WmaFormat);
-            int cmbThemesPacificBlue = outputFormatComboBox.Items.Add(Strings.Ac3Format);
-            int cmbThemesOrangeApricot = outputFormatComboBox.Items.Add(Strings.AiffFormat);
-            int cmbThemesBlackPearl = outputFormatComboBox.Items.Add(Strings.Mp2Format);
+            outputFormatComboBox.Items.Add(Strings.M4aFormat);
+            outputFormatComboBox.Items.Add(Strings.AacFormat);
+            outputFormatComboBox.Items.Add(Strings.WmaFormat);
+            outputFormatComboBox.Items.Add(Strings.Ac3Format);
+            outputFormatComboBox.Items.Add(Strings.AiffFormat);
+            outputFormatComboBox.Items.Add(Strings.Mp2Format);
             outputFormatComboBox.Items.Add(Strings.AmrFormat);
             outputFormatComboBox.Items.Add(Strings.WvFormat);
             outputFormatComboBox.SelectedIndex = 0;
@@ -89,8 +89,8 @@ namespace BelneVan
             ToolStripMenuItem item = (ToolStripMenuItem)priorityMenuItem.DropDownItems[Properties.Settings.Default.ThreadPriorityLevelIndex];
             item.Checked = true;
 
-            openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic).ToString();
-            folderBrowserDialog.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic).ToString();
+            openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            folderBrowserDialog.SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
 
             normalizeConvertedAudioFilesToolStripMenuItem.Checked = Properties.Settings.Default.NormaizeAudioFiles;
             fadeInFadeOutMenuItem.Checked = Properties.Settings.Default.FadeInFadeOut;
@@ -261,10 +261,9 @@ namespace BelneVan
         /// </summary>
         private void LoadColumnVisibility()
         {
-            DataTable dtCSVLines = new DataTable("CSVLines");
+            DataTable layoutTable = new DataTable("CSVLines");
             if (File.Exists(AppHelper.AppDataPath + "dgFilesColumnLayout.xml"))
             {
-                XmlReadMode xmlReadMode;
                 XmlReaderSettings readerSettings = new XmlReaderSettings();
                 // DTDs are ignored and, with no resolver, no external resources are fetched while
                 // reading the file.
@@ -274,15 +273,15 @@ namespace BelneVan
                 {
                     // The file is written with its schema, so ReadXml gets the ColumnName and
                     // ColumnVisible columns from it.
-                    xmlReadMode = dtCSVLines.ReadXml(reader);
+                    layoutTable.ReadXml(reader);
                 }
-                for (int i = 0; i < dtCSVLines.Rows.Count; i++)
+                for (int i = 0; i < layoutTable.Rows.Count; i++)
                 {
-                    if (dtCSVLines.Rows[i]["ColumnName"].ToString().ToLower() != "row")
+                    if (layoutTable.Rows[i]["ColumnName"].ToString().ToLower() != "row")
                     {
-                        if (dgFiles.Columns.Contains(dtCSVLines.Rows[i]["ColumnName"].ToString()))
+                        if (dgFiles.Columns.Contains(layoutTable.Rows[i]["ColumnName"].ToString()))
                         {
-                            dgFiles.Columns[dtCSVLines.Rows[i]["ColumnName"].ToString()].Visible = Boolean.Parse(dtCSVLines.Rows[i]["ColumnVisible"].ToString());
+                            dgFiles.Columns[layoutTable.Rows[i]["ColumnName"].ToString()].Visible = Boolean.Parse(layoutTable.Rows[i]["ColumnVisible"].ToString());
                         }
                     }
                 }
@@ -296,18 +295,17 @@ namespace BelneVan
         /// </summary>
         private void SaveColumnVisibility()
         {
-            DataTable dtCSVLinesDGFilesLayout = new DataTable("CSVLines");
+            DataTable layoutTable = new DataTable("CSVLines");
 
-            DataColumn dc;
-            dc = dtCSVLinesDGFilesLayout.Columns.Add("ColumnName");
-            dtCSVLinesDGFilesLayout.Columns.Add("ColumnVisible", typeof(Boolean));
+            layoutTable.Columns.Add("ColumnName");
+            layoutTable.Columns.Add("ColumnVisible", typeof(Boolean));
 
             for (int i = 0; i < dgFiles.Columns.Count; i++)
             {
-                DataRow toInsert = dtCSVLinesDGFilesLayout.NewRow();
+                DataRow toInsert = layoutTable.NewRow();
                 toInsert["ColumnName"] = dgFiles.Columns[i].Name;
                 toInsert["ColumnVisible"] = dgFiles.Columns[i].Visible.ToString();
-                dtCSVLinesDGFilesLayout.Rows.Add(toInsert);
+                layoutTable.Rows.Add(toInsert);
             }
 
             // WriteXml throws DirectoryNotFoundException when the folder does not exist.
@@ -318,11 +316,11 @@ namespace BelneVan
 
             if (!Directory.Exists(AppHelper.AppDataPath))
             {
-                DirectoryInfo info = Directory.CreateDirectory(AppHelper.AppDataPath);
+                Directory.CreateDirectory(AppHelper.AppDataPath);
             }
 
             // AppDataPath is concatenated directly, so it must end with a path separator.
-            dtCSVLinesDGFilesLayout.WriteXml(AppHelper.AppDataPath + "dgFilesColumnLayout.xml", XmlWriteMode.WriteSchema);
+            layoutTable.WriteXml(AppHelper.AppDataPath + "dgFilesColumnLayout.xml", XmlWriteMode.WriteSchema);
         }
     }
 }

@@ -34,8 +34,8 @@ namespace BelneVan
 
             if (tMenu == realTimePriorityItem)
             {
-                // priorityLevel keeps the chosen level after the running process ends; a live process
-                // is also changed at once.
+                // priorityLevel keeps the chosen level after the running process ends; a live
+                // process is also changed at once.
                 priorityLevel = PriorityLevel.RealTime2;
                 // Setting PriorityClass on an exited process throws, so only a running process is
                 // touched.
@@ -261,7 +261,7 @@ namespace BelneVan
                 tProfile.WriteID3v2_3Tags = tDataRow[Resources.frmMain_cmfClone_Click_WriteID3v2_3Tagswithencoding].ToString();
                 tProfile.KeepAlbumArt = tDataRow[Resources.frmMain_cmfClone_Click_LeaveAlbumArtWithoutReEncodingstring].ToString();
                 formatSettings.Add(tProfile);
-                int tInt = cmbProfiles.Items.Add(tDataRow[Resources.frmMain_ButtonModifyProfile_Click_ProfileName].ToString());
+                cmbProfiles.Items.Add(tDataRow[Resources.frmMain_ButtonModifyProfile_Click_ProfileName].ToString());
                 // Selecting the new last item raises OnProfileSelectionChanged, which shows the
                 // copy in the grid.
                 cmbProfiles.SelectedIndex = cmbProfiles.Items.Count - 1; //display new copied profile

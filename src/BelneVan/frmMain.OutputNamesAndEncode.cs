@@ -19,7 +19,7 @@ namespace BelneVan
                 return;
 
             string sourcepath = this.sourceTable.Rows[rowindex]["Source"].ToString();
-            bool KeepTheSameMetadata = (bool)this.sourceTable.Rows[rowindex]["Merged"];
+            bool isMerged = (bool)this.sourceTable.Rows[rowindex]["Merged"];
 
             string finalExpectedDestinationpath = "";
             string finalExpectedDestinationAlbumArtpath = "";
@@ -30,13 +30,13 @@ namespace BelneVan
             //original file source path directory
             string destdir = Path.GetDirectoryName(sourcepath);
 
-            string fileextension = "";
+            string splitPointOutput = "";
 
-            bool IsCueSplitPoint = false;
+            bool foundSplitPoint = false;
 
-            if (KeepTheSameMetadata)
+            if (isMerged)
             {
-                int sourceformat = (int)this.sourceTable.Rows[rowindex]["MergeGroup"];
+                int mergeGroup = (int)this.sourceTable.Rows[rowindex]["MergeGroup"];
                 int srcidx = 0;
 
                 // Scans rows up to and including this one for the first row with the same
@@ -45,12 +45,12 @@ namespace BelneVan
                 for (srcidx = 0; srcidx <= rowindex; srcidx++)
                 {
                     if (this.sourceTable.Rows[srcidx]["MergeGroup"].ToString()
-                        == sourceformat.ToString() &&
+                        == mergeGroup.ToString() &&
                         this.sourceTable.Rows[srcidx]["IsCueSplitPoint"].ToString()
                         == bool.TrueString)
                     {
-                        IsCueSplitPoint = true;
-                        fileextension = this.sourceTable.Rows[srcidx]["OutputFormat"].ToString();
+                        foundSplitPoint = true;
+                        splitPointOutput = this.sourceTable.Rows[srcidx]["OutputFormat"].ToString();
 
                         break;
                     }
@@ -59,7 +59,7 @@ namespace BelneVan
                 // No matching split point was found, so this row becomes one. Its temp output is
                 // named from Source with "_Temp", in Source's folder. Later calls find
                 // this row in the scan above.
-                if (!IsCueSplitPoint)
+                if (!foundSplitPoint)
                 {
                     this.sourceTable.Rows[rowindex]["IsCueSplitPoint"] = true;
                     filename = Path.GetFileNameWithoutExtension(this.sourceTable.Rows[rowindex]["Source"].ToString());
@@ -100,7 +100,7 @@ namespace BelneVan
                 string extstr = "";
 
                 extindex = this.cmbOutputDir.Text.IndexOf("*") + 1;
-                extstr = this.cmbOutputDir.Text.ToString().Substring(extindex).Trim();
+                extstr = this.cmbOutputDir.Text.Substring(extindex).Trim();
 
                 finalExpectedDestinationpath = Path.Combine(destdir + @"\" + extstr, filename);
                 finalExpectedDestinationAlbumArtpath = Path.Combine(Path.GetDirectoryName(sourcepath) + @"\" + extstr, destinationAlbumArtfilename);
@@ -113,12 +113,12 @@ namespace BelneVan
 
             // The OutputFormat column holds the full output path, which conversion, playback and
             // Open File read back.
-            if (IsCueSplitPoint)
-                this.sourceTable.Rows[rowindex]["OutputFormat"] = fileextension;
+            if (foundSplitPoint)
+                this.sourceTable.Rows[rowindex]["OutputFormat"] = splitPointOutput;
             else
                 this.sourceTable.Rows[rowindex]["OutputFormat"] = OutputFilenameHelper.GetFinalFilename(rowindex, finalExpectedDestinationpath);
 
-            if (KeepTheSameMetadata)
+            if (isMerged)
             {
                 this.sourceTable.Rows[rowindex]["Album_Art_Destpath_FileName"] = OutputFilenameHelper.GetFinalFilename
                                                             (rowindex, finalExpectedDestinationAlbumArtpath);
@@ -363,10 +363,10 @@ namespace BelneVan
             }
             while (!this.psFFMpeg.HasExited && !this.bwConvert.CancellationPending);
 
-            bool IsCuePoint = (bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["Merged"];
+            bool isMerged = (bool)this.sourceTable.Rows[this.SelectedDTRowIndex]["Merged"];
             string path = "";
             // Split-point rows write to TempDestination, which is queued for deletion.
-            if (IsCuePoint)
+            if (isMerged)
             {
                 path = this.sourceTable.Rows[this.SelectedDTRowIndex]["TempDestination"].ToString();
                 this.FilesToDelete.Add(path);
@@ -379,10 +379,10 @@ namespace BelneVan
             {
                 FFMpegNormaizer.NormalizeAudio(path);
             }
-            if (this.KeepAlbumArt && !IsCuePoint)
+            if (this.KeepAlbumArt && !isMerged)
             {
-                string albumarts = this.sourceTable.Rows[this.SelectedDTRowIndex]["Source"].ToString();
-                FFMpegAlbumArtHelper.WriteAlbumArt(albumarts, path);
+                string source = this.sourceTable.Rows[this.SelectedDTRowIndex]["Source"].ToString();
+                FFMpegAlbumArtHelper.WriteAlbumArt(source, path);
             }
         }
 

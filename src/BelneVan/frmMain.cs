@@ -185,38 +185,38 @@ namespace BelneVan
             encoderBaseArguments += "\"";
             
             // Reading Handle creates the window handle now, while the constructor runs.
-            int nFormThread = (int)this.Handle;
+            IntPtr handle = this.Handle;
 
             // Typed columns (int, bool, decimal, Image) reject values that cannot be converted to
             // their type. The remaining columns hold strings.
             sourceTable.Columns.Add("filename");
             sourceTable.Columns.Add("trackno");
-            DataColumn coladdcue = sourceTable.Columns.Add("addcuesheet");
-            DataColumn colartist = sourceTable.Columns.Add("artist");
-            DataColumn coltitle = sourceTable.Columns.Add("title");
-            DataColumn colalbum = sourceTable.Columns.Add("album");
-            DataColumn colyear = sourceTable.Columns.Add("year", typeof(int));
-            DataColumn colgenre = sourceTable.Columns.Add("genre");
-            DataColumn colstartfrom = sourceTable.Columns.Add("startfrom", typeof(int));
-            DataColumn colendat = sourceTable.Columns.Add("endat", typeof(int));
-            DataColumn colouputfolder = sourceTable.Columns.Add("outputfolder");
-            DataColumn coloutputformat = sourceTable.Columns.Add("outputformat");
-            DataColumn colimg = sourceTable.Columns.Add("image", typeof(Image));
-            DataColumn colimgpath = sourceTable.Columns.Add("imgpath");
-            DataColumn colready = sourceTable.Columns.Add("ready", typeof(bool));
-            DataColumn colperc = sourceTable.Columns.Add("perc", typeof(int));
-            DataColumn coloutfilename = sourceTable.Columns.Add("outfilename");
-            DataColumn colprocessing = sourceTable.Columns.Add("processing");
-            DataColumn coltag = sourceTable.Columns.Add("tag");
-            DataColumn colhasgap = sourceTable.Columns.Add("hasgap", typeof(bool));
-            DataColumn colgap = sourceTable.Columns.Add("gap", typeof(int));
-            DataColumn colupdatetag = sourceTable.Columns.Add("updatetag", typeof(bool));
-            DataColumn coltotaltracks = sourceTable.Columns.Add("totaltracks", typeof(int));
+            sourceTable.Columns.Add("addcuesheet");
+            sourceTable.Columns.Add("artist");
+            sourceTable.Columns.Add("title");
+            sourceTable.Columns.Add("album");
+            sourceTable.Columns.Add("year", typeof(int));
+            sourceTable.Columns.Add("genre");
+            sourceTable.Columns.Add("startfrom", typeof(int));
+            sourceTable.Columns.Add("endat", typeof(int));
+            sourceTable.Columns.Add("outputfolder");
+            sourceTable.Columns.Add("outputformat");
+            sourceTable.Columns.Add("image", typeof(Image));
+            sourceTable.Columns.Add("imgpath");
+            sourceTable.Columns.Add("ready", typeof(bool));
+            sourceTable.Columns.Add("perc", typeof(int));
+            sourceTable.Columns.Add("outfilename");
+            sourceTable.Columns.Add("processing");
+            sourceTable.Columns.Add("tag");
+            sourceTable.Columns.Add("hasgap", typeof(bool));
+            sourceTable.Columns.Add("gap", typeof(int));
+            sourceTable.Columns.Add("updatetag", typeof(bool));
+            sourceTable.Columns.Add("totaltracks", typeof(int));
             sourceTable.Columns.Add("disc");
             sourceTable.Columns.Add("noart", typeof(bool));
-            DataColumn colgain = sourceTable.Columns.Add("gain", typeof(decimal));
-            DataColumn colpeak = sourceTable.Columns.Add("peak", typeof(decimal));
-            DataColumn colcues = sourceTable.Columns.Add("cues");
+            sourceTable.Columns.Add("gain", typeof(decimal));
+            sourceTable.Columns.Add("peak", typeof(decimal));
+            sourceTable.Columns.Add("cues");
 
             // The columns that adding, naming, merging, cutting and converting files read and
             // write, each under one name.
@@ -294,7 +294,7 @@ namespace BelneVan
 
         private void SetAllRowsChecked(bool isChecked)
         {
-            foreach (DataGridViewRow drow in ((dgFiles).Rows))
+            foreach (DataGridViewRow drow in dgFiles.Rows)
             {
                 // Cells[0] must be the grid's check box column. The same value is written to every
                 // row.
@@ -315,7 +315,7 @@ namespace BelneVan
             ds.Tables.Add(sourceTable);
             DataTable dt2 = new DataTable("ExtraSongs");
 
-            DataColumn relation1 = dt2.Columns.Add("filename");
+            dt2.Columns.Add("filename");
 
             dt2.Columns.Add("trackstart");
             dt2.Columns.Add("addcuesheet");
@@ -349,8 +349,7 @@ namespace BelneVan
 
         private void OnInputFileSelected(object sender, EventArgs e)
         {
-            string sSettings = "";
-            pendingInputFile = sSettings;
+            pendingInputFile = "";
             StartEncoderProcess();
         }
 
@@ -381,11 +380,11 @@ namespace BelneVan
 
                 // The new encoder takes its volume from volumeSlider's current value right after
                 // it starts.
-                bool r = WriteToEncoder("setvol " + volumeSlider.Value);
+                WriteToEncoder("setvol " + volumeSlider.Value);
             }
             catch (Exception ex)
             {
-                DialogResult dlg = System.Windows.Forms.MessageBox.Show(ex.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
 
@@ -429,7 +428,7 @@ namespace BelneVan
         {
             // The result is ignored here. Unlike the retry tick, a failed write does not restart
             // the encoder.
-            bool it = WriteToEncoder("prevsilence");
+            WriteToEncoder("prevsilence");
         }
 
         private void OnFormClosedKillProcesses(object sender, System.Windows.Forms.FormClosedEventArgs e)
