@@ -28,7 +28,7 @@ namespace BelneVan
                 fmpeg_process.StartInfo.RedirectStandardError = true;
                 fmpeg_process.StartInfo.Arguments = StringTable.Get(3692) + filepath;
 
-                bool started = fmpeg_process.Start();
+                fmpeg_process.Start();
                 // Standard error is read alongside standard output, so neither pipe can fill up
                 // and stall the tool while the other is read to its end.
                 var standardErrorTask = fmpeg_process.StandardError.ReadToEndAsync();

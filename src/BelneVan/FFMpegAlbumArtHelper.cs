@@ -46,7 +46,7 @@ namespace BelneVan
                                                                     + StringTable.Get(3539) + ArtFileName
                                                                     + StringTable.Get(3552) + OutputFile
                                                                     + StringTable.Get(3536);
-                bool started = frmMain.Instance.psFFMpeg.Start();
+                frmMain.Instance.psFFMpeg.Start();
                 string mergeOutput = frmMain.Instance.psFFMpeg.StandardError.ReadToEnd();
 
                 frmMain.Instance.psFFMpeg.WaitForExit();

@@ -79,16 +79,16 @@ namespace App.Common
             {
                 if (captions[i] != StringTable.Get(293))
                 {
-                    ToolStripMenuItem ToolStripItem = new ToolStripMenuItem(Localizer.Translate(StringTable.Get(3407)) + StringTable.Get(3424) + captions[i]);
+                    ToolStripMenuItem item = new ToolStripMenuItem(Localizer.Translate(StringTable.Get(3407)) + StringTable.Get(3424) + captions[i]);
                     // The returned index is not kept. The click handler finds the position again
                     // with IndexOf.
-                    int TabIndex = menuItem.DropDownItems.Add(ToolStripItem);
-                    ToolStripItem.Click += new EventHandler(OnItemClick);
+                    menuItem.DropDownItems.Add(item);
+                    item.Click += new EventHandler(OnItemClick);
                 }
                 else
                 {
-                    ToolStripSeparator ToolStripItem = new ToolStripSeparator();
-                    menuItem.DropDownItems.Add(ToolStripItem);
+                    ToolStripSeparator separator = new ToolStripSeparator();
+                    menuItem.DropDownItems.Add(separator);
                 }
             }
         }
