@@ -34,7 +34,7 @@ namespace BelneVan
             Settings.Default.FadeInFadeOut = fadeInFadeOutMenuItem.Checked;
         }
 
-        private void DataGridMouseDown(object sender, MouseEventArgs e)
+        private void OnStopMouseClick(object sender, MouseEventArgs e)
         {
 
         }

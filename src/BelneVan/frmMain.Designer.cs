@@ -343,7 +343,7 @@ namespace BelneVan {
 			this.btnStop.Name = global::App.Common.StringTable.Get(6522);
 			this.btnStop.Tag = global::App.Common.StringTable.Get(6537);
 			this.btnStop.Click += new global::System.EventHandler(this.StopPlayback);
-			this.btnStop.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.DataGridMouseDown);
+			this.btnStop.MouseClick += new global::System.Windows.Forms.MouseEventHandler(this.OnStopMouseClick);
 			componentResourceManager.ApplyResources(this.btnPlay, global::App.Common.StringTable.Get(6593));
 			this.btnPlay.BackColor = global::System.Drawing.Color.FromArgb(31, 31, 31);
 			this.btnPlay.Checked = false;
