@@ -161,7 +161,7 @@ namespace BelneVan
                             // rows get no process run and no output.
                             if (sourceTable.Rows[i][StringTable.Get(14351)].ToString() == bool.TrueString)
                             {
-                                // The bitrate combo text must contain this separator, because the
+                                // The format combo text must contain this separator, because the
                                 // audio type is the text before its first occurrence. Without it,
                                 // IndexOf returns -1 and Substring throws.
                                 int separatorIndex = outputFormatComboBox.Text.IndexOf(StringTable.Get(15426));
